@@ -1,0 +1,12 @@
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// Holds no state; only a parameterless constructor is defined.
+	/// </summary>
+	public class MonsterPassiveEffect
+	{
+		public MonsterPassiveEffect ()
+		{
+		}
+	}
+}
