@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class MoveAnimationNames : GoogleFuTable<MoveAnimationNames, MoveAnimationNamesRow> { }
+}
