@@ -8,6 +8,11 @@ public class InitGame : MonoBehaviour
 {
 	void Start()
 	{
+		new ElementalLibrary();
+		new MovesLib();
+		new GameObject("PassiveEffectLibrary").AddComponent<PassiveEffectLibrary>();
+		PassiveEffectLibrary.REF.init();
+		new MonsterLibrary();
 		Application.LoadLevel("MenuScene");
 	}
 }

@@ -65,6 +65,7 @@ public class MonsterDataBase {
             _energy = System.Convert.ToInt32(monsterRecord[11]);
             _accuracy = (float)System.Convert.ToDouble(monsterRecord[12]);
             _agility = (float)System.Convert.ToDouble(monsterRecord[13]);
+            _support = (float)System.Convert.ToDouble(monsterRecord[14]);
             _resistance = System.Convert.ToInt32(monsterRecord[15]);
             _meleeAttackEV = (float)System.Convert.ToDouble(monsterRecord[16]);
             _meleeDefenseEV = (float)System.Convert.ToDouble(monsterRecord[17]);
@@ -161,7 +162,7 @@ public class MonsterDataBase {
         if (_name == null) {
             _name = string.Empty;
         }
-        string compileStr = _id.ToString() + "|" + utils.Base64Compressor.Base64Encode (_name) + "|" + _monsterBreed.ID.ToString () + "|" + _ownerID + "|" + _xp.ToString () + "|" + _hp.ToString () + "|" + _meleeAttack.ToString () + "|" + _meleeDefense.ToString () + "|" + _rangeAttack.ToString () + "|" + rangeDefense.ToString () + "|" + _speed.ToString () + "|" + _energy.ToString () + "|" + _accuracy.ToString () + "|" + _agility.ToString () + "|" + _support.ToString () + "|" + _resistance.ToString () + "|" + _meleeAttackEV.ToString () + "|" + _meleeDefenseEV.ToString () + "|" + _rangeAttackEV.ToString () + "|" + _rangeDefenseEV.ToString () + "|" + _agilityEV.ToString () + "|" + _speedEV.ToString () + "|" + _accuracyEV.ToString () + "|" + _supportEV.ToString () + "|" + _meleeAttackEVInLevel.ToString () + "|" + _meleeDefenseEVInLevel.ToString () + "|" + _rangeAttackEVInLevel.ToString () + "|" + _rangeDefenseEVInLevel.ToString () + "|" + _agilityEVInLevel.ToString () + "|" + _accuracyEVInLevel.ToString () + "|" + _supportEVInLevel.ToString () + "|" + battleStatus + "|" + _lastUpdate+"|"+ownershipIntVal;
+        string compileStr = _id.ToString() + "|" + utils.Base64Compressor.Base64Encode (_name) + "|" + _monsterBreed.ID.ToString () + "|" + _ownerID + "|" + _xp.ToString () + "|" + _hp.ToString () + "|" + _meleeAttack.ToString () + "|" + _meleeDefense.ToString () + "|" + _rangeAttack.ToString () + "|" + _rangeDefense.ToString () + "|" + _speed.ToString () + "|" + _energy.ToString () + "|" + _accuracy.ToString () + "|" + _agility.ToString () + "|" + _support.ToString () + "|" + _resistance.ToString () + "|" + _meleeAttackEV.ToString () + "|" + _meleeDefenseEV.ToString () + "|" + _rangeAttackEV.ToString () + "|" + _rangeDefenseEV.ToString () + "|" + _agilityEV.ToString () + "|" + _speedEV.ToString () + "|" + _accuracyEV.ToString () + "|" + _supportEV.ToString () + "|" + _meleeAttackEVInLevel.ToString () + "|" + _meleeDefenseEVInLevel.ToString () + "|" + _rangeAttackEVInLevel.ToString () + "|" + _rangeDefenseEVInLevel.ToString () + "|" + _agilityEVInLevel.ToString () + "|" + _accuracyEVInLevel.ToString () + "|" + _supportEVInLevel.ToString () + "|" + battleStatus + "|" + _lastUpdate+"|"+ownershipIntVal;
         // Each tree is written only if every earlier tree was, so that FromString can find them by
         // position.
         if (_moveTreeA != null)
@@ -246,6 +247,7 @@ public class MonsterDataBase {
         _meleeDefenseEV = aInitObject.GetFloat ("meleeDefenseEV");
         _rangeAttackEV = aInitObject.GetFloat ("rangeAttackEV");
         _rangeDefenseEV = aInitObject.GetFloat ("rangeDefenseEV");
+        _agilityEV = aInitObject.GetFloat ("agilityEV");
         _speedEV = aInitObject.GetFloat ("speedEV");
         _accuracyEV = aInitObject.GetFloat ("accuracyEV");
 
@@ -534,9 +536,9 @@ public class MonsterDataBase {
         }
         set {
             uint[] levels = xpLevels;
-            // The value must be a valid index into the breed's table, or an
-            // IndexOutOfRangeException is thrown.
-            _xp = levels [value];
+            // Level v starts at the threshold at index v - 1, so the value must be 1 to the
+            // table's length, or an IndexOutOfRangeException is thrown.
+            _xp = levels [value - 1];
         }
     }
 

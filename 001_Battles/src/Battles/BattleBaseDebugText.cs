@@ -1,0 +1,18 @@
+namespace Battles
+{
+	/// <summary>
+	/// Stands for the static debug-text members of Battles/BattleBase.cs while that file is out of the
+	/// build (it needs the battle screen's classes). The debug lists they write to exist only in the
+	/// battle scene. This file goes when BattleBase.cs comes in.
+	/// </summary>
+	public class BattleBase : UnityEngine.MonoBehaviour
+	{
+		public static void DebugText(string aText)
+		{
+		}
+
+		public static void MultiplayerDebugText(string aText)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Battles
+{
+	public enum EMonsterPos
+	{
+		Unset,
+		Top,
+		Front,
+		Bottom
+	}
+}

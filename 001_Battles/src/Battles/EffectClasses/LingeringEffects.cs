@@ -1,0 +1,20 @@
+namespace Battles.EffectClasses
+{
+	/// <summary>
+	/// Status effects a monster carries between turns.
+	/// </summary>
+	public class LingeringEffects
+	{
+		private BetterList<EStatusEffects> _effects = new BetterList<EStatusEffects>();
+
+		public bool hasEffect(EStatusEffects aEffect)
+		{
+			return _effects.Contains(aEffect);
+		}
+
+		public void removePostBattleStatusEffects()
+		{
+			_effects.Clear();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+public enum EMoveBranch
+{
+	NoMove,
+	AttackingBranch1,
+	AttackingBranch2,
+	StatusEffectBranch
+}

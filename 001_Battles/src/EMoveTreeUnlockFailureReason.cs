@@ -1,0 +1,8 @@
+public enum EMoveTreeUnlockFailureReason
+{
+	Success,
+	FullyUnlockedFailure,
+	EvolutionFailure,
+	LevelFailure,
+	PreceedingMoveFailure
+}

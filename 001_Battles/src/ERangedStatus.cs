@@ -1,0 +1,6 @@
+public enum ERangedStatus
+{
+	MeleeAndRanged,
+	Melee,
+	Ranged
+}

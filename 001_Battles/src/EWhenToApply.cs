@@ -1,0 +1,19 @@
+public enum EWhenToApply
+{
+	BattleStart,
+	WhenHitByMoveType,
+	WhenAttackingWithMoveType,
+	WhenStatusEffectsSuffered,
+	WhenDefendentIsType,
+	WhenAlliesAreType,
+	WhenHit,
+	WhenMyHPHigherThan,
+	WhenMyHPLowerThan,
+	WhenTheirHPLowerThan,
+	WhenTheirHPHigherThan,
+	WhenHitByRangeType,
+	AtEndOfMoveQueue,
+	WhenHitByMoveTypeAtEndOfMoveQueue,
+	WhenOneOpponentisType,
+	WhenOneOpponentisSameAsEffectOwner
+}

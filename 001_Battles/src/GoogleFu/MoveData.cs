@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class MoveData : GoogleFuTable<MoveData, MoveDataRow> { }
+}

@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class MoveTrees : GoogleFuTable<MoveTrees, MoveTreesRow> { }
+}

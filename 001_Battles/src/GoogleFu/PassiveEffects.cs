@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class PassiveEffects : GoogleFuTable<PassiveEffects, PassiveEffectsRow> { }
+}

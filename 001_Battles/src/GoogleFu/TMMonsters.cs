@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class TMMonsters : GoogleFuTable<TMMonsters, TMMonstersRow> { }
+}

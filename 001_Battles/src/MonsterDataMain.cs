@@ -1,0 +1,171 @@
+using System;
+using Battles.EffectClasses;
+using Sfs2X.Entities.Data;
+
+/// <summary>
+/// A monster in play: the record of MonsterDataBase with its equipped moves, move points, passive
+/// effect and lingering status effects.
+/// </summary>
+public class MonsterDataMain : MonsterDataBase
+{
+	public const int MAX_SELECTED_MOVES = 4;
+
+	public LingeringEffects lingeringEffects = new LingeringEffects();
+	// Always MAX_SELECTED_MOVES entries once set; empty entries have no move data.
+	private BetterList<SelectedMoveData> _selectedMoves = new BetterList<SelectedMoveData>();
+
+	/// <summary>
+	/// Makes a new monster of the breed at the level, at full HP and energy, with a basic move of
+	/// tree A and a passive effect. With aSpendMovePoints (opponents) every move point is spent on
+	/// the trees, strongest move first; otherwise the points are left to the player.
+	/// </summary>
+	public void initMonster(int aBreedID, byte aLevel, bool aSpendMovePoints)
+	{
+		monsterBreedRef = MonsterLibrary.REF.getMonster(aBreedID);
+		level = aLevel;
+		// Reading a stat fills all seven base stats from the breed at this level.
+		float stats = meleeAttack;
+		hp = MaxHP;
+		energy = MaxEnergy;
+		BetterList<MoveTreeCompletionData> trees = moveTrees;
+		while (trees[0].assignBasicMove(evolutionLevel, level, monsterBreedRef.maxEvolutionLevel))
+		{
+		}
+		for (int i = 0; aSpendMovePoints && i < trees.size && movePointsAvailable > 0; )
+		{
+			if (!trees[i].assignMoveAtRandom(evolutionLevel, level, monsterBreedRef.maxEvolutionLevel))
+				i++;
+		}
+		selectMoves();
+		if (PassiveEffectLibrary.REF != null)
+			_effects.Add(PassiveEffectLibrary.REF.getPassiveEffect(monsterBreedRef.passiveEffectClasses, elementType, secondaryType));
+	}
+
+	public void removePassiveEffects()
+	{
+		_effects.Clear();
+	}
+
+	public PassiveEffect passiveEffect
+	{
+		get { return _effects.size > 0 ? _effects[0] : null; }
+	}
+
+	public BetterList<MoveTreeCompletionData> moveTrees
+	{
+		get
+		{
+			BetterList<MoveTreeCompletionData> trees = new BetterList<MoveTreeCompletionData>();
+			foreach (MoveTreeCompletionData tree in new MoveTreeCompletionData[] { _moveTreeA, _moveTreeB, _moveTreeC, _moveTreeD })
+			{
+				if (tree != null)
+					trees.Add(tree);
+			}
+			return trees;
+		}
+	}
+
+	/// <summary>
+	/// One point per level and one more; each unlock level in the trees spends one.
+	/// </summary>
+	public int movePointsAvailable
+	{
+		get
+		{
+			int used = 0;
+			BetterList<MoveTreeCompletionData> trees = moveTrees;
+			for (int i = 0; i < trees.size; i++)
+			{
+				used += trees[i].pointsUsed;
+			}
+			return Math.Max(0, level + 1 - used);
+		}
+	}
+
+	public BetterList<SelectedMoveData> selectedMoves
+	{
+		get { return _selectedMoves; }
+	}
+
+	/// <summary>
+	/// Equips the named moves (by plain name) from the trees, unlocking them whatever the level.
+	/// Names found in no tree are left out.
+	/// </summary>
+	public void doOverrideMoves(string aMove1, string aMove2, string aMove3, string aMove4)
+	{
+		_selectedMoves.Clear();
+		BetterList<MoveTreeCompletionData> trees = moveTrees;
+		foreach (string name in new string[] { aMove1, aMove2, aMove3, aMove4 })
+		{
+			SelectedMoveData move = null;
+			for (int i = 0; i < trees.size && move == null && name.Length > 0; i++)
+			{
+				move = trees[i].unlockTreeItemOverride(name);
+			}
+			if (move != null)
+				_selectedMoves.Add(move);
+		}
+		fillSelectedMoves();
+	}
+
+	// Equips the first unlocked moves of the trees, in tree order.
+	private void selectMoves()
+	{
+		_selectedMoves.Clear();
+		BetterList<MoveTreeCompletionDataRow> unlocked = new BetterList<MoveTreeCompletionDataRow>();
+		BetterList<MoveTreeCompletionData> trees = moveTrees;
+		for (int i = 0; i < trees.size; i++)
+		{
+			trees[i].addUnlockedToList(unlocked);
+		}
+		for (int i = 0; i < unlocked.size && i < MAX_SELECTED_MOVES; i++)
+		{
+			SelectedMoveData move = new SelectedMoveData();
+			move.setMove(EMoveUnlockType.Manual, unlocked[i]);
+			_selectedMoves.Add(move);
+		}
+		fillSelectedMoves();
+	}
+
+	private void fillSelectedMoves()
+	{
+		while (_selectedMoves.size < MAX_SELECTED_MOVES)
+		{
+			_selectedMoves.Add(new SelectedMoveData());
+		}
+	}
+
+	public override void FromString(string aString)
+	{
+		base.FromString(aString);
+		selectMoves();
+	}
+
+	// The equipped moves travel as "moves", an array of SelectedMoveData.asSFSObject.
+	public override SFSObject toSFSObject(SFSObject aAddToThis = null)
+	{
+		aAddToThis = base.toSFSObject(aAddToThis);
+		SFSArray moves = new SFSArray();
+		for (int i = 0; i < _selectedMoves.size; i++)
+		{
+			if (_selectedMoves[i].move != null)
+				moves.AddSFSObject(_selectedMoves[i].asSFSObject);
+		}
+		aAddToThis.PutSFSArray("moves", moves);
+		return aAddToThis;
+	}
+
+	public override void initFromSFSObject(SFSObject aInitObject)
+	{
+		base.initFromSFSObject(aInitObject);
+		_selectedMoves.Clear();
+		ISFSArray moves = aInitObject.GetSFSArray("moves");
+		for (int i = 0; i < moves.Size(); i++)
+		{
+			SelectedMoveData move = new SelectedMoveData();
+			move.asSFSObject = (SFSObject)moves.GetSFSObject(i);
+			_selectedMoves.Add(move);
+		}
+		fillSelectedMoves();
+	}
+}

@@ -1,0 +1,4 @@
+public class MoveTree
+{
+	public BetterList<MoveTreeItem> Moves = new BetterList<MoveTreeItem>();
+}
