@@ -25,6 +25,8 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// Game time moves only with `wait` and the dice are seeded, so a run is the same every time.
+		UnityEngine.Random.seed = 1;
 		Application.SceneLoader = BuildScene;
 		Application.LoadLevel(args.Length > 0 ? args[0] : "InitGameScene");
 		Frame(0f);

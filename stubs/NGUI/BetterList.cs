@@ -88,8 +88,6 @@ public class BetterList<T>
 		size = 0;
 	}
 
-	public void Release() { size = 0; buffer = null; }
-
 	public T[] ToArray()
 	{
 		T[] copy = new T[size];

@@ -30,7 +30,6 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class Collider2D : Behaviour
@@ -51,7 +50,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) { }
     }
 

@@ -48,7 +48,6 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.done = true; }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
@@ -61,7 +60,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion rotation { get; set; } = Quaternion.identity;
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 position
         {
             get => parentField == null ? localPosition : parentField.position + localPosition;

@@ -30,9 +30,7 @@ namespace UnityEngine
         public static float time => (float)Engine.now;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount => Engine.frame;
     }
 
     // Unity's part: one call of Step is one frame. Game time moves only here.
