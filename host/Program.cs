@@ -43,7 +43,8 @@ public static class Program
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("Error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+				Exception thrown = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+				Console.WriteLine("Error: " + thrown.GetType().Name + ": " + thrown.Message);
 			}
 		}
 		return 0;
