@@ -10,9 +10,7 @@ public abstract class UIRect : MonoBehaviour
 		public Transform target;
 		public float relative = 0f;
 		public int absolute = 0;
-		internal UIRect owner;
 
-		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
 
 		public void Set(Transform target, float relative, float absolute)
@@ -23,21 +21,10 @@ public abstract class UIRect : MonoBehaviour
 		}
 	}
 
-	// Each rect owns its anchors; a copy made by Instantiate gets its own on first use.
-	AnchorPoint mLeft, mRight, mBottom, mTop;
-	public AnchorPoint leftAnchor { get { return Own(ref mLeft, 0f); } }
-	public AnchorPoint rightAnchor { get { return Own(ref mRight, 1f); } }
-	public AnchorPoint bottomAnchor { get { return Own(ref mBottom, 0f); } }
-	public AnchorPoint topAnchor { get { return Own(ref mTop, 1f); } }
-
-	AnchorPoint Own(ref AnchorPoint a, float relative)
-	{
-		if (a != null && a.owner == this) return a;
-		AnchorPoint mine = new AnchorPoint(a == null ? relative : a.relative);
-		if (a != null) { mine.target = a.target; mine.absolute = a.absolute; }
-		mine.owner = this;
-		return a = mine;
-	}
+	public AnchorPoint leftAnchor = new AnchorPoint(0f);
+	public AnchorPoint rightAnchor = new AnchorPoint(1f);
+	public AnchorPoint bottomAnchor = new AnchorPoint(0f);
+	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
 	float mAlpha = 1f;
 	public virtual float alpha { get { return mAlpha; } set { mAlpha = value; } }

@@ -40,7 +40,7 @@ namespace UnityEngine
         }
 
         // Copies a GameObject with its children and components (or the object of the given component).
-        // Fields the engine's own types declare are copied as they are; fields of the game's types are
+        // Fields the engine's own types declare are copied whole; fields of the game's types are
         // copied as the engine's serializer would (public or [SerializeField], serializable types, arrays,
         // lists and [Serializable] classes by value). References into the copied hierarchy are remapped.
         public static Object Instantiate(Object original)
@@ -131,11 +131,13 @@ namespace UnityEngine
                 foreach (var e in (IList)v) l.Add(Copy(e, map, ours, depth + 1));
                 return l;
             }
-            if (ours || !SerializableType(t)) return v;
+            // Plain objects of the engine's and NGUI's own types (anchors, event delegates) are copied whole;
+            // the game's are copied as the serializer would.
+            if (ours ? t.Assembly != typeof(Object).Assembly || typeof(Delegate).IsAssignableFrom(t) : !SerializableType(t)) return v;
             object c = shallow.Invoke(v, null);
             for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
                 foreach (var f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Serialized(f)) f.SetValue(c, Copy(f.GetValue(v), map, false, depth + 1));
+                    if (ours || Serialized(f)) f.SetValue(c, Copy(f.GetValue(v), map, ours, depth + 1));
             return c;
         }
     }
