@@ -1,4 +1,8 @@
+// Saved as a number. A monster beaten in battle rests; once back on the map that becomes a
+// forced rest at the ranch.
 public enum ERestingStatus
 {
-	Awake
+	Awake,
+	BattleRest,
+	ForcedRest
 }

@@ -8,11 +8,14 @@ public class InitGame : MonoBehaviour
 {
 	void Start()
 	{
+		new GameObject("GameTimer").AddComponent<GameTimer>();
+		new GameObject("SaveGameUtils").AddComponent<utils.SaveGameUtils>();
 		new ElementalLibrary();
 		new MovesLib();
 		new GameObject("PassiveEffectLibrary").AddComponent<PassiveEffectLibrary>();
 		PassiveEffectLibrary.REF.init();
 		new MonsterLibrary();
+		new ItemLibrary();
 		Application.LoadLevel("MenuScene");
 	}
 }

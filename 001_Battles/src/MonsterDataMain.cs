@@ -1,5 +1,6 @@
 using System;
 using Battles.EffectClasses;
+using Items;
 using Sfs2X.Entities.Data;
 
 /// <summary>
@@ -167,5 +168,72 @@ public class MonsterDataMain : MonsterDataBase
 			_selectedMoves.Add(move);
 		}
 		fillSelectedMoves();
+	}
+
+	/// <summary>
+	/// Uses an item on this monster; without aApply only says whether it could be used. Recovery
+	/// items heal HP, energy or a status the monster has; vitamins raise a stat or give XP; battle
+	/// boosts are for battle only, where the battle applies them after this says CouldUse.
+	/// </summary>
+	public EItemUsageType consumeItem(ITMItem aItem, bool aApply)
+	{
+		if (aItem is BattleBoostItem)
+			return aApply ? EItemUsageType.UseFailed : EItemUsageType.CouldUse;
+		ItemRecoveryItem recovery = aItem as ItemRecoveryItem;
+		if (recovery != null)
+		{
+			RecoveryTriplet heal = hp < MaxHP ? recovery.healsHP : null;
+			RecoveryTriplet restore = energy < MaxEnergy ? recovery.restoresEnergy : null;
+			EStatusEffects[] effects = { EStatusEffects.Burn, EStatusEffects.Confusion, EStatusEffects.Freeze, EStatusEffects.Paralyze, EStatusEffects.Poison };
+			RecoveryTriplet[] cures = { recovery.healsBurn, recovery.healsConfusion, recovery.healsFreeze, recovery.healsParalysis, recovery.healsPoison };
+			bool cured = false;
+			for (int i = 0; i < effects.Length; i++)
+			{
+				if (cures[i] != null && lingeringEffects.hasEffect(effects[i]))
+				{
+					cured = true;
+					if (aApply)
+						lingeringEffects.removeEffect(effects[i]);
+				}
+			}
+			if (heal == null && restore == null && !cured)
+				return EItemUsageType.UseFailed;
+			if (!aApply)
+				return EItemUsageType.CouldUse;
+			if (heal != null)
+				hp += heal.amountOf(MaxHP);
+			if (restore != null)
+				energy += restore.amountOf(MaxEnergy);
+			return EItemUsageType.Consumed;
+		}
+		ItemVitamin vitamin = aItem as ItemVitamin;
+		if (vitamin == null || vitamin.boostArea == 0)
+			return EItemUsageType.UseFailed;
+		if (!aApply)
+			return EItemUsageType.CouldUse;
+		// A stat rises by the value: EV_DIVIDERVAL EV points make one stat point.
+		float ev = vitamin.boostValue * EV_DIVIDERVAL;
+		EBoostableArea area = vitamin.boostArea;
+		bool all = area == EBoostableArea.BoostAll;
+		if (all || area == EBoostableArea.BoostAccuracy) _accuracyEV += ev;
+		if (all || area == EBoostableArea.BoostAgility) _agilityEV += ev;
+		if (all || area == EBoostableArea.BoostRangeAtck) _rangeAttackEV += ev;
+		if (all || area == EBoostableArea.BoostRangeDef) _rangeDefenseEV += ev;
+		if (all || area == EBoostableArea.BoostMeleeAtck) _meleeAttackEV += ev;
+		if (all || area == EBoostableArea.BoostMeleeDef) _meleeDefenseEV += ev;
+		if (all || area == EBoostableArea.BoostSpeed) _speedEV += ev;
+		if (area == EBoostableArea.BoostXP) addXP(vitamin.boostValue);
+		return EItemUsageType.Consumed;
+	}
+
+	/// <summary>
+	/// A bait can be thrown only at a wild monster; the battle then rolls the catch with it.
+	/// </summary>
+	public EItemUsageType useBaitOnMonster(ITMItem aItem, bool aApply)
+	{
+		ItemBait bait = aItem as ItemBait;
+		if (bait == null || bait.ballStrength <= 0 || ownershipStatus != EOwnershipStatus.Wild)
+			return EItemUsageType.UseFailed;
+		return aApply ? EItemUsageType.Consumed : EItemUsageType.CouldUse;
 	}
 }

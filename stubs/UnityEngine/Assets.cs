@@ -166,6 +166,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, "s" + value);
 
         public static bool HasKey(string key) { lock (gate) return Data.ContainsKey(key); }
+        public static void DeleteKey(string key) { lock (gate) { if (Data.Remove(key)) Write(); } }
         public static void Save() { lock (gate) { _ = Data; Write(); } }
     }
 }

@@ -112,7 +112,7 @@ namespace Items
 		{
 			get
 			{
-				return multiplierVal;
+				return accuracyMulti;
 			}
 		}
 
@@ -120,7 +120,7 @@ namespace Items
 		{
 			get
 			{
-				return multiplierVal;
+				return agilityMulti;
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace Items
 		{
 			get
 			{
-				return multiplierVal;
+				return criticalHitMulti;
 			}
 		}
 	}

@@ -1,7 +1,16 @@
+using UnityEngine;
+
 namespace Items
 {
-	// An item a monster can use or carry; its members come with the items.
+	// An item a monster or the player can use, buy or carry.
 	public interface ITMItem
 	{
+		int ID();
+		string Name();
+		EItemType Type();
+		Texture texture();
+		string Description();
+		int HardCost();
+		int SoftCost();
 	}
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using GoogleFu;
 using Items;
 
-using Player;
 using Utils;
 
 

@@ -12,6 +12,17 @@ namespace Battles.EffectClasses
 			return _effects.Contains(aEffect);
 		}
 
+		public void addEffect(EStatusEffects aEffect)
+		{
+			if (!_effects.Contains(aEffect))
+				_effects.Add(aEffect);
+		}
+
+		public void removeEffect(EStatusEffects aEffect)
+		{
+			_effects.Remove(aEffect);
+		}
+
 		public void removePostBattleStatusEffects()
 		{
 			_effects.Clear();

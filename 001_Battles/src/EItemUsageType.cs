@@ -1,0 +1,8 @@
+// The result of using an item on a monster.
+public enum EItemUsageType
+{
+	Consumed,
+	CouldUse,
+	UseFailed,
+	Equipped
+}

@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class ItemsBaits : GoogleFuTable<ItemsBaits, ItemsBaitsRow> { }
+}

@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class ItemsBattleBoosts : GoogleFuTable<ItemsBattleBoosts, ItemsBattleBoostsRow> { }
+}

@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class ItemsRecovery : GoogleFuTable<ItemsRecovery, ItemsRecoveryRow> { }
+}

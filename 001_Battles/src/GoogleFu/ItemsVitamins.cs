@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class ItemsVitamins : GoogleFuTable<ItemsVitamins, ItemsVitaminsRow> { }
+}
