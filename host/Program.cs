@@ -11,11 +11,15 @@ public static class Program
 {
 	const float FrameTime = 1f / 30f;
 
-	// scene name -> root MonoBehaviour types, then tagged objects written as "#Tag".
+	// scene name -> root objects: "Type" (an object named after its component), "#Tag" (a tagged
+	// object) or "#Tag:Type"; Dress adds what the scene holds beyond its roots.
 	static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "InitGameScene", new[] { "InitGame" } },
-		{ "MenuScene", new[] { "#UIRoot", "#MainCamera" } },
+		{ "MenuScene", new[] { "#UIRoot:mainmenu.MenuMain", "#MainCamera" } },
+		{ "ClosingCredits", new[] { "CreditsManager", "#UIRoot", "#MainCamera" } },
+		{ "LoadAGameSplashScreen", new[] { "LoadingGameScreen", "#MainCamera" } },
+		{ "MapChangeSplashScreen", new[] { "SplashScreenManager", "#MainCamera" } },
 	};
 
 	static readonly Assembly GameAssembly = typeof(InitGame).Assembly;
@@ -23,22 +27,13 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		// Game time moves only with `wait` and the dice are seeded, so a run is the same every time.
-		UnityEngine.Random.seed = 1;
-		Application.SceneLoader = BuildScene;
-		Application.LoadLevel(args.Length > 0 ? args[0] : "InitGameScene");
-		Frame(0f);
+		Start(args.Length > 0 ? args[0] : "InitGameScene");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-			if (parts.Length == 0)
-				continue;
 			try
 			{
-				if (!Run(parts))
+				if (!Command(line))
 					return 0;
 			}
 			catch (Exception e)
@@ -48,6 +43,24 @@ public static class Program
 			}
 		}
 		return 0;
+	}
+
+	public static void Start(string scene)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// Game time moves only with `wait` and the dice are seeded, so a run is the same every time.
+		UnityEngine.Random.seed = 1;
+		Application.SceneLoader = BuildScene;
+		Application.LoadLevel(scene);
+		Frame(0f);
+	}
+
+	// One command line; false once it is quit.
+	public static bool Command(string line)
+	{
+		string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		return parts.Length == 0 || Run(parts);
 	}
 
 	static bool Run(string[] parts)
@@ -69,20 +82,22 @@ public static class Program
 				Application.LoadLevel(parts[1]);
 				break;
 			case "click":
-				string[] target = parts[1].Split('.');
-				Component clicked = Find(target[0]);
-				MethodInfo method = clicked.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
-				if (method == null)
-					throw new ArgumentException("no method " + parts[1]);
-				method.Invoke(clicked, method.GetParameters().Length == 0 ? null : new object[] { clicked.gameObject });
+				int dot = parts[1].LastIndexOf('.');
+				string methodName = parts[1].Substring(dot + 1);
+				Component clicked = Find(parts[1].Substring(0, dot), methodName);
+				MethodInfo method = clicked.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+				Engine.Run(() => method.Invoke(clicked, method.GetParameters().Length == 0 ? null : new object[] { clicked.gameObject }));
 				break;
 			case "type":
 				string[] field = parts[1].Split('.');
-				Component owner = Find(field[0]);
-				UIInput input = Member(owner, field[1]) as UIInput;
-				if (input == null)
-					throw new ArgumentException("no UIInput " + parts[1]);
-				input.value = parts.Length > 2 ? parts[2] : "";
+				object typedInto = Member(Find(field[0], field[1]), field[1]);
+				string text = parts.Length > 2 ? parts[2] : "";
+				if (typedInto is UIInput)
+					((UIInput)typedInto).value = text;
+				else if (typedInto is UILabel)
+					((UILabel)typedInto).text = text;
+				else
+					throw new ArgumentException("no UIInput or UILabel " + parts[1]);
 				break;
 			default:
 				Console.WriteLine("Commands: click Type.method | type Type.field text | wait seconds | show | scene name | quit");
@@ -107,7 +122,7 @@ public static class Program
 		shownLabels = Labels();
 	}
 
-	static Dictionary<string, string> Labels()
+	public static Dictionary<string, string> Labels()
 	{
 		Dictionary<string, string> labels = new Dictionary<string, string>();
 		foreach (GameObject go in Engine.AllObjects().Where(o => o.activeInHierarchy))
@@ -127,13 +142,15 @@ public static class Program
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	static Component Find(string typeName)
+	// The first active component of that type, or on an object of that name, that has the member.
+	static Component Find(string target, string member)
 	{
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
 		foreach (GameObject go in Engine.AllObjects().Where(o => o.activeInHierarchy))
 			foreach (Component c in go.GetComponents<Component>())
-				if (c.GetType().Name == typeName || c.GetType().FullName == typeName)
+				if ((c.GetType().Name == target || c.GetType().FullName == target || go.name == target) && c.GetType().GetMember(member, all).Length > 0)
 					return c;
-		throw new ArgumentException("no active " + typeName);
+		throw new ArgumentException("no active " + target + " with " + member);
 	}
 
 	static object Member(object owner, string name)
@@ -159,36 +176,81 @@ public static class Program
 		}
 		foreach (string root in roots)
 		{
+			string[] parts = root.Split(':');
+			string name = parts.Length > 1 ? parts[1] : parts[0];
+			GameObject go = new GameObject(root.StartsWith("#") ? parts[0].Substring(1) : name.Substring(name.LastIndexOf('.') + 1));
 			if (root.StartsWith("#"))
-			{
-				GameObject tagged = new GameObject(root.Substring(1));
-				tagged.tag = root.Substring(1);
-				continue;
-			}
-			Type type = GameAssembly.GetType(root);
-			GameObject go = new GameObject(type.Name);
-			Fill(go.AddComponent(type));
+				go.tag = parts[0].Substring(1);
+			if (!name.StartsWith("#"))
+				Inspector.Fill(go.AddComponent(GameAssembly.GetType(name)));
 		}
+		Dress(scene);
 	}
 
-	static void Fill(Component component)
+	static T Add<T>(GameObject go) where T : Component
 	{
-		foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		T component = go.AddComponent<T>();
+		Inspector.Fill(component);
+		return component;
+	}
+
+	static GameObject Child(Component parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform);
+		return child;
+	}
+
+	// What the scene files hold beyond their roots and inspector fields.
+	static void Dress(string scene)
+	{
+		switch (scene)
 		{
-			if (field.GetValue(component) != null)
-				continue;
-			if (field.FieldType == typeof(GameObject))
-			{
-				GameObject child = new GameObject(field.Name);
-				child.transform.SetParent(component.transform);
-				field.SetValue(component, child);
-			}
-			else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract && field.FieldType.Assembly != GameAssembly)
-			{
-				GameObject child = new GameObject(field.Name);
-				child.transform.SetParent(component.transform);
-				field.SetValue(component, child.AddComponent(field.FieldType));
-			}
+			case "MenuScene":
+				// Three save slots, each with its delete button, on the play screen; the new-game
+				// screen with the cloud log-in panel. Only the main screen shows at first.
+				mainmenu.MenuMain menu = GameObject.Find("UIRoot").GetComponent<mainmenu.MenuMain>();
+				for (int i = 0; i < 3; i++)
+				{
+					foreach (bool delete in new[] { false, true })
+					{
+						mainmenu.SaveGameButton slot = Child(menu.playGameScreen.transform, (delete ? "Delete" : "Slot") + i).AddComponent<mainmenu.SaveGameButton>();
+						slot.saveGameIndex = i;
+						slot.isDelete = delete;
+						Child(slot, "Label").AddComponent<UILabel>();
+					}
+				}
+				mainmenu.CreateUserAccount create = Add<mainmenu.CreateUserAccount>(menu.getUsernameScreen);
+				Add<mainmenu.LoadFromCloudAccount>(create.loadFromCloud);
+				create.loadFromCloud.SetActive(false);
+				menu.getUsernameScreen.SetActive(false);
+				menu.playGameScreen.SetActive(false);
+				break;
+			case "ClosingCredits":
+				CreditsManager credits = GameObject.Find("CreditsManager").GetComponent<CreditsManager>();
+				credits.creditsItems = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					credits.creditsItems[i] = Child(credits, "Credits" + (i + 1));
+					credits.creditsItems[i].AddComponent<UILabel>().text = "Credits page " + (i + 1);
+					credits.creditsItems[i].SetActive(false);
+				}
+				break;
+			case "MapChangeSplashScreen":
+				GameObject splash = GameObject.Find("SplashScreenManager");
+				splash.AddComponent<PixelCrushers.DialogueSystem.ConversationTrigger>();
+				splash.AddComponent<ConversationEnd>();
+				break;
 		}
+	}
+}
+
+// Stands for the splash scene's dialogue events: the end of its conversation (the ranch call)
+// reaches conversationClose.
+public class ConversationEnd : MonoBehaviour
+{
+	void OnConversationEnd(Transform actor)
+	{
+		GetComponent<SplashScreenManager>().conversationClose();
 	}
 }

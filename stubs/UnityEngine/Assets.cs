@@ -67,7 +67,7 @@ namespace UnityEngine
                 {
                     var g = new GameObject(name, false);
                     foreach (var line in File.ReadAllLines(file))
-                        if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#")) g.AddComponent(line.Trim());
+                        if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#")) Inspector.Fill(g.AddComponent(line.Trim()));
                     o = g;
                 }
                 cache[file] = o;

@@ -3,6 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -54,7 +56,23 @@ namespace UnityEngine
 
         internal static void Register(GameObject g) { g.registered = true; objects.Add(g); }
 
-        public static void Step(float seconds)
+        // Game code reacts to finished tasks with ContinueWith; under this scheduler those continuations
+        // run at once on the engine's thread, as Unity's main-thread dispatch would, so runs repeat.
+        sealed class MainThreadScheduler : TaskScheduler
+        {
+            protected override void QueueTask(Task task) => TryExecuteTask(task);
+            protected override bool TryExecuteTaskInline(Task task, bool queued) => TryExecuteTask(task);
+            protected override IEnumerable<Task> GetScheduledTasks() => Array.Empty<Task>();
+        }
+        static readonly TaskScheduler mainThread = new MainThreadScheduler();
+
+        // Runs game code (a frame, or what a button or a test calls) on the engine's thread.
+        public static void Run(Action action) =>
+            Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.None, mainThread).GetAwaiter().GetResult();
+
+        public static void Step(float seconds) => Run(() => Frame(seconds));
+
+        static void Frame(float seconds)
         {
             if (InFrame) throw new InvalidOperationException("Engine.Step called inside a frame");
             Time.deltaTime = seconds * Time.timeScale;

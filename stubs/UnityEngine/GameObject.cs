@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -114,7 +116,8 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (var c in components.ToArray())
@@ -125,7 +128,7 @@ namespace UnityEngine
                 received = true;
                 Engine.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name) => Engine.Find(name);

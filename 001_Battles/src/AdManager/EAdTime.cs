@@ -1,4 +1,4 @@
-namespace AdManager
+namespace ManageAdsPackage
 {
     /// <summary>
     /// For map change, battle start, battle end, start game

@@ -3,6 +3,7 @@ using System.Collections;
 using utils;
 using Parse;
 using System.Threading.Tasks;
+using System;
 
 namespace MainMenu{
 	public class LinkToCloudAccount : MonoBehaviour {

@@ -98,11 +98,7 @@ public class ManageAds : MonoBehaviour {
 		
 		float timeDiff = Time.time - lastShownAd;
 		
-		// Elapsed seconds become whole minutes, rounded to nearest with ties to even: 90 s gives
-		// 2, 150 s gives 2, 29 s gives 0.
-		int mins = Convert.ToInt32(timeDiff / 60f);
-		
-		if (mins >= minSecondsBetweenAds) {
+		if (timeDiff >= minSecondsBetweenAds) {
 			switch (aTime) {
 				case ManageAdsPackage.EAdTime.BattleEnd:
 				showAds = showAdsAtBattleEnd;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json;
 using Items;
+using Parse;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 
@@ -11,14 +12,17 @@ namespace utils
 {
 	/// <summary>
 	/// The saved games, one a slot, in PlayerPrefs: the player's record (14 fields, see
-	/// SavePlayerData), the monsters, the inventory and the Lua stats and quests. Made by the start
-	/// and kept across scenes.
+	/// SavePlayerData), the monsters, the inventory and the Lua stats and quests. A cloud game also
+	/// keeps a copy of each part in the cloud, one SaveGame object a user. Made by the start and
+	/// kept across scenes.
 	/// </summary>
 	public class SaveGameUtils : MonoBehaviour
 	{
 		public const string MONSTERS = "Monsters";
 		public const string INVENTORY = "Inventory";
 		public const string STATS_AND_QUESTS = "Lua";
+		public const string CLOUD_SAVE = "SaveGame";
+		public const string CLOUD_PLAYER = "Player";
 
 		public static SaveGameUtils REF;
 		// The cloud account's password; empty for an offline game.
@@ -77,6 +81,44 @@ namespace utils
 		public void saveSlotPart(string aPart, string aValue)
 		{
 			PlayerPrefs.SetString(slotKey(USING_SAVE_GAME_INDEX) + aPart, aValue);
+			if (_cloud)
+			{
+				ParseObject save = cloudSave(_cloudUser);
+				if (save == null)
+				{
+					save = new ParseObject(CLOUD_SAVE);
+					save["user"] = _cloudUser;
+				}
+				save[CLOUD_PLAYER + aPart] = aValue;
+				save.SaveAsync();
+			}
+		}
+
+		private static ParseObject cloudSave(string aUser)
+		{
+			foreach (ParseObject save in ParseObject.GetQuery(CLOUD_SAVE).WhereEqualTo("user", aUser).FindAsync().Result)
+			{
+				return save;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// After a cloud log-in: copies the account's cloud save into the slot in use and loads it.
+		/// </summary>
+		public void initGameFromCloudLogin()
+		{
+			ParseObject save = cloudSave(ParseUser.CurrentUser.Username);
+			if (save == null)
+			{
+				Debug.LogError("No saved game in the cloud for " + ParseUser.CurrentUser.Username);
+				return;
+			}
+			foreach (string part in new string[] { "", MONSTERS, INVENTORY, STATS_AND_QUESTS })
+			{
+				PlayerPrefs.SetString(slotKey(USING_SAVE_GAME_INDEX) + part, save.ContainsKey(CLOUD_PLAYER + part) ? save.Get<string>(CLOUD_PLAYER + part) : string.Empty);
+			}
+			StartCoroutine(LoadGameASync(USING_SAVE_GAME_INDEX));
 		}
 
 		// Empty credentials make an offline game.

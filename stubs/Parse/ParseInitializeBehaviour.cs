@@ -1,0 +1,16 @@
+// Part of the cloud service stand-in (Parse), written from the game's callers: the initialising component on "ParseInit".
+using UnityEngine;
+
+namespace Parse
+{
+    // No network: Awake (which the game also calls again to re-initialise) only notes that the client is set up.
+    public class ParseInitializeBehaviour : MonoBehaviour
+    {
+        public string applicationID;
+        public string dotnetKey;
+
+        internal static bool Initialized { get; private set; }
+
+        public void Awake() { Initialized = true; }
+    }
+}
