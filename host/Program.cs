@@ -20,6 +20,7 @@ public static class Program
 		{ "ClosingCredits", new[] { "CreditsManager", "#UIRoot", "#MainCamera" } },
 		{ "LoadAGameSplashScreen", new[] { "LoadingGameScreen", "#MainCamera" } },
 		{ "MapChangeSplashScreen", new[] { "SplashScreenManager", "#MainCamera" } },
+		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot" } },
 	};
 
 	static readonly Assembly GameAssembly = typeof(InitGame).Assembly;
@@ -84,9 +85,16 @@ public static class Program
 			case "click":
 				int dot = parts[1].LastIndexOf('.');
 				string methodName = parts[1].Substring(dot + 1);
-				Component clicked = Find(parts[1].Substring(0, dot), methodName);
-				MethodInfo method = clicked.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
-				Engine.Run(() => method.Invoke(clicked, method.GetParameters().Length == 0 ? null : new object[] { clicked.gameObject }));
+				string target = parts[1].Substring(0, dot);
+				Component clicked = Find(target, methodName);
+				// An object named in the command gets the call on each of its components that has the
+				// method, as Unity's click message reaches them all.
+				foreach (Component c in clicked.gameObject.name == target ? clicked.GetComponents<Component>() : new[] { clicked })
+				{
+					MethodInfo method = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+					if (method != null)
+						Engine.Run(() => method.Invoke(c, method.GetParameters().Length == 0 ? null : new object[] { c.gameObject }));
+				}
 				break;
 			case "type":
 				string[] field = parts[1].Split('.');
@@ -235,6 +243,22 @@ public static class Program
 					credits.creditsItems[i].AddComponent<UILabel>().text = "Credits page " + (i + 1);
 					credits.creditsItems[i].SetActive(false);
 				}
+				break;
+			case "WorldViewer":
+				// The HUD: a quest log window and eight story-unlocked buttons; a tile map of
+				// 64 by 64; the manager on the dialogue system's object; the player's selector.
+				WorldExplorer world = GameObject.Find("MainCamera").GetComponent<WorldExplorer>();
+				world.tileMap.width = world.tileMap.height = 64;
+				world.questLog = Add<QuestInterface.QuestLogByLocation>(Child(world, "QuestLog"));
+				world.questLog.gameObject.SetActive(false);
+				world.interfaceButtons = new GameObject[8];
+				for (int i = 0; i < 8; i++)
+				{
+					world.interfaceButtons[i] = Child(world.menuButtons.transform, "HudButton" + i);
+					world.interfaceButtons[i].AddComponent<UILabel>().text = "HudButton" + i;
+				}
+				GameObject.Find("NPCManager").name = "Dialogue Manager";
+				GameObject.Find("Player").AddComponent<PixelCrushers.DialogueSystem.ProximitySelector>();
 				break;
 			case "MapChangeSplashScreen":
 				GameObject splash = GameObject.Find("SplashScreenManager");

@@ -30,6 +30,25 @@ public class ElementalLibrary
 		return null;
 	}
 
+	// The element's icon, an atlas sprite named after the element; kept on one object across scenes.
+	public UISprite getSprite(ElementalType aElement)
+	{
+		GameObject icons = GameObject.Find("ElementIcons");
+		if (icons == null)
+		{
+			icons = new GameObject("ElementIcons");
+			Object.DontDestroyOnLoad(icons);
+		}
+		Transform icon = icons.transform.Find(aElement.Name);
+		if (icon == null)
+		{
+			icon = new GameObject(aElement.Name).transform;
+			icon.SetParent(icons.transform);
+			icon.gameObject.AddComponent<UISprite>().spriteName = aElement.Name;
+		}
+		return icon.GetComponent<UISprite>();
+	}
+
 	public BetterList<ElementalType> getElementsFromFlags(int aFlags)
 	{
 		BetterList<ElementalType> rList = new BetterList<ElementalType>();

@@ -26,6 +26,22 @@ public class ItemLibrary
 		return null;
 	}
 
+	/// <summary>
+	/// What the store sells: each library's soft-currency items, then its paid ones.
+	/// </summary>
+	public BetterList<ITMItem> itemsForSale()
+	{
+		BetterList<ITMItem> items = new BetterList<ITMItem>();
+		foreach (ITMItemLibrary library in _libraries)
+		{
+			foreach (ITMItem item in library.nonPremiumItems())
+				items.Add(item);
+			foreach (ITMItem item in library.paidItems())
+				items.Add(item);
+		}
+		return items;
+	}
+
 	public ITMItem getItemFromName(string aName)
 	{
 		foreach (ITMItemLibrary library in _libraries)

@@ -295,9 +295,9 @@ public class NPCMover : MonoBehaviour {
 			_animator = frontAnimator;
 		}
 		
-		// A waypoint with x or y exactly 0 counts as unset. Walking stops there on every tick,
-		// because the index never advances past it.
-		if(forcedWalkPath != null && forcedWalkPath.Length > currentPathState && forcedWalkPath[currentPathState].x != 0 && forcedWalkPath[currentPathState].y != 0) { // determine if we were set from inspector
+		// A waypoint at exactly 0,0 counts as unset. Walking stops there on every tick, because the
+		// index never advances past it.
+		if(forcedWalkPath != null && forcedWalkPath.Length > currentPathState && (forcedWalkPath[currentPathState].x != 0 || forcedWalkPath[currentPathState].y != 0)) { // determine if we were set from inspector
 			if(debugOnlyGameObject.Length == 0 || debugOnlyGameObject == this.gameObject.name) {
 				Debug.Log("<color=#ffa500ff>We have a walk path, it is bigger than my currentPathState and it was not 0,0</color>");
 			}

@@ -46,6 +46,14 @@ public class EventDelegate
 		return true;
 	}
 
+	/// <summary>Adds the delegate unless the list already calls the same method on the same target.</summary>
+	public static void Add(List<EventDelegate> list, EventDelegate del)
+	{
+		foreach (EventDelegate d in list)
+			if (d != null && d.mTarget == del.mTarget && d.mMethodName == del.mMethodName) return;
+		list.Add(del);
+	}
+
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;

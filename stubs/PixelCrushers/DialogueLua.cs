@@ -48,6 +48,7 @@ namespace PixelCrushers.DialogueSystem
         public static Lua.Result GetActorField(string actor, string field) => Get("Actor", actor, field);
         public static void SetActorField(string actor, string field, object value) => Set("Actor", actor, field, value);
         public static Lua.Result GetQuestField(string quest, string field) => Get("Item", quest, field);
+        internal static void SetQuestField(string quest, string field, object value) => Set("Item", quest, field, value);
     }
 
     // The whole Lua state as one text, for the game's saves.

@@ -15,7 +15,8 @@ namespace PixelCrushers.DialogueSystem
     }
 
     // OnUse starts and ends the conversation at once, sending OnConversationStart then OnConversationEnd to this
-    // object (with the other participant's transform, or this one's); a missing receiver is no error.
+    // object and, as the dialogue system's manager object receives them too, to the object named "Dialogue Manager"
+    // when one is active (with the other participant's transform, or this one's); a missing receiver is no error.
     public class ConversationTrigger : MonoBehaviour
     {
         public string conversation;
@@ -26,8 +27,11 @@ namespace PixelCrushers.DialogueSystem
         {
             Transform other = actor != null ? actor : transform;
             Debug.Log("Conversation '" + conversation + "' started and ended (no content)");
-            gameObject.SendMessage("OnConversationStart", other, SendMessageOptions.DontRequireReceiver);
-            gameObject.SendMessage("OnConversationEnd", other, SendMessageOptions.DontRequireReceiver);
+            GameObject manager = GameObject.Find("Dialogue Manager");
+            GameObject[] receivers = manager != null && manager != gameObject ? new[] { gameObject, manager } : new[] { gameObject };
+            foreach (string message in new[] { "OnConversationStart", "OnConversationEnd" })
+                foreach (GameObject receiver in receivers)
+                    receiver.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

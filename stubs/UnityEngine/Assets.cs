@@ -65,9 +65,23 @@ namespace UnityEngine
                 }
                 else
                 {
+                    // A line is a component type name, or "Child/Path: Type" for a component on a child.
                     var g = new GameObject(name, false);
                     foreach (var line in File.ReadAllLines(file))
-                        if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#")) Inspector.Fill(g.AddComponent(line.Trim()));
+                    {
+                        if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+                        int colon = line.IndexOf(':');
+                        var at = g;
+                        if (colon >= 0)
+                            foreach (var part in line.Substring(0, colon).Trim().Split('/'))
+                            {
+                                var child = at.transform.Find(part);
+                                if (child == null) { child = new GameObject(part, false).transform; child.SetParent(at.transform); }
+                                at = child.gameObject;
+                            }
+                        at.AddComponent(line.Substring(colon + 1).Trim());
+                    }
+                    foreach (var c in g.GetComponentsInChildren<Component>(true)) Inspector.Fill(c);
                     o = g;
                 }
                 cache[file] = o;

@@ -1,6 +1,7 @@
 // Part of the engine stand-in (UnityEngine): what a scene or prefab made in the editor would hold in
 // a component's inspector fields, at the least: a blank child for each empty widget or GameObject field.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -8,7 +9,8 @@ namespace UnityEngine
     public static class Inspector
     {
         // Each null public field of a GameObject or engine/widget type gets a new child named after the
-        // field; a null array field gets an empty array.
+        // field; one of the game's component types gets the first such component below the object, and
+        // an array of components all of them (an empty array when there are none).
         public static void Fill(Component component)
         {
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -18,7 +20,16 @@ namespace UnityEngine
                 Type type = field.FieldType;
                 if (type.IsArray)
                 {
-                    field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+                    var found = Below(component, type.GetElementType());
+                    var array = Array.CreateInstance(type.GetElementType(), found.Count);
+                    for (int i = 0; i < found.Count; i++) array.SetValue(found[i], i);
+                    field.SetValue(component, array);
+                    continue;
+                }
+                if (typeof(Component).IsAssignableFrom(type) && type.Assembly != typeof(Inspector).Assembly)
+                {
+                    var below = Below(component, type);
+                    if (below.Count > 0) field.SetValue(component, below[0]);
                     continue;
                 }
                 bool widget = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.Assembly == typeof(Inspector).Assembly;
@@ -28,6 +39,14 @@ namespace UnityEngine
                 child.transform.SetParent(component.transform);
                 field.SetValue(component, type == typeof(GameObject) ? (object)child : child.AddComponent(type));
             }
+        }
+    
+        static List<Component> Below(Component component, Type type)
+        {
+            var found = new List<Component>();
+            foreach (var c in component.GetComponentsInChildren<Component>(true))
+                if (type.IsInstanceOfType(c) && c != component) found.Add(c);
+            return found;
         }
     }
 }

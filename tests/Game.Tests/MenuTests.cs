@@ -9,32 +9,16 @@ using Parse;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
+using static HostSession;
 
 // The first screens, run as the host runs them: its scenes and its commands.
 public class MenuTests
 {
 	public MenuTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		Environment.SetEnvironmentVariable("PARSE_DATA_DIR", Path.Combine(dir, "parse"));
-		PersistentDataManager.ApplySaveData(null);
 		Battles.BattleInit.REF = null;
 		CreditsManager.FROM_MAIN_MENU = false;
-		Engine.Reset();
-		Program.Start("InitGameScene");
-	}
-
-	static void Do(params string[] aCommands)
-	{
-		foreach (string command in aCommands)
-			Program.Command(command);
-	}
-
-	static string Text(string aPath)
-	{
-		string text;
-		return Program.Labels().TryGetValue(aPath, out text) ? text : null;
+		HostSession.Start();
 	}
 
 	static HttpListener internet;
@@ -100,7 +84,7 @@ public class MenuTests
 		Assert.Equal("Misty: Start of Game", Text("UIRoot/playGameScreen/Slot2/Label"));
 
 		Do("click Delete2.onSaveGameButtonClick");
-		Assert.Equal("Are You Sure?", Text("AlertGUI/AlertQuestionWindow/title"));
+		Assert.Equal("Are You Sure?", Text("AlertQuestionWindow/title"));
 		Do("click AlertQuestionWindow.answerLeft");
 		Assert.True(utils.SaveGameUtils.REF.SavedGameExists(2));
 		Do("click Delete2.onSaveGameButtonClick", "click AlertQuestionWindow.answer");
@@ -165,7 +149,7 @@ public class MenuTests
 			"click LoadFromCloudAccount.onSetupForResetPassword");
 		Assert.Equal("Failed! Check your e-mail and try again", Text("UIRoot/getUsernameScreen/loadFromCloud/errorLabel"));
 		Do("type LoadFromCloudAccount.accountName ash@example.com", "click LoadFromCloudAccount.onSetupForResetPassword");
-		Assert.Equal("Password Reset", Text("AlertGUI/AlertWindow/title"));
+		Assert.Equal("Password Reset", Text("AlertWindow/title"));
 
 		Do("click AlertWindowMain.close", "type LoadFromCloudAccount.accountName Ash", "type LoadFromCloudAccount.accountPass secret",
 			"click LoadFromCloudAccount.onLoadFromCloud", "wait 0.2");
@@ -182,10 +166,10 @@ public class MenuTests
 			"type CreateUserAccount.usernameLabel Ash", "click CreateUserAccount.onCreateUserAccount",
 			"click AlertGUI.launchLinkToCloud", "type LinkToCloudAccount.username Ash", "type LinkToCloudAccount.password ab",
 			"click LinkToCloudAccount.onTryMakeAccount");
-		Assert.Equal("Password must be longer than 3 characters.", Text("AlertGUI/LinkToCloudAccount/explanationLabel"));
+		Assert.Equal("Password must be longer than 3 characters.", Text("LinkToCloudAccount/explanationLabel"));
 
 		Do("type LinkToCloudAccount.password abc", "type LinkToCloudAccount.email ash@example.com", "click LinkToCloudAccount.onTryMakeAccount", "wait 0.1");
-		Assert.Null(Text("AlertGUI/LinkToCloudAccount/explanationLabel"));
+		Assert.Null(Text("LinkToCloudAccount/explanationLabel"));
 		Assert.True(utils.SaveGameUtils.REF.isCloudGame());
 		IEnumerable<ParseObject> saves = ParseObject.GetQuery("SaveGame").WhereEqualTo("user", "Ash").FindAsync().Result;
 		Assert.Contains(saves, save => save.Get<string>("Player").StartsWith("[\"Ash\""));
@@ -200,7 +184,7 @@ public class MenuTests
 		Assert.False(settings.mainMenuBtn.activeSelf);
 		settings.musicToggle.value = false;
 		Do("click SettingsScreen.onToggleMusic", "click SettingsScreen.onRestorePurchases");
-		Assert.Equal("Restoring Transactions", Text("AlertGUI/AlertWindow/title"));
+		Assert.Equal("Restoring Transactions", Text("AlertWindow/title"));
 		Assert.False(MTX.MTXManager.REF.ownsOffline());
 		Do("click AlertWindowMain.close", "click SettingsScreen.onExitSettings", "click MenuMain.openSettings");
 		Assert.False(GameObject.Find("SettingsScreen").GetComponent<Settings.SettingsScreen>().musicToggle.value);
@@ -239,11 +223,11 @@ public class MenuTests
 	{
 		new PlayerMain().futureDoorway = new Doorway("Kalomi");
 		Do("scene MapChangeSplashScreen");
-		Assert.Equal("No Internet Connection", Text("AlertGUI/AlertQuestionWindow/title"));
+		Assert.Equal("No Internet Connection", Text("AlertQuestionWindow/title"));
 		Do("click AlertQuestionWindow.answer", "click UnlockFullGame.onBuy");
-		Assert.Null(Text("AlertGUI/AlertQuestionWindow/title"));
+		Assert.Null(Text("AlertQuestionWindow/title"));
 		Do("click UnlockFullGame.onClose");
-		Assert.Equal("Upgrade", Text("AlertGUI/AlertQuestionWindow/answerButton"));
+		Assert.Equal("Upgrade", Text("AlertQuestionWindow/answerButton"));
 		Do("click AlertQuestionWindow.answerLeft", "wait 1");
 		Assert.Equal("MapChangeSplashScreen", Application.loadedLevelName);
 

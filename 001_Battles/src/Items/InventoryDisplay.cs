@@ -333,21 +333,20 @@ namespace Items
 			int itemCounter = 0;
 
 			// Covers entries _currentPage*16 through _currentPage*16+15; for example page 1 covers
-			// 16 to 31. Entries past the end of aItems are hidden.
+			// 16 to 31, in slots 0 to 15. Slots past the end of aItems are hidden.
 			for (int q = _currentPage*MAX_ITEMS_PER_PAGE; q < (_currentPage*MAX_ITEMS_PER_PAGE)+MAX_ITEMS_PER_PAGE; q ++)
 			{
+				InventoryItemDisplay disp = items[itemCounter];
+				itemCounter++;
 				if (q >= aItems.size)
 				{
-					items[q].gameObject.SetActive (false);
+					disp.gameObject.SetActive (false);
 				}
 				else
 				{
-					InventoryItemDisplay disp = items[itemCounter];
-					itemCounter++;
-					
 					disp.initItem (aItems[q]);
 					
-					items[q].gameObject.SetActive (true);
+					disp.gameObject.SetActive (true);
 				}
 			}
 		}

@@ -52,8 +52,8 @@ namespace Items
 			
 			UIButton btn = this.GetComponent<UIButton>();
 			// NGUI calls onItemClicked by name through this string, so renaming the method breaks
-			// the click without any compile error.
-			btn.onClick.Add (new EventDelegate(this, "onItemClicked"));
+			// the click without any compile error. Added once, however often the slot is filled.
+			EventDelegate.Add (btn.onClick, new EventDelegate(this, "onItemClicked"));
 			
 			item = aItem;
 			

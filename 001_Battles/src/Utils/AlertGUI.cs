@@ -4,7 +4,7 @@ namespace Utils
 {
 	/// <summary>
 	/// Opens the game's windows, each from its prefab under Resources/GUI. Made once by the start
-	/// and kept across scenes; the windows hang under it.
+	/// and kept across scenes; a window belongs to the scene it opens in.
 	/// </summary>
 	public class AlertGUI : MonoBehaviour
 	{
@@ -27,7 +27,6 @@ namespace Utils
 			}
 			GameObject window = (GameObject)Instantiate(prefab);
 			window.name = aPrefab;
-			window.transform.SetParent(transform);
 			return window;
 		}
 
@@ -64,6 +63,53 @@ namespace Utils
 		public void launchLinkToCloud()
 		{
 			openWindow("LinkToCloudAccount");
+		}
+
+		// Heals every monster of the player: HP, energy, status and rest.
+		public void DoFullRanchHeal(string aMessage)
+		{
+			BetterList<MonsterDataMain> monsters = PlayerMain.REF.monsters;
+			for (int i = 0; i < monsters.size; i++)
+			{
+				monsters[i].hp = monsters[i].MaxHP;
+				monsters[i].energy = monsters[i].MaxEnergy;
+				monsters[i].lingeringEffects.removePostBattleStatusEffects();
+				monsters[i].restingStatus = ERestingStatus.Awake;
+			}
+			PlayerMain.REF.saveMonsters();
+			DoGeneralAlert("Ranch Healed", aMessage.Length > 0 ? aMessage : "All your monsters are rested and healed.");
+		}
+
+		public Items.InventoryDisplay LaunchInventory(Items.EInventoryType aType)
+		{
+			Items.InventoryDisplay inventory = openWindow("InventoryDisplay").GetComponent<Items.InventoryDisplay>();
+			Items.InventoryDisplay.setInventoryTarget(aType);
+			inventory.Toggle(true);
+			if (aType == Items.EInventoryType.Battleview)
+				inventory.createBattleItemsTable();
+			else if (aType == Items.EInventoryType.BaitView)
+				inventory.createBaitsTable();
+			return inventory;
+		}
+
+		public terrapedia.TerrapediaMain OpenTerrapedia()
+		{
+			return openWindow("Terrapedia").GetComponent<terrapedia.TerrapediaMain>();
+		}
+
+		public worldstore.WorldStoreMain LaunchStore()
+		{
+			return openWindow("WorldStore").GetComponent<worldstore.WorldStoreMain>();
+		}
+
+		public MTX.BuyMoreTerraDollars BuyMoreTerraDollars(string aTitle, string aMessage)
+		{
+			return openWindow("BuyMoreTerraDollars").GetComponent<MTX.BuyMoreTerraDollars>();
+		}
+
+		public MTX.BuyMoreTerraCoins BuyMoreTerraCoins()
+		{
+			return openWindow("BuyMoreTerraCoins").GetComponent<MTX.BuyMoreTerraCoins>();
 		}
 
 		// The lobby comes with the online battles.

@@ -1,0 +1,8 @@
+// How an NPC trigger compares a value with the one it waits for.
+public enum EOperandType
+{
+	EqualTo,
+	Not,
+	LessThan,
+	MoreThan
+}
