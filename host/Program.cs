@@ -20,7 +20,8 @@ public static class Program
 		{ "ClosingCredits", new[] { "CreditsManager", "#UIRoot", "#MainCamera" } },
 		{ "LoadAGameSplashScreen", new[] { "LoadingGameScreen", "#MainCamera" } },
 		{ "MapChangeSplashScreen", new[] { "SplashScreenManager", "#MainCamera" } },
-		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot" } },
+		{ "BattleSceneA", new[] { "#MainCamera:Battles.BattleControllerMain", "#UIRoot", "#NGUICamera" } },
+		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot", "SpawnArea" } },
 	};
 
 	static readonly Assembly GameAssembly = typeof(InitGame).Assembly;
@@ -89,11 +90,16 @@ public static class Program
 				Component clicked = Find(target, methodName);
 				// An object named in the command gets the call on each of its components that has the
 				// method, as Unity's click message reaches them all.
+				// A word after the method is passed as its one string argument, as a button's event can.
+				object[] args = parts.Length > 2 ? new object[] { parts[2] } : null;
 				foreach (Component c in clicked.gameObject.name == target ? clicked.GetComponents<Component>() : new[] { clicked })
 				{
-					MethodInfo method = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+					MethodInfo method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+						.Where(m => m.Name == methodName)
+						.OrderBy(m => args != null ? (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string) ? 0 : 9) : m.GetParameters().Length)
+						.FirstOrDefault();
 					if (method != null)
-						Engine.Run(() => method.Invoke(c, method.GetParameters().Length == 0 ? null : new object[] { c.gameObject }));
+						Engine.Run(() => method.Invoke(c, args ?? (method.GetParameters().Length == 0 ? null : new object[] { c.gameObject })));
 				}
 				break;
 			case "type":
@@ -258,23 +264,68 @@ public static class Program
 					world.interfaceButtons[i].AddComponent<UILabel>().text = "HudButton" + i;
 				}
 				GameObject.Find("NPCManager").name = "Dialogue Manager";
+				SpawnArea grass = GameObject.Find("SpawnArea").GetComponent<SpawnArea>();
+				grass.monsterNames = new[] { "Scruffle", "Zephyrix" };
+				grass.levels = new[] { 3, 4 };
 				GameObject.Find("Player").AddComponent<PixelCrushers.DialogueSystem.ProximitySelector>();
+				break;
+			case "BattleSceneA":
+				// The commentary box, the moves bar with four moves, the target picker (Front,
+				// Bottom, Top slots), a black screen, and the end-of-battle screen.
+				Battles.BattleControllerMain battle = GameObject.Find("MainCamera").GetComponent<Battles.BattleControllerMain>();
+				battle.gameObject.AddComponent<PixelCrushers.DialogueSystem.ConversationTrigger>();
+				ConversationEvents events = battle.gameObject.AddComponent<ConversationEvents>();
+				events.onStart = battle.conversationOpen;
+				events.onEnd = battle.testHighlightButtons;
+				Add<Battles.CommentaryManager>(battle.commentaryEngine);
+				battle.blackScreen.AddComponent<SpriteRenderer>();
+				for (int i = 1; i <= 4; i++)
+				{
+					GameObject move = Child(battle.movesBar.transform, "Move" + i);
+					move.AddComponent<BoxCollider2D>();
+					Add<Battles.MoveButtonScript>(move);
+				}
+				Add<Battles.MovesBarController>(battle.movesBar);
+				GameObject picker = Child(battle, "Targets");
+				foreach (string slot in new[] { "Front", "Bottom", "Top" })
+				{
+					GameObject button = Child(picker.transform, slot);
+					button.AddComponent<UIButton>();
+					Child(button.transform, "Picture").AddComponent<UITexture>();
+				}
+				battle.targetPicker = Add<Battles.EasyTarget>(picker);
+				GameObject over = Child(battle, "PostBattleScreenPrefab");
+				over.AddComponent<Audio.TMAudio>();
+				battle.battleOverScreen = Add<BattleOverScreen>(over);
+				Child(battle.battleOverScreen.victoryAnim.transform, "Banner").AddComponent<UILabel>();
+				battle.battleOverScreen.rewardItemPrefab.AddComponent<UITexture>();
+				battle.battleOverScreen.rewardItemPrefab.SetActive(false);
 				break;
 			case "MapChangeSplashScreen":
 				GameObject splash = GameObject.Find("SplashScreenManager");
 				splash.AddComponent<PixelCrushers.DialogueSystem.ConversationTrigger>();
-				splash.AddComponent<ConversationEnd>();
+				splash.AddComponent<ConversationEvents>().onEnd = splash.GetComponent<SplashScreenManager>().conversationClose;
 				break;
 		}
 	}
 }
 
-// Stands for the splash scene's dialogue events: the end of its conversation (the ranch call)
-// reaches conversationClose.
-public class ConversationEnd : MonoBehaviour
+// Stands for a scene's dialogue events, wired in the editor: a conversation's start and end reach
+// the scene's handlers (the splash screen's ranch call, the battle's moves bar).
+public class ConversationEvents : MonoBehaviour
 {
+	public Action onStart;
+	public Action onEnd;
+
+	void OnConversationStart(Transform actor)
+	{
+		if (onStart != null)
+			onStart();
+	}
+
 	void OnConversationEnd(Transform actor)
 	{
-		GetComponent<SplashScreenManager>().conversationClose();
+		if (onEnd != null)
+			onEnd();
 	}
 }

@@ -19,7 +19,8 @@ public class MonsterLibraryRecord
 	public ElementalType SecondaryElement;
 	public MoveTree moveTreeA, moveTreeB, moveTreeC, moveTreeD;
 	public XPDevModel xpDevModel;
-	public int companionA, companionALevelDiff, companionB;
+	public int companionA, companionALevelDiff, companionB, companionBLevelDiff;
+	public int catchRate, baseExperienceYield;
 	public int passiveEffectClasses;
 	// The table has no agility growth column, so agilityPerLevel stays 0.
 	public float meleeAttackPerLevel, meleeDefensePerLevel, rangeAttackPerLevel, rangeDefensePerLevel, speedPerLevel, accuracyPerLevel, agilityPerLevel;
@@ -40,6 +41,9 @@ public class MonsterLibraryRecord
 		moveTreeD = MovesLib.REF.getMoveTree(aRow._movetree4);
 		xpDevModel = XPDevModel.getModel(aRow._xpdevmodel);
 		companionALevelDiff = aRow._companionaleveldiff;
+		companionBLevelDiff = aRow._companionbleveldiff;
+		catchRate = aRow._catchrate;
+		baseExperienceYield = aRow._baseexperienceyield;
 		passiveEffectClasses = aRow._passiveeffectclasses;
 		meleeAttackPerLevel = aRow._meleeattackperlevel;
 		meleeDefensePerLevel = aRow._meleedefenseperlevel;

@@ -24,6 +24,12 @@ public class MoveLibItem
 	public float rangeDefenseMultiplier;
 	public float meleeAttackMultiplier;
 	public MoveAnimationLibItem attackAnimation;
+	public int power;
+	public float accuracy;
+	public ERangedStatus rangedStatus;
+	public float criticalHitChance;
+	// Percent chances that a hit leaves each status on its target.
+	public float paralyzePercent, sleepPercent, poisonPercent, freezePercent, flinchPercent, confusionPercent, burnPercent;
 	private float _effort;
 
 	public MoveLibItem(MoveDataRow aRow)
@@ -49,6 +55,17 @@ public class MoveLibItem
 		meleeAttackMultiplier = aRow._meleeattackmultiplier;
 		attackAnimation = MovesAnimationLib.REF.getAnimation(aRow._attackanimation);
 		_effort = aRow._effort;
+		power = aRow._power;
+		accuracy = aRow._accuracy;
+		Enum.TryParse<ERangedStatus>(aRow._meleerangedstatus, out rangedStatus);
+		criticalHitChance = aRow._criticalhitchance;
+		paralyzePercent = aRow._paralyzepercent;
+		sleepPercent = aRow._sleeppercent;
+		poisonPercent = aRow._poisonpercent;
+		freezePercent = aRow._freezepercent;
+		flinchPercent = aRow._flinchpercent;
+		confusionPercent = aRow._confusionpercent;
+		burnPercent = aRow._burnpercent;
 	}
 
 	public float energy

@@ -10,6 +10,24 @@ public class NPCManager : MonoBehaviour
 	public delegate void OnConversationEnded(bool aFirstTurn);
 	public event OnConversationEnded onConversationEnded;
 
+	// The NPC battles not yet fought read as such (500) once the map has NPCs.
+	void Awake()
+	{
+		NPCBattlesLibrary.initNPCBattleVariables(null);
+	}
+
+	/// <summary>
+	/// An NPC's conversation challenges the player: the battle of that name is set up and the
+	/// map-change screen takes the player to it.
+	/// </summary>
+	public void startNPCBattle(string aBattleName)
+	{
+		if (NPCBattlesLibrary.getNPCBattleData(aBattleName) == null)
+			return;
+		SplashScreenManager.ADTIME = ManageAdsPackage.EAdTime.BattleStart;
+		Application.LoadLevel("MapChangeSplashScreen");
+	}
+
 	void OnConversationEnd(Transform aActor)
 	{
 		if (onConversationEnded != null)

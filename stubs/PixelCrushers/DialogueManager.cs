@@ -1,9 +1,14 @@
-// Part of the dialogue system replacement (PixelCrushers), written from the game's callers: the database reset and
-// ConversationTrigger, whose conversations have no content and end as soon as they start.
+// Part of the dialogue system replacement (PixelCrushers), written from the game's callers: the database (a type
+// only), its reset, and ConversationTrigger, whose conversations have no content and end as soon as they start.
 using UnityEngine;
 
 namespace PixelCrushers.DialogueSystem
 {
+    // The game only passes it around; there is no content here.
+    public class DialogueDatabase
+    {
+    }
+
     public enum DatabaseResetOptions { RevertToDefault, KeepAllLoaded }
 
     public static class DialogueManager

@@ -1,7 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using Xunit;
 
 // The game started as the host starts it, on fresh saved data, and driven by the host's commands.
 public static class HostSession
@@ -27,5 +32,26 @@ public static class HostSession
 	{
 		string text;
 		return Program.Labels().TryGetValue(aPath, out text) ? text : null;
+	}
+
+	static HttpListener internet;
+
+	// Points the connection check at a server on this machine that answers.
+	public static void Online()
+	{
+		if (internet == null)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			internet = new HttpListener();
+			internet.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			internet.Start();
+			Task.Run(() => { while (true) internet.GetContext().Response.Close(); });
+		}
+		InternetReachability.instance.testAddress = internet.Prefixes.First();
+		Do("click InternetReachability.testInternet");
+		Assert.True(InternetReachability.instance.hasConnection);
 	}
 }

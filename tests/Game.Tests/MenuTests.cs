@@ -21,27 +21,6 @@ public class MenuTests
 		HostSession.Start();
 	}
 
-	static HttpListener internet;
-
-	// Points the connection check at a server on this machine that answers.
-	static void Online()
-	{
-		if (internet == null)
-		{
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			internet = new HttpListener();
-			internet.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			internet.Start();
-			Task.Run(() => { while (true) internet.GetContext().Response.Close(); });
-		}
-		InternetReachability.instance.testAddress = internet.Prefixes.First();
-		Do("click InternetReachability.testInternet");
-		Assert.True(InternetReachability.instance.hasConnection);
-	}
-
 	// A saved game in the slot, as the game writes it.
 	static void Save(int aSlot, string aName, int aMonsters)
 	{
@@ -241,7 +220,7 @@ public class MenuTests
 	{
 		new PlayerMain().futureDoorway = new Doorway("Kalomi");
 		Online();
-		Battles.BattleInit.REF = new Battles.BattleInit();
+		new Battles.BattleInit(new SpawnAreaMonster(MonsterLibrary.REF.getMonster("Scruffle"), 3), "Grassland");
 		Do("scene MapChangeSplashScreen", "wait 0.1");
 		Assert.Equal("BattleSceneA", Application.loadedLevelName);
 

@@ -127,7 +127,7 @@ namespace Battles
 				
 				if(aSpawnAreaMonster.monster.companionB > 0 && BattleRandomizer.random > 0.5f)
 				{
-					int aCompanionMonsterLevel = aMonsterLevel +aSpawnAreaMonster.monster.companionALevelDiff;
+					int aCompanionMonsterLevel = aMonsterLevel +aSpawnAreaMonster.monster.companionBLevelDiff;
 					
 					if(aCompanionMonsterLevel < 1)
 						aCompanionMonsterLevel = 1;

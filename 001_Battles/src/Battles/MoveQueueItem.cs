@@ -258,9 +258,9 @@ namespace Battles
 				this.status = EMoveQueueItemStatus.HPBoosts;
 				break;
 			case EMoveQueueItemStatus.MoveBackToPosition:
-				// While more than one hit remains, the phases restart for another hit instead of
-				// moving on to the end-of-move effects.
-				if (this.timesToHit > 1)
+				// While hits remain, the phases restart for another hit instead of moving on to the
+				// end-of-move effects.
+				if (this.timesToHit > 0)
 				{
 					this.status = EMoveQueueItemStatus.Start;
 				}

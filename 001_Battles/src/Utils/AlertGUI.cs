@@ -112,6 +112,13 @@ namespace Utils
 			return openWindow("BuyMoreTerraCoins").GetComponent<MTX.BuyMoreTerraCoins>();
 		}
 
+		public ManageMonsterRightInit ShowManageMonsterScreen(Battles.BattleMonster aMonster)
+		{
+			ManageMonsterRightInit screen = openWindow("ManageMonsterRightInit").GetComponent<ManageMonsterRightInit>();
+			screen.init(aMonster.monster);
+			return screen;
+		}
+
 		// The lobby comes with the online battles.
 		public void launchMultiplayerLobby()
 		{

@@ -29,6 +29,8 @@ namespace utils
 		public static string Password = string.Empty;
 
 		public int USING_SAVE_GAME_INDEX;
+		// The player's online battle score.
+		public double mpScore;
 		public string loadingDetails = string.Empty;
 
 		private bool _cloud;
@@ -239,6 +241,11 @@ namespace utils
 			loadingDetails = "Loading " + player.futureDoorway.targetMap.name;
 			yield return null;
 			Application.LoadLevel("MapChangeSplashScreen");
+		}
+
+		public void AddToScore(double aPoints)
+		{
+			mpScore += aPoints;
 		}
 
 		public bool musicOn

@@ -12,6 +12,11 @@ namespace Battles.EffectClasses
 			return _effects.Contains(aEffect);
 		}
 
+		public int count
+		{
+			get { return _effects.size; }
+		}
+
 		public void addEffect(EStatusEffects aEffect)
 		{
 			if (!_effects.Contains(aEffect))

@@ -1,0 +1,7 @@
+namespace Battles
+{
+	public enum ECommentaryMessageType
+	{
+		StandardMessage
+	}
+}

@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class NPCBattleMonsters : GoogleFuTable<NPCBattleMonsters, NPCBattleMonstersRow> { }
+}

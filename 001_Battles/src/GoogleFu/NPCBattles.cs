@@ -1,0 +1,4 @@
+namespace GoogleFu
+{
+	public class NPCBattles : GoogleFuTable<NPCBattles, NPCBattlesRow> { }
+}
