@@ -11,8 +11,8 @@ public static class Program
 {
 	const float FrameTime = 1f / 30f;
 
-	// scene name -> root objects: "Type" (an object named after its component), "#Tag" (a tagged
-	// object) or "#Tag:Type"; Dress adds what the scene holds beyond its roots.
+	// scene name -> root objects: "Type" (an object named after its component), "Name:Type", "#Tag"
+	// (a tagged object named after its tag) or "#Tag:Type"; Dress adds what the scene holds beyond.
 	static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "InitGameScene", new[] { "InitGame" } },
@@ -20,6 +20,10 @@ public static class Program
 		{ "ClosingCredits", new[] { "CreditsManager", "#UIRoot", "#MainCamera" } },
 		{ "LoadAGameSplashScreen", new[] { "LoadingGameScreen", "#MainCamera" } },
 		{ "MapChangeSplashScreen", new[] { "SplashScreenManager", "#MainCamera" } },
+		{ "RanchOverview", new[] { "RanchviewController", "#UIRoot:PixelCrushers.DialogueSystem.ConversationTrigger", "#MainCamera", "#DialogueManager",
+			"NGUIDialogue 1:PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI", "BoxGoLeft:UIButton", "BoxGoRight:UIButton" } },
+		{ "ManageMonster", new[] { "#UIRoot:ManageMonster.ManageMonsterScreen", "#MainCamera" } },
+		{ "MoveAssignMoveTree", new[] { "#UIRoot", "#MainCamera" } },
 		{ "BattleSceneA", new[] { "#MainCamera:Battles.BattleControllerMain", "#UIRoot", "#NGUICamera" } },
 		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot", "SpawnArea" } },
 	};
@@ -90,16 +94,20 @@ public static class Program
 				Component clicked = Find(target, methodName);
 				// An object named in the command gets the call on each of its components that has the
 				// method, as Unity's click message reaches them all.
-				// A word after the method is passed as its one string argument, as a button's event can.
-				object[] args = parts.Length > 2 ? new object[] { parts[2] } : null;
+				// A word after the method is its one argument, as a button's event can pass: a string, or
+				// the object of that name (what a drag-and-drop hands on).
+				string word = parts.Length > 2 ? parts[2] : null;
 				foreach (Component c in clicked.gameObject.name == target ? clicked.GetComponents<Component>() : new[] { clicked })
 				{
 					MethodInfo method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-						.Where(m => m.Name == methodName)
-						.OrderBy(m => args != null ? (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string) ? 0 : 9) : m.GetParameters().Length)
+						.Where(m => m.Name == methodName && m.GetParameters().Length == (word != null ? 1 : m.GetParameters().Length))
+						.OrderBy(m => word != null && m.GetParameters()[0].ParameterType == typeof(string) ? 0 : m.GetParameters().Length)
 						.FirstOrDefault();
-					if (method != null)
-						Engine.Run(() => method.Invoke(c, args ?? (method.GetParameters().Length == 0 ? null : new object[] { c.gameObject })));
+					if (method == null)
+						continue;
+					object[] args = method.GetParameters().Length == 0 ? null
+						: new object[] { method.GetParameters()[0].ParameterType == typeof(string) ? word : word != null ? Named(word) : c.gameObject };
+					Engine.Run(() => method.Invoke(c, args));
 				}
 				break;
 			case "type":
@@ -167,6 +175,14 @@ public static class Program
 		throw new ArgumentException("no active " + target + " with " + member);
 	}
 
+	static GameObject Named(string name)
+	{
+		foreach (GameObject go in Engine.AllObjects().Where(o => o.activeInHierarchy))
+			if (go.name == name)
+				return go;
+		throw new ArgumentException("no active object " + name);
+	}
+
 	static object Member(object owner, string name)
 	{
 		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
@@ -191,12 +207,13 @@ public static class Program
 		foreach (string root in roots)
 		{
 			string[] parts = root.Split(':');
-			string name = parts.Length > 1 ? parts[1] : parts[0];
-			GameObject go = new GameObject(root.StartsWith("#") ? parts[0].Substring(1) : name.Substring(name.LastIndexOf('.') + 1));
-			if (root.StartsWith("#"))
+			bool tagged = parts[0].StartsWith("#");
+			string type = parts.Length > 1 ? parts[1] : tagged ? null : parts[0];
+			GameObject go = new GameObject(tagged ? parts[0].Substring(1) : parts.Length > 1 ? parts[0] : type.Substring(type.LastIndexOf('.') + 1));
+			if (tagged)
 				go.tag = parts[0].Substring(1);
-			if (!name.StartsWith("#"))
-				Inspector.Fill(go.AddComponent(GameAssembly.GetType(name)));
+			if (type != null)
+				Inspector.Fill(go.AddComponent(type));
 		}
 		Dress(scene);
 	}
@@ -268,6 +285,48 @@ public static class Program
 				grass.monsterNames = new[] { "Scruffle", "Zephyrix" };
 				grass.levels = new[] { 3, 4 };
 				GameObject.Find("Player").AddComponent<PixelCrushers.DialogueSystem.ProximitySelector>();
+				break;
+			case "RanchOverview":
+				// A tile template (tiles are copied from it), the three battle slots as drop places.
+				RanchviewController ranch = GameObject.Find("RanchviewController").GetComponent<RanchviewController>();
+				GameObject tile = UnityEngine.Object.Instantiate(Resources.Load("GUI/MonsterTile")) as GameObject;
+				tile.name = "TileTemplate";
+				foreach (Type part in new[] { typeof(UIDragDropItem), typeof(UIDragDropContainer), typeof(UIWidget) })
+					tile.AddComponent(part);
+				tile.transform.SetParent(ranch.transform);
+				ranch.monsterItemTemplate = tile.GetComponent<Ranchview.RanchviewMonsterItem>();
+				GameObject dialogue = GameObject.Find("NGUIDialogue 1");
+				dialogue.GetComponent<PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI>().dialogue.npcSubtitle.panel = Child(dialogue.transform, "NPCSubtitle");
+				foreach (string side in new[] { "left", "middle", "right" })
+				{
+					GameObject grid = ((UIGrid)typeof(RanchviewController).GetField(side + "BattlePos").GetValue(ranch)).gameObject;
+					CustomUIGridController drop = grid.AddComponent<CustomUIGridController>();
+					drop.listener = ranch.gameObject;
+					drop.changedMessage = "on" + char.ToUpper(side[0]) + side.Substring(1) + "MonsterChanged";
+				}
+				break;
+			case "ManageMonster":
+				// The monster's moves (four buttons with labels), passive effect and stats panel.
+				GameObject screen = GameObject.Find("UIRoot");
+				for (int i = 1; i <= 4; i++)
+					Child(Child(screen.transform, "Move" + i).transform, "Label").AddComponent<UILabel>();
+				screen.AddComponent<ManageMonster.ManageMonsterLeftSide>();
+				Add<ManageMonster.ManageMonsterBase>(screen);
+				Add<ManageMonster.ManageMonsterPassiveEffect>(screen);
+				ManageMonster.ManageMonsterMoves moves = Add<ManageMonster.ManageMonsterMoves>(screen);
+				moves.buttons = new UIButton[4];
+				moves.labels = new UILabel[4];
+				for (int i = 0; i < 4; i++)
+				{
+					moves.buttons[i] = GameObject.Find("Move" + (i + 1)).AddComponent<UIButton>();
+					moves.labels[i] = moves.buttons[i].GetComponentInChildren<UILabel>();
+				}
+				GameObject stats = UnityEngine.Object.Instantiate(Resources.Load("GUI/ManageMonsterRightInit")) as GameObject;
+				stats.name = "ManageMonsterRightInit";
+				screen.GetComponent<ManageMonster.ManageMonsterScreen>().stats = stats.GetComponent<ManageMonsterRightInit>();
+				break;
+			case "MoveAssignMoveTree":
+				UnityEngine.Object.Instantiate(Resources.Load("GUI/MonsterTree")).name = "MonsterTree";
 				break;
 			case "BattleSceneA":
 				// The commentary box, the moves bar with four moves, the target picker (Front,

@@ -22,4 +22,10 @@ public static class BattleBGLibrary
 		background.name = aName;
 		return background;
 	}
+
+	// The backdrop of the element's land: "<Element>Land", e.g. "FireLand".
+	public static GameObject getBGForMonsterType(ElementalType aElement)
+	{
+		return getBattleBG(aElement.Name + "Land");
+	}
 }

@@ -49,6 +49,12 @@ public class ElementalLibrary
 		return icon.GetComponent<UISprite>();
 	}
 
+	// Colours a button in the element's colour.
+	public void recolourButtonForElement(UIButton aButton, ElementalType aElement)
+	{
+		aButton.defaultColor = aElement.color;
+	}
+
 	public BetterList<ElementalType> getElementsFromFlags(int aFlags)
 	{
 		BetterList<ElementalType> rList = new BetterList<ElementalType>();

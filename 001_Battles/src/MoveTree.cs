@@ -1,4 +1,5 @@
 public class MoveTree
 {
+	public string name;
 	public BetterList<MoveTreeItem> Moves = new BetterList<MoveTreeItem>();
 }

@@ -31,6 +31,7 @@ public class MovesLib
 			if (!_trees.TryGetValue(treeRows[i]._movetree, out tree))
 			{
 				tree = new MoveTree();
+				tree.name = treeRows[i]._movetree;
 				_trees.Add(treeRows[i]._movetree, tree);
 			}
 			MoveTreeItem item = new MoveTreeItem(treeRows[i]);

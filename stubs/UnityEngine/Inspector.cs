@@ -8,9 +8,10 @@ namespace UnityEngine
 {
     public static class Inspector
     {
-        // Each null public field of a GameObject or engine/widget type gets a new child named after the
-        // field; one of the game's component types gets the first such component below the object, and
-        // an array of components all of them (an empty array when there are none).
+        // Each null public field of a GameObject or engine/widget type gets the child named after the field
+        // (made if there is none); one of the game's component types gets the first such component below
+        // the object, and an array of components those below it whose object's name starts with the
+        // field's, or else all of them (an empty array when there are none).
         public static void Fill(Component component)
         {
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -20,7 +21,9 @@ namespace UnityEngine
                 Type type = field.FieldType;
                 if (type.IsArray)
                 {
-                    var found = Below(component, type.GetElementType());
+                    var found = Below(component, type.GetElementType()).FindAll(c => c.gameObject != component.gameObject);
+                    var named = found.FindAll(c => c.name.StartsWith(field.Name, StringComparison.OrdinalIgnoreCase));
+                    if (named.Count > 0) found = named;
                     var array = Array.CreateInstance(type.GetElementType(), found.Count);
                     for (int i = 0; i < found.Count; i++) array.SetValue(found[i], i);
                     field.SetValue(component, array);
@@ -35,9 +38,10 @@ namespace UnityEngine
                 bool widget = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.Assembly == typeof(Inspector).Assembly;
                 if (type != typeof(GameObject) && !widget)
                     continue;
-                GameObject child = new GameObject(field.Name, component.gameObject.registered);
+                Transform existing = component.transform.Find(field.Name);
+                GameObject child = existing != null ? existing.gameObject : new GameObject(field.Name, component.gameObject.registered);
                 child.transform.SetParent(component.transform);
-                field.SetValue(component, type == typeof(GameObject) ? (object)child : child.AddComponent(type));
+                field.SetValue(component, type == typeof(GameObject) ? (object)child : child.GetComponent(type) ?? child.AddComponent(type));
             }
         }
     

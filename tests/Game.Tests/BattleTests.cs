@@ -34,14 +34,6 @@ public class BattleTests : IDisposable
 		return log.ToString().Split('\n').Where(l => l.StartsWith("Commentary: ")).Select(l => l.Substring(12).TrimEnd()).ToArray();
 	}
 
-	static MonsterDataMain Mine(string aBreed, byte aLevel)
-	{
-		MonsterDataMain monster = new MonsterDataMain();
-		monster.initMonster(MonsterLibrary.REF.getMonster(aBreed).ID, aLevel, true);
-		PlayerMain.REF.addMonster(monster);
-		return monster;
-	}
-
 	static void Wild(string aBreed, int aLevel)
 	{
 		new BattleInit(new SpawnAreaMonster(MonsterLibrary.REF.getMonster(aBreed), aLevel), "Grassland");
@@ -73,7 +65,7 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void ABattleStartsFromAnNpcRowOrAWildSpawnBehindTheMapChangeScreen()
 	{
-		Mine("Pebblit", 10);
+		Mine("Pebblit", 10, true);
 		Online();
 		Do("scene WorldViewer", "wait 1");
 		Assert.Equal(500, DialogueLua.GetVariable("RangerBattle1").AsInt);
@@ -99,8 +91,8 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void ATurnShowsMovesAndTargetsThenRunsTheQueueFastestFirstWithCommentary()
 	{
-		MonsterDataMain pup = Mine("Emberpup", 20);
-		MonsterDataMain drip = Mine("Driplet", 20);
+		MonsterDataMain pup = Mine("Emberpup", 20, true);
+		MonsterDataMain drip = Mine("Driplet", 20, true);
 		drip.energy = 0;
 		Rolls(0.4f);
 		Wild("Scruffle", 12);
@@ -131,7 +123,7 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void InBattleItemsHealBaitCatchesAndTheStoreOpens()
 	{
-		MonsterDataMain pup = Mine("Emberpup", 20);
+		MonsterDataMain pup = Mine("Emberpup", 20, true);
 		pup.hp = 5;
 		PlayerMain.REF.addToInventory("Potion");
 		PlayerMain.REF.addToInventory("Berry Bait");
@@ -156,7 +148,7 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void AWinPaysXpItemsAndMoneyThenEvolvesAndALossSendsThePlayerToTheMapStart()
 	{
-		MonsterDataMain pup = Mine("Emberpup", 16);
+		MonsterDataMain pup = Mine("Emberpup", 16, true);
 		NPCBattlesLibrary.initNPCBattleVariables(null);
 		NPCBattlesLibrary.getNPCBattleData("RangerBattle1");
 		Rolls(0.4f);
@@ -188,7 +180,7 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void TheBattlesConversationAwardsItemsAndChoosesMoves()
 	{
-		Mine("Emberpup", 20);
+		Mine("Emberpup", 20, true);
 		NPCBattlesLibrary.getNPCBattleData("RivalBattle1");
 		DialogueLua.SetVariable("itemToAward", "Potion");
 		DialogueLua.SetVariable("AutoSelectMove", 0);
@@ -209,7 +201,7 @@ public class BattleTests : IDisposable
 		go.AddComponent<Animator>();
 		BattleMonster monster = go.AddComponent<BattleMonster>();
 		Engine.Step(0);
-		monster.init(aMonster, null, EMonsterPos.Front);
+		monster.initMonster(aMonster, EMonsterPos.Front);
 		return monster;
 	}
 
@@ -217,7 +209,7 @@ public class BattleTests : IDisposable
 	public void AMoveWalksItsPhasesInOrderOncePerHit()
 	{
 		Rolls(0f);
-		BattleMonster striker = OnField(Mine("Emberpup", 10));
+		BattleMonster striker = OnField(Mine("Emberpup", 10, true));
 		MoveQueueItem item = new MoveQueueItem(10, null, ETeamPosition.RightTeam, EMonsterPos.Front, striker, EMonsterPos.Front);
 		item.moveData = MovesLib.REF.getMove("Quick Strike");
 		item.setTimesToHit();
@@ -237,7 +229,7 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void StatChangesStopAtTheirBoundsAndInvulnerabilityBlocksFalls()
 	{
-		BattleMonster monster = OnField(Mine("Emberpup", 10));
+		BattleMonster monster = OnField(Mine("Emberpup", 10, true));
 		int accuracy = monster.accuracy;
 		BattleBoostItem lens = (BattleBoostItem)ItemLibrary.REF.getItemFromName("Focus Lens");
 		float[] delays = Enumerable.Range(0, 6).Select(i => monster.applyStatEffectsFromMove(lens, null)).ToArray();
@@ -278,7 +270,7 @@ public class BattleTests : IDisposable
 		float xp = beaten.monstersXPForDefeatingTeam(scruffle);
 		Assert.Equal(MonsterLibrary.REF.getMonster("Scruffle").baseExperienceYield * 14 / 7f, xp);
 
-		BattleMonster winner = OnField(Mine("Emberpup", 5));
+		BattleMonster winner = OnField(Mine("Emberpup", 5, true));
 		uint before = winner.monster.Xp;
 		BattleCompleteMonster.XP_MULTIPLIER = 2f;
 		BattleCompleteMonster card = new GameObject("Card").AddComponent<BattleCompleteMonster>();

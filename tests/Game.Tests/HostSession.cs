@@ -27,6 +27,15 @@ public static class HostSession
 			Program.Command(command);
 	}
 
+	// A new monster of the player's, its move points spent or not.
+	public static MonsterDataMain Mine(string aBreed, byte aLevel, bool aSpendPoints = false)
+	{
+		MonsterDataMain monster = new MonsterDataMain();
+		monster.initMonster(MonsterLibrary.REF.getMonster(aBreed).ID, aLevel, aSpendPoints);
+		PlayerMain.REF.addMonster(monster);
+		return monster;
+	}
+
 	// An active label's (or input's) text by its path, or null.
 	public static string Text(string aPath)
 	{

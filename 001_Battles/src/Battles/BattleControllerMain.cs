@@ -69,7 +69,8 @@ namespace Battles
 				GameObject go = (GameObject)Instantiate(monsters[i].prefab);
 				BattleConstants.positionMonster(go, aPosition, place);
 				BattleMonster monster = go.GetComponent<BattleMonster>();
-				monster.init(monsters[i], team, place);
+				monster.initMonster(monsters[i], place);
+				monster.team = team;
 				team.monstersAsBattleMonster.Add(monster);
 			}
 			return team;

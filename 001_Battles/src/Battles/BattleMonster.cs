@@ -10,12 +10,16 @@ namespace Battles
 		public EMonsterPos myPosition;
 		public BattleTeam team;
 
-		public void init(MonsterDataMain aMonster, BattleTeam aTeam, EMonsterPos aPosition)
+		public void initMonster(MonsterDataMain aMonster, EMonsterPos aPosition)
 		{
 			_monsterRef = aMonster;
-			team = aTeam;
 			myPosition = aPosition;
 			gameObject.name = aMonster.name;
+		}
+
+		public BetterList<SelectedMoveData> moves
+		{
+			get { return _monsterRef.selectedMoves; }
 		}
 
 		public string sortingLayer

@@ -119,6 +119,11 @@ namespace Utils
 			return screen;
 		}
 
+		public void LaunchMonsterMoveTree(Battles.BattleMonster aMonster)
+		{
+			openWindow("MonsterTree").GetComponent<MonsterTrees.MonsterTreeBase>().initMonster(aMonster, 0);
+		}
+
 		// The lobby comes with the online battles.
 		public void launchMultiplayerLobby()
 		{

@@ -47,7 +47,7 @@ namespace terrapedia
 			// All stats are shown at level 1.
 			hpVal.text = aRecord.HpAtLevel(1).ToString();
 
-			meleeAtck.text = aRecord.HpAtLevel(1).ToString();
+			meleeAtck.text = aRecord.MeleeAttackAtLevel(1).ToString();
 			meleeDef.text = aRecord.MeleeDefenseAtLevel(1).ToString();
 			rangeAtck.text = aRecord.RangeAttackAtLevel(1).ToString();
 			rangeDef.text = aRecord.RangeDefenseAtLevel(1).ToString();
