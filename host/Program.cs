@@ -25,7 +25,9 @@ public static class Program
 		{ "ManageMonster", new[] { "#UIRoot:ManageMonster.ManageMonsterScreen", "#MainCamera" } },
 		{ "MoveAssignMoveTree", new[] { "#UIRoot", "#MainCamera" } },
 		{ "BattleSceneA", new[] { "#MainCamera:Battles.BattleControllerMain", "#UIRoot", "#NGUICamera" } },
-		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot", "SpawnArea" } },
+		{ "WorldViewer", new[] { "#MainCamera:WorldExplorer", "#NPCManager:NPCManager", "#Player:AvatarMover", "#UIRoot", "SpawnArea",
+			"#MultiplayerController:Multiplayer.SmartfoxHandler" } },
+		{ "BattleSceneMultiplayer", new[] { "#MainCamera:Battles.BattleControllerMain", "#UIRoot", "#NGUICamera" } },
 	};
 
 	static readonly Assembly GameAssembly = typeof(InitGame).Assembly;
@@ -82,7 +84,13 @@ public static class Program
 			case "wait":
 				int frames = (int)Math.Ceiling(float.Parse(parts[1], CultureInfo.InvariantCulture) / FrameTime - 0.001f);
 				for (int i = 0; i < frames; i++)
+				{
+					// While the game server is connected its answers come in real time: each frame
+					// waits a little for them.
+					if (Multiplayer.SmartfoxHandler.REF != null && Multiplayer.SmartfoxHandler.REF.isConnected)
+						System.Threading.Thread.Sleep(10);
 					Frame(FrameTime);
+				}
 				return true;
 			case "scene":
 				Application.LoadLevel(parts[1]);
@@ -281,6 +289,11 @@ public static class Program
 					world.interfaceButtons[i].AddComponent<UILabel>().text = "HudButton" + i;
 				}
 				GameObject.Find("NPCManager").name = "Dialogue Manager";
+				// The game server stand-in on this machine (dotnet run --project stubs/SmartFoxServer).
+				Multiplayer.SmartfoxHandler server = GameObject.Find("MultiplayerController").GetComponent<Multiplayer.SmartfoxHandler>();
+				server.ServerIPAddress = "127.0.0.1";
+				server.port = 9933;
+				server.Zone = "GameZone";
 				SpawnArea grass = GameObject.Find("SpawnArea").GetComponent<SpawnArea>();
 				grass.monsterNames = new[] { "Scruffle", "Zephyrix" };
 				grass.levels = new[] { 3, 4 };
@@ -329,6 +342,7 @@ public static class Program
 				UnityEngine.Object.Instantiate(Resources.Load("GUI/MonsterTree")).name = "MonsterTree";
 				break;
 			case "BattleSceneA":
+			case "BattleSceneMultiplayer":
 				// The commentary box, the moves bar with four moves, the target picker (Front,
 				// Bottom, Top slots), a black screen, and the end-of-battle screen.
 				Battles.BattleControllerMain battle = GameObject.Find("MainCamera").GetComponent<Battles.BattleControllerMain>();

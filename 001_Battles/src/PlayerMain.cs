@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Items;
 using PixelCrushers.DialogueSystem;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 
 /// <summary>
@@ -164,6 +165,28 @@ public class PlayerMain
 					count++;
 			}
 			return count;
+		}
+	}
+
+	/// <summary>
+	/// The team sent to an online opponent: the player's server id, name and battle monsters (an
+	/// object without an id for an empty slot).
+	/// </summary>
+	public SFSObject multiplayerBattleTeam
+	{
+		get
+		{
+			SFSObject team = new SFSObject();
+			team.PutInt("id", Multiplayer.SmartfoxHandler.REF.userID);
+			team.PutUtfString("name", multiplayerName.Length > 0 ? multiplayerName : name);
+			SFSArray monsters = new SFSArray();
+			BetterList<MonsterDataMain> fighters = battleMonsters;
+			for (int i = 0; i < fighters.size; i++)
+			{
+				monsters.AddSFSObject(fighters[i] != null ? fighters[i].toSFSObject() : new SFSObject());
+			}
+			team.PutSFSArray("monsters", monsters);
+			return team;
 		}
 	}
 

@@ -24,19 +24,43 @@ namespace Battles
 		void Start()
 		{
 			REF = this;
-			// Without a player or a battle to fight the game goes through the start first.
+			Multiplayer.SmartfoxHandler online = Multiplayer.SmartfoxHandler.REF;
+			// An online battle starts once the server has both teams; without a player or a
+			// battle to fight the game goes through the start first.
+			if (PlayerMain.REF != null && BattleInit.REF == null && online != null && online.isConnected)
+			{
+				online.listenForBattles();
+				online.sendMyTeamToOpponent();
+				topLabel.text = "Waiting for Opponent";
+				return;
+			}
 			if (PlayerMain.REF == null || BattleInit.REF == null)
 			{
 				Application.LoadLevel("InitGameScene");
 				return;
 			}
+			setUp();
+		}
+
+		// The server's battle data has come: each side's moves will come from its own player.
+		public void goMultiplayerBattle()
+		{
+			Multiplayer.SmartfoxHandler.REF.onMoveQueuePrepared += onOpponentQueue;
+			setUp();
+		}
+
+		private void setUp()
+		{
 			baseCreate();
 			unpackInitData();
-			_playerTeam = makeTeam(BattleInit.REF.teams[0], ETeamPosition.LeftTeam);
-			_opponentTeam = makeTeam(BattleInit.REF.teams[1], ETeamPosition.RightTeam);
-			_battlesConversation = BattleInit.REF.teams[1].battlesConversation;
+			BattleInit init = BattleInit.REF;
+			int mine = init.teams[0].controlType == ETeamControllerType.SinglePlayerUser ? 0 : 1;
+			_playerTeam = makeTeam(init.teams[mine], ETeamPosition.LeftTeam, BattleTeam.POSITIONS);
+			// An online opponent's side is seen mirrored, Top and Bottom swapped, as it sees ours.
+			_opponentTeam = makeTeam(init.teams[1 - mine], ETeamPosition.RightTeam, init.isOnline ? BattleTeam.MIRRORED_POSITIONS : BattleTeam.POSITIONS);
+			_battlesConversation = init.teams[1 - mine].battlesConversation;
 			hideExtraButtons();
-			if (BattleInit.REF.isWild)
+			if (init.isWild)
 			{
 				for (int i = 0; i < _opponentTeam.monstersAsBattleMonster.size; i++)
 				{
@@ -56,8 +80,8 @@ namespace Battles
 			startTurn();
 		}
 
-		// Up to three monsters of the team, in Front, Bottom, Top order.
-		private BattleTeam makeTeam(BattleInitTeam aInitTeam, ETeamPosition aPosition)
+		// Up to three monsters of the team, in the order of the places given.
+		private BattleTeam makeTeam(BattleInitTeam aInitTeam, ETeamPosition aPosition, EMonsterPos[] aPlaces)
 		{
 			BattleTeam team = new BattleTeam(aInitTeam, aPosition);
 			BetterList<MonsterDataMain> monsters = aInitTeam.monsters;
@@ -65,7 +89,7 @@ namespace Battles
 			{
 				if (monsters[i] == null)
 					continue;
-				EMonsterPos place = BattleTeam.POSITIONS[team.monstersAsBattleMonster.size];
+				EMonsterPos place = aPlaces[team.monstersAsBattleMonster.size];
 				GameObject go = (GameObject)Instantiate(monsters[i].prefab);
 				BattleConstants.positionMonster(go, aPosition, place);
 				BattleMonster monster = go.GetComponent<BattleMonster>();
@@ -110,7 +134,47 @@ namespace Battles
 			_choosing = null;
 			barController.show = false;
 			topLabel.text = string.Empty;
+			if (BattleInit.REF.isOnline)
+			{
+				Multiplayer.SmartfoxHandler.REF.sendMyMoveQueue(_moveQueue);
+				_myQueueSent = true;
+				topLabel.text = "Waiting for Opponent";
+				runOnlineTurn();
+				return;
+			}
 			opponentChooses();
+			runMoveQueue();
+		}
+
+		private bool _myQueueSent;
+		private BetterList<MoveQueueItem> _opponentQueue;
+
+		private void onOpponentQueue(BetterList<MoveQueueItem> aQueue)
+		{
+			_opponentQueue = aQueue;
+			runOnlineTurn();
+		}
+
+		/// <summary>
+		/// Once both sides' moves are in, the opponent's are read as this side sees them (their
+		/// places mirrored, their side and ours swapped) and the turn runs.
+		/// </summary>
+		private void runOnlineTurn()
+		{
+			if (!_myQueueSent || _opponentQueue == null)
+				return;
+			for (int i = 0; i < _opponentQueue.size; i++)
+			{
+				MoveQueueItem item = _opponentQueue[i];
+				item.actioningMonster = _opponentTeam.monsterAt(item.actionPosition);
+				item.targetTeam = item.targetTeam == ETeamPosition.RightTeam ? ETeamPosition.LeftTeam : ETeamPosition.RightTeam;
+				item.targetMonster = item.targetMonster == EMonsterPos.Top ? EMonsterPos.Bottom : item.targetMonster == EMonsterPos.Bottom ? EMonsterPos.Top : item.targetMonster;
+				if (item.actioningMonster != null)
+					addToQueue(item);
+			}
+			_opponentQueue = null;
+			_myQueueSent = false;
+			topLabel.text = string.Empty;
 			runMoveQueue();
 		}
 
@@ -140,9 +204,7 @@ namespace Battles
 
 		private void queueMove(BattleMonster aMonster, SelectedMoveData aMove, BattleTeam aTeam, BattleMonster aTarget)
 		{
-			MoveQueueItem item = new MoveQueueItem(aMonster.speed, aMove, aTeam.position, aTarget.myPosition, aMonster, aMonster.myPosition);
-			item.setTimesToHit();
-			addToQueue(item);
+			addToQueue(new MoveQueueItem(aMonster.speed, aMove, aTeam.position, aTarget.myPosition, aMonster, aMonster.myPosition));
 		}
 
 		// Each awake opponent picks one of its moves and a target at random: its own side for a

@@ -26,10 +26,28 @@ namespace Battles
 			_moveQueue.Add(aItem);
 		}
 
+		/// <summary>
+		/// Fastest first; at equal speed, the team first in the battle's set-up, then the monster
+		/// first in its team, so both sides of an online battle run the same order. The hits of
+		/// each move are then rolled in that order.
+		/// </summary>
 		protected void runMoveQueue()
 		{
-			_moveQueue.Sort((a, b) => b.moveSpeed.CompareTo(a.moveSpeed));
+			_moveQueue.Sort((a, b) => a.moveSpeed != b.moveSpeed ? b.moveSpeed.CompareTo(a.moveSpeed) : order(a).CompareTo(order(b)));
+			for (int i = 0; i < _moveQueue.size; i++)
+			{
+				if (_moveQueue[i].actioningMonster != null && _moveQueue[i].baitItem == null && _moveQueue[i].usedItem == null)
+					_moveQueue[i].setTimesToHit();
+			}
 			nextInQueue();
+		}
+
+		private int order(MoveQueueItem aItem)
+		{
+			BattleMonster monster = aItem.actioningMonster as BattleMonster;
+			if (monster == null)
+				return -1;
+			return BattleInit.REF.teams.IndexOf(monster.team.initTeam) * 10 + monster.team.monstersAsBattleMonster.IndexOf(monster);
 		}
 
 		private void nextInQueue()

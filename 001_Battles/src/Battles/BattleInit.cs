@@ -1,5 +1,6 @@
 using GoogleFu;
 using PixelCrushers.DialogueSystem;
+using Sfs2X.Entities.Data;
 
 namespace Battles
 {
@@ -16,6 +17,7 @@ namespace Battles
 		public string itemsToAward = string.Empty;
 		public int money;
 		public bool isWild;
+		public bool isOnline;
 		// The NPC battle's Lua variable: 500 until it is won.
 		private string _battleName;
 
@@ -43,6 +45,20 @@ namespace Battles
 		{
 			teams[1].initTeamFromSpawnAreaMonster(aWild);
 			isWild = true;
+		}
+
+		// An online battle: the two teams as the server sends them; the player's own is the one
+		// with the player's server id.
+		public BattleInit(SFSObject aBattleData)
+		{
+			REF = this;
+			isOnline = true;
+			battleBackground = "Grassland";
+			SFSArray arr = (SFSArray)aBattleData.GetSFSArray("arr");
+			for (int i = 0; i < arr.Size(); i++)
+			{
+				teams.Add(new BattleInitTeam((SFSObject)arr.GetSFSObject(i)));
+			}
 		}
 
 		public void setNPCBattleStatus(int aStatus)

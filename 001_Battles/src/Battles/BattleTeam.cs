@@ -9,6 +9,7 @@ namespace Battles
 	public class BattleTeam
 	{
 		public static readonly EMonsterPos[] POSITIONS = { EMonsterPos.Front, EMonsterPos.Bottom, EMonsterPos.Top };
+		public static readonly EMonsterPos[] MIRRORED_POSITIONS = { EMonsterPos.Front, EMonsterPos.Top, EMonsterPos.Bottom };
 
 		public ETeamPosition position;
 		public BattleInitTeam initTeam;

@@ -307,16 +307,17 @@ namespace Battles
 		public float moveSpeed
 		{
 			get {
+				// A speed given at construction (an opponent's move, a bait, an item) comes first.
 				// After cleanUp, or for items built without selected move data, this returns
 				// float.MaxValue.
-				if (_move == null || _move.moveData == null)
-				{
-					return float.MaxValue;
-				}
-
 				if (_forcedSpeed != float.MinValue)
 				{
 					return _forcedSpeed;
+				}
+
+				if (_move == null || _move.moveData == null)
+				{
+					return float.MaxValue;
 				}
 				// Example: base speed 10 with a multiplier of 1.5 gives 15.
 				return this._speed * this._move.moveData.moveSpeedMultiplier;

@@ -446,7 +446,7 @@ namespace Multiplayer
 			}
 			else
 			{
-				SmartfoxHandler.REF.CreateBattleRoom(PlayerMain.REF.multiplayerName + " Battle", string.Empty, aIsPrivateMode: true);
+				SmartfoxHandler.REF.CreateBattleRoom(PlayerMain.REF.multiplayerName + " Battle", string.Empty, aIsRanked: true);
 				AlertGUI.REF.DoGeneralAlert("No Match Found", "No suitable match could be found, creating new room!");
 			}
 		}

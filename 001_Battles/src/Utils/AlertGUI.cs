@@ -124,10 +124,17 @@ namespace Utils
 			openWindow("MonsterTree").GetComponent<MonsterTrees.MonsterTreeBase>().initMonster(aMonster, 0);
 		}
 
-		// The lobby comes with the online battles.
+		/// <summary>
+		/// The online lobby, with its pre-battle room and sign-up panel; it stays open into the
+		/// online battle and back.
+		/// </summary>
 		public void launchMultiplayerLobby()
 		{
-			openWindow("MultiplayerLobby");
+			GameObject lobby = openWindow("MultiplayerLobby");
+			lobby.tag = "MultiplayerLobby";
+			lobby.GetComponentsInChildren<MultiplayerPregame>(true)[0].tag = "MultiplayerPreGame";
+			lobby.GetComponentsInChildren<Multiplayer.NewMultiplayerAccount>(true)[0].tag = "MultiplayerNewAccount";
+			DontDestroyOnLoad(lobby);
 		}
 	}
 }

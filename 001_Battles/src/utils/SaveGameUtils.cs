@@ -59,6 +59,8 @@ namespace utils
 			_cloudEmail = string.Empty;
 			_lastMap = null;
 			loadingDetails = string.Empty;
+			_rankingObject = null;
+			mpScore = 0;
 		}
 
 		public bool SavedGameExists(int aIndex)
@@ -243,9 +245,55 @@ namespace utils
 			Application.LoadLevel("MapChangeSplashScreen");
 		}
 
+		public const string RANKING = "TMRank";
+		private ParseObject _rankingObject;
+
+		// The player's row of the online ranking (name and score), made at first need.
+		public ParseObject rankingObject
+		{
+			get
+			{
+				if (_rankingObject == null)
+				{
+					string name = PlayerMain.REF.multiplayerName;
+					foreach (ParseObject row in ParseObject.GetQuery(RANKING).WhereEqualTo("name", name).FindAsync().Result)
+					{
+						_rankingObject = row;
+					}
+					if (_rankingObject == null)
+					{
+						_rankingObject = new ParseObject(RANKING);
+						_rankingObject["name"] = name;
+						_rankingObject["score"] = 0;
+						_rankingObject.SaveAsync();
+					}
+					mpScore = Convert.ToDouble(_rankingObject["score"]);
+				}
+				return _rankingObject;
+			}
+		}
+
+		// 1 for the best score; players with equal scores share a place.
+		public int myRank
+		{
+			get
+			{
+				ParseObject mine = rankingObject;
+				int above = 0;
+				foreach (ParseObject row in ParseObject.GetQuery(RANKING).WhereGreaterThan("score", mpScore).FindAsync().Result)
+				{
+					above++;
+				}
+				return above + 1;
+			}
+		}
+
 		public void AddToScore(double aPoints)
 		{
+			ParseObject mine = rankingObject;
 			mpScore += aPoints;
+			mine["score"] = mpScore;
+			mine.SaveAsync();
 		}
 
 		public bool musicOn

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Multiplayer
+{
+	// The lobby list's "new game" row.
+	public class LobbyNewGameScrollItem : MonoBehaviour
+	{
+	}
+}
