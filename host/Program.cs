@@ -294,6 +294,8 @@ public static class Program
 				server.ServerIPAddress = "127.0.0.1";
 				server.port = 9933;
 				server.Zone = "GameZone";
+				server.statusLabel = Child(server, "Status").AddComponent<HintController>();
+				server.statusLabel.gameObject.AddComponent<UILabel>();
 				SpawnArea grass = GameObject.Find("SpawnArea").GetComponent<SpawnArea>();
 				grass.monsterNames = new[] { "Scruffle", "Zephyrix" };
 				grass.levels = new[] { 3, 4 };

@@ -41,6 +41,7 @@ public class NewMultiplayerBattleController : MonoBehaviour
 	public string error { 
 		set
 		{
+			errorLabel.gameObject.SetActive (true);
 			errorLabel.text = value;
 		}
 	}
