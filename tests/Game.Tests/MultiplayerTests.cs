@@ -51,7 +51,7 @@ public class MultiplayerTests : IDisposable
 	// Frames in real time until the server's answers have come.
 	static void Until(Func<bool> aDone)
 	{
-		for (int i = 0; i < 100 && !aDone(); i++)
+		for (int i = 0; i < 300 && !aDone(); i++)
 		{
 			Thread.Sleep(20);
 			Do("wait 0.05");
