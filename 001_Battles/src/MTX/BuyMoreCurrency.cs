@@ -4,10 +4,13 @@ namespace MTX
 {
 	/// <summary>
 	/// A window offering currency packs through billing, one row a pack. A pack is granted only
-	/// when billing answers that it was paid.
+	/// when billing answers that it was paid. Tells onClosed when it closes.
 	/// </summary>
 	public abstract class BuyMoreCurrency : MonoBehaviour
 	{
+		public delegate void OnClosed();
+		public event OnClosed onClosed;
+
 		// the packs on offer, set by each window.
 		public MTXItem[] packs;
 		// one row per pack; rows past the packs are hidden.
@@ -45,13 +48,11 @@ namespace MTX
 
 		public void onClose()
 		{
-			closed();
+			if (onClosed != null)
+			{
+				onClosed();
+			}
 			Destroy(gameObject);
 		}
-
-		/// <summary>
-		/// Raises the window's onClosed.
-		/// </summary>
-		protected abstract void closed();
 	}
 }

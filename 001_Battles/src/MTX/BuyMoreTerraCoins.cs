@@ -1,13 +1,10 @@
 namespace MTX
 {
 	/// <summary>
-	/// The window offering Terra Coin packs; tells onClosed when it closes.
+	/// The window offering Terra Coin packs.
 	/// </summary>
 	public class BuyMoreTerraCoins : BuyMoreCurrency
 	{
-		public delegate void OnClosed();
-		public event OnClosed onClosed;
-
 		public BuyMoreTerraCoins()
 		{
 			packs = new MTXItem[] {
@@ -15,14 +12,6 @@ namespace MTX
 				new MTXItem { name = "5000 Terra Coins", softCurrency = 5000 },
 				new MTXItem { name = "12000 Terra Coins", softCurrency = 12000 }
 			};
-		}
-
-		protected override void closed()
-		{
-			if (onClosed != null)
-			{
-				onClosed();
-			}
 		}
 	}
 }
