@@ -38,6 +38,12 @@ public class MonsterDataMain : MonsterDataBase
 				i++;
 		}
 		selectMoves();
+		addPassiveEffect();
+	}
+
+	// A weighted pick from the breed's effect classes and elements.
+	private void addPassiveEffect()
+	{
 		if (PassiveEffectLibrary.REF != null)
 			_effects.Add(PassiveEffectLibrary.REF.getPassiveEffect(monsterBreedRef.passiveEffectClasses, elementType, secondaryType));
 	}
@@ -140,6 +146,9 @@ public class MonsterDataMain : MonsterDataBase
 	{
 		base.FromString(aString);
 		selectMoves();
+		// The saved record holds no passive effect, so a loaded monster draws one as a new one does.
+		if (_effects.size == 0)
+			addPassiveEffect();
 	}
 
 	// The equipped moves travel as "moves", an array of SelectedMoveData.asSFSObject.

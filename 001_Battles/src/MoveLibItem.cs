@@ -24,13 +24,13 @@ public class MoveLibItem
 	public float rangeDefenseMultiplier;
 	public float meleeAttackMultiplier;
 	public MoveAnimationLibItem attackAnimation;
-	public int power;
 	public float accuracy;
 	public ERangedStatus rangedStatus;
 	public float criticalHitChance;
 	// Percent chances that a hit leaves each status on its target.
 	public float paralyzePercent, sleepPercent, poisonPercent, freezePercent, flinchPercent, confusionPercent, burnPercent;
 	private float _effort;
+	private int _power;
 
 	public MoveLibItem(MoveDataRow aRow)
 	{
@@ -55,7 +55,7 @@ public class MoveLibItem
 		meleeAttackMultiplier = aRow._meleeattackmultiplier;
 		attackAnimation = MovesAnimationLib.REF.getAnimation(aRow._attackanimation);
 		_effort = aRow._effort;
-		power = aRow._power;
+		_power = aRow._power;
 		accuracy = aRow._accuracy;
 		Enum.TryParse<ERangedStatus>(aRow._meleerangedstatus, out rangedStatus);
 		criticalHitChance = aRow._criticalhitchance;
@@ -71,6 +71,11 @@ public class MoveLibItem
 	public float energy
 	{
 		get { return _effort * MovesLib.REF.energyMultiplier; }
+	}
+
+	public int power
+	{
+		get { return (int)Math.Round(_power * MovesLib.REF.powerMultiplier); }
 	}
 
 	// A new instance of the animation's prefab each time, or null when there is none.

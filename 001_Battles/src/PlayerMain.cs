@@ -293,6 +293,8 @@ public class PlayerMain
 			records[i] = _monsters[i].ToString();
 		}
 		utils.SaveGameUtils.REF.saveSlotPart(utils.SaveGameUtils.MONSTERS, string.Join(",", records));
+		// The inventory goes with them, as the currencies in the player data do.
+		saveInventory();
 		utils.SaveGameUtils.REF.SavePlayerData();
 	}
 
@@ -309,8 +311,6 @@ public class PlayerMain
 	public void saveAll()
 	{
 		saveMonsters();
-		saveInventory();
-		utils.SaveGameUtils.REF.SavePlayerData();
 		utils.SaveGameUtils.REF.SaveStatsAndQuests();
 	}
 

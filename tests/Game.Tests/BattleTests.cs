@@ -175,6 +175,16 @@ public class BattleTests : IDisposable
 		Assert.Equal(Map.getMap("Kalomi").defaultStart.x, PlayerMain.REF.futureDoorway.targetXY.x);
 		Do("click exitBattle.OnClick");
 		Assert.Equal("MapChangeSplashScreen", Application.loadedLevelName);
+
+		// The save holds what the battles gave; a loaded monster has its passive effect.
+		utils.SaveGameUtils.REF.reset();
+		utils.SaveGameUtils.REF.StartCoroutine(utils.SaveGameUtils.REF.LoadGameASync(utils.SaveGameUtils.REF.USING_SAVE_GAME_INDEX));
+		Do("wait 0.3");
+		MonsterDataMain loaded = PlayerMain.REF.monsters[0];
+		Assert.Equal(pup.Xp, loaded.Xp);
+		Assert.Equal("Blazehound", loaded.monsterBreedRef.Name);
+		Assert.NotNull(loaded.passiveEffect);
+		Assert.Equal("Ether", PlayerMain.REF.allItems[0].item.Name());
 	}
 
 	[Fact]
@@ -191,6 +201,8 @@ public class BattleTests : IDisposable
 		DialogueLua.SetVariable("AutoSelectMove", 6);
 		Do("click EasyTarget.onMiddleClicked", "wait 2");
 		Assert.True(BattleControllerMain.REF.baitButton.activeSelf);
+		Do("click BattleControllerMain.onBait");
+		Assert.Equal(EItemUsageType.CouldUse, InventoryDisplay.targetMonster.useBaitOnMonster(ItemLibrary.REF.getItemFromName("Honey Bait"), false));
 	}
 
 	// A battle monster of the player's first monster, alone on the field.
@@ -224,6 +236,35 @@ public class BattleTests : IDisposable
 		Assert.Equal(2, item.maxTimesToHit);
 		Assert.Equal(hit.Concat(new[] { EMoveQueueItemStatus.Start }).Concat(hit)
 			.Concat(new[] { EMoveQueueItemStatus.InflictMyEffects, EMoveQueueItemStatus.EndMoveQueuePassiveEffects, EMoveQueueItemStatus.Finish }), phases);
+	}
+
+	// A monster of the player's with the passive effect named.
+	class WithEffect : MonsterDataMain
+	{
+		public WithEffect(string aEffect)
+		{
+			initMonster(MonsterLibrary.REF.getMonster("Emberpup").ID, 10, false);
+			_effects.Clear();
+			_effects.Add(PassiveEffectLibrary.REF.getPassiveEffect(aEffect));
+		}
+	}
+
+	[Fact]
+	public void OnlyAPassiveEffectForAttacksAndThePowerSettingRaiseDamage()
+	{
+		Rolls(0.9f);
+		MoveLibItem ember = MovesLib.REF.getMove("Ember");
+		bool decisive;
+		Func<MonsterDataMain, int> damage = pup => { BattleMonster monster = OnField(pup); return monster.damageTo(ember, monster, out decisive); };
+		MonsterDataMain none = new WithEffect("Kindling");
+		none.removePassiveEffects();
+		int plain = damage(none);
+		Assert.Equal(plain, damage(new WithEffect("Blaze")));
+		Assert.True(damage(new WithEffect("Kindling")) > plain);
+		MovesLib.REF.powerMultiplier = 2f;
+		int doubled = damage(none);
+		MovesLib.REF.powerMultiplier = 1f;
+		Assert.InRange(doubled, 2 * plain - 1, 2 * plain);
 	}
 
 	[Fact]

@@ -39,6 +39,12 @@ namespace Battles
 		{
 			yield return new WaitForSeconds(aDelay);
 			_monster.addXP(_xp);
+			// Saving is held while the monster counts the last XP in by ones; once all of it is
+			// in, saving is allowed again and keeps it.
+			while (_monster.monster.Xp < _targetXP)
+				yield return null;
+			PlayerMain.REF.allowMonsterSave = true;
+			PlayerMain.REF.saveMonsters();
 		}
 
 		/// <summary>

@@ -42,6 +42,17 @@ namespace Battles
 			setUp();
 		}
 
+		// The handler outlives the battle scene, so the next online battle listens afresh.
+		void OnDestroy()
+		{
+			Multiplayer.SmartfoxHandler online = Multiplayer.SmartfoxHandler.REF;
+			if (online != null)
+			{
+				online.stopListeningForBattles();
+				online.onMoveQueuePrepared -= onOpponentQueue;
+			}
+		}
+
 		// The server's battle data has come: each side's moves will come from its own player.
 		public void goMultiplayerBattle()
 		{
@@ -62,10 +73,7 @@ namespace Battles
 			hideExtraButtons();
 			if (init.isWild)
 			{
-				for (int i = 0; i < _opponentTeam.monstersAsBattleMonster.size; i++)
-				{
-					_opponentTeam.monstersAsBattleMonster[i].monster.convertToWild();
-				}
+				convertOpponentsToWild();
 				baitButton.SetActive(true);
 				escapeButton.SetActive(true);
 			}
@@ -242,8 +250,19 @@ namespace Battles
 		// The bait inventory, aimed at the wild monster in front.
 		public void onBait()
 		{
+			// A battle that the conversation turned wild (AutoSelectMove 6) can end in a catch.
+			if (_convertToWild)
+				convertOpponentsToWild();
 			openInventory(EInventoryType.BaitView);
 			InventoryDisplay.setInventoryTarget(_opponentTeam.awakeTarget(null).monster);
+		}
+
+		private void convertOpponentsToWild()
+		{
+			for (int i = 0; i < _opponentTeam.monstersAsBattleMonster.size; i++)
+			{
+				_opponentTeam.monstersAsBattleMonster[i].monster.convertToWild();
+			}
 		}
 
 		private void openInventory(EInventoryType aType)

@@ -159,10 +159,9 @@ namespace Battles
 				}
 				break;
 			case EMoveQueueItemStatus.HPHitsPassiveEffects:
-				PassiveEffect effect = me.monster.passiveEffect;
-				if (!move.isBoost && item.hitMonsters.size > 0 && effect != null && effect.getEffectOnAttackPower(move.rangedStatus, move.elementType) != 1f)
+				if (!move.isBoost && item.hitMonsters.size > 0 && me.passivePowerFor(move) > 1f)
 				{
-					CommentaryManager.REF.passiveEffect = effect;
+					CommentaryManager.REF.passiveEffect = me.monster.passiveEffect;
 					me.doCommentaryMessage(me.name + "'s " + move.Name + " was Powered Up", ECommentaryMessageType.StandardMessage);
 				}
 				break;

@@ -50,12 +50,21 @@ namespace Battles
 			float attack = ranged ? rangeAttack : meleeAttack;
 			float defence = ranged ? aTarget.rangeDefense : aTarget.meleeDefense;
 			float damage = aMove.power * attack / Math.Max(1f, defence) / 4f;
-			if (monster.passiveEffect != null)
-				damage *= monster.passiveEffect.getEffectOnAttackPower(aMove.rangedStatus, aMove.elementType);
+			damage *= passivePowerFor(aMove);
 			aDecisive = BattleRandomizer.random < aMove.criticalHitChance / 100f * criticalHitChanceMultiplier;
 			if (aDecisive)
 				damage *= 2f;
 			return Math.Max(1, (int)Math.Ceiling(damage));
+		}
+
+		// What the passive effect multiplies the move's power by: only an effect that applies when
+		// attacking with a move of its type changes it.
+		public float passivePowerFor(MoveLibItem aMove)
+		{
+			PassiveEffect effect = monster.passiveEffect;
+			if (effect == null || effect.applyAt != EWhenToApply.WhenAttackingWithMoveType)
+				return 1f;
+			return effect.getEffectOnAttackPower(aMove.rangedStatus, aMove.elementType);
 		}
 
 		// Takes the damage; at no HP left the monster rests for the rest of the battle.
