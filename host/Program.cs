@@ -306,7 +306,7 @@ public static class Program
 				RanchviewController ranch = GameObject.Find("RanchviewController").GetComponent<RanchviewController>();
 				GameObject tile = UnityEngine.Object.Instantiate(Resources.Load("GUI/MonsterTile")) as GameObject;
 				tile.name = "TileTemplate";
-				foreach (Type part in new[] { typeof(UIDragDropItem), typeof(UIDragDropContainer), typeof(UIWidget) })
+				foreach (Type part in new[] { typeof(UIDragDropItem), typeof(UIDragDropContainer) })
 					tile.AddComponent(part);
 				tile.transform.SetParent(ranch.transform);
 				ranch.monsterItemTemplate = tile.GetComponent<Ranchview.RanchviewMonsterItem>();

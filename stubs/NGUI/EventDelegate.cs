@@ -17,9 +17,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	public bool isValid { get { return mTarget != null && !string.IsNullOrEmpty(mMethodName); } }
 
 	MethodInfo FindMethod()

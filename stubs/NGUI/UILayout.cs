@@ -55,12 +55,6 @@ public class UIDragDropContainer : MonoBehaviour
 
 public static class NGUITools
 {
-	/// <summary>A new empty child of parent.</summary>
-	public static GameObject AddChild(GameObject parent)
-	{
-		return AddChild(parent, null);
-	}
-
 	/// <summary>A copy of prefab (or a new empty object) put under parent, at its origin, on its layer.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{

@@ -3,8 +3,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float duration = 1f;
-
 	/// <summary>0 = at the start value, 1 = at the end value.</summary>
 	public float tweenFactor = 0f;
 
@@ -63,7 +61,6 @@ public class TweenAlpha : UITweener
 		if (tw == null) tw = go.AddComponent<TweenAlpha>();
 		tw.from = tw.value;
 		tw.to = alpha;
-		tw.duration = duration;
 		tw.Play(true);
 		return tw;
 	}

@@ -3,14 +3,12 @@ using UnityEngine;
 
 namespace Parse
 {
-    // No network: Awake (which the game also calls again to re-initialise) only notes that the client is set up.
+    // No network: Awake (which the game also calls again to re-initialise) does nothing.
     public class ParseInitializeBehaviour : MonoBehaviour
     {
         public string applicationID;
         public string dotnetKey;
 
-        internal static bool Initialized { get; private set; }
-
-        public void Awake() { Initialized = true; }
+        public void Awake() { }
     }
 }

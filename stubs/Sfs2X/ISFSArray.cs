@@ -11,6 +11,5 @@ namespace Sfs2X.Entities.Data
         void AddFloat(float value);
         void AddSFSObject(ISFSObject value);
         void RemoveElementAt(int index);
-        string ToJson();
     }
 }

@@ -23,7 +23,6 @@ namespace Sfs2X.Requests
         private readonly string user, pass, zone;
 
         public LoginRequest(string userName) : this(userName, "", null) { }
-        public LoginRequest(string userName, string password) : this(userName, password, null) { }
         public LoginRequest(string userName, string password, string zoneName)
         {
             user = userName ?? "";
@@ -50,7 +49,6 @@ namespace Sfs2X.Requests
         private readonly string name, pass;
         private readonly int? leave;
 
-        public JoinRoomRequest(int id) : this(id, "") { }
         public JoinRoomRequest(int id, string pass) { this.id = id; this.pass = pass ?? ""; }
         public JoinRoomRequest(int id, string pass, int roomIdToLeave) : this(id, pass) { leave = roomIdToLeave; }
         public JoinRoomRequest(string name) : this(name, "") { }
@@ -95,8 +93,6 @@ namespace Sfs2X.Requests
         private readonly bool autoJoin;
         private readonly Room roomToLeave;
 
-        public CreateRoomRequest(RoomSettings settings) : this(settings, false, null) { }
-        public CreateRoomRequest(RoomSettings settings, bool autoJoin) : this(settings, autoJoin, null) { }
         public CreateRoomRequest(RoomSettings settings, bool autoJoin, Room roomToLeave)
         {
             this.settings = settings ?? throw new System.ArgumentNullException(nameof(settings));
@@ -131,7 +127,6 @@ namespace Sfs2X.Requests
         private readonly ISFSObject parameters;
         private readonly Room room;
 
-        public ExtensionRequest(string cmd) : this(cmd, null, null) { }
         public ExtensionRequest(string cmd, ISFSObject parameters) : this(cmd, parameters, null) { }
         public ExtensionRequest(string cmd, ISFSObject parameters, Room room)
         {
@@ -158,7 +153,6 @@ namespace Sfs2X.Requests
         private readonly List<RoomVariable> vars;
         private readonly Room room;
 
-        public SetRoomVariablesRequest(ICollection<RoomVariable> roomVariables) : this(roomVariables, null) { }
         public SetRoomVariablesRequest(ICollection<RoomVariable> roomVariables, Room room)
         {
             vars = new List<RoomVariable>(roomVariables);

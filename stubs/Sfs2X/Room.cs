@@ -24,12 +24,10 @@ namespace Sfs2X.Entities
         private readonly List<User> users = new List<User>();
 
         public SFSRoom(int id, string name) { Id = id; Name = name; }
-        public SFSRoom(string name) : this(0, name) { }
 
         public int Id { get; }
         public string Name { get; internal set; }
         public int UserCount { get; internal set; }
-        internal int MaxUsers { get; set; }
         public bool IsPasswordProtected { get; internal set; }
         internal bool IsJoined { get; set; }
 

@@ -27,13 +27,6 @@ namespace Sfs2X.Entities.Data
         }
 
         // JSON wire form: [{"t":"int","v":5},...].
-        public string ToJson() { return SFSObject.Write(w => WriteTo(w)); }
-
-        public static SFSArray FromJson(string json)
-        {
-            using (JsonDocument doc = JsonDocument.Parse(json)) return Read(doc.RootElement);
-        }
-
         internal void WriteTo(Utf8JsonWriter w)
         {
             w.WriteStartArray();

@@ -205,9 +205,7 @@ namespace Sfs2X
 
         private void Enqueue(string type, params object[] keysAndValues)
         {
-            Dictionary<string, object> args = new Dictionary<string, object>();
-            for (int i = 0; i + 1 < keysAndValues.Length; i += 2) args[(string)keysAndValues[i]] = keysAndValues[i + 1];
-            queue.Enqueue(new SFSEvent(type, args));
+            queue.Enqueue(Event(type, keysAndValues));
         }
 
         private static SFSEvent Event(string type, params object[] keysAndValues)
@@ -307,7 +305,6 @@ namespace Sfs2X
             int id = r.GetProperty("id").GetInt32();
             if (!rooms.TryGetValue(id, out SFSRoom room)) rooms[id] = room = new SFSRoom(id, r.GetProperty("name").GetString());
             room.Name = r.GetProperty("name").GetString();
-            room.MaxUsers = r.GetProperty("maxUsers").GetInt32();
             room.IsPasswordProtected = r.GetProperty("password").GetBoolean();
             room.UserCount = r.GetProperty("uCount").GetInt32();
             room.ClearVariables();

@@ -11,7 +11,6 @@ namespace Sfs2X.Entities.Variables
         bool IsPersistent { get; set; }
         bool GetBoolValue();
         int GetIntValue();
-        string GetStringValue();
     }
 
     public class SFSUserVariable
@@ -29,7 +28,6 @@ namespace Sfs2X.Entities.Variables
 
         public bool GetBoolValue() { return Value != null && Convert.ToBoolean(Value); }
         public int GetIntValue() { return Value == null ? 0 : Convert.ToInt32(Value); }
-        public string GetStringValue() { return Value as string ?? Value?.ToString(); }
 
         public override string ToString() { return Name + "=" + (Value ?? "null"); }
     }

@@ -455,12 +455,18 @@ namespace GameServer
         }
 
         // i {l: levels, r: rank (0 = unranked), max: highest level}: kept on the room and set as its variables
-        // rank (int), max (int) and l (string). At zone level (the game sends it so when in no battle room) it is ignored.
+        // rank (int), max (int) and l (string). At zone level (the game sends it so when in no battle room) it is ignored,
+        // and so it is unless the sender is the room's only user (the game also sends it when some other room drops to one).
         private void RoomInit(Session s, RoomState room, SFSObject p)
         {
             if (room == null || room.Static)
             {
                 Log(s.Name + " sent i outside a battle room; ignored");
+                return;
+            }
+            if (room.Users.Count != 1 || !room.Users.Contains(s))
+            {
+                Log(s.Name + " sent i in room " + room.Name + ", where it is not the only user; ignored");
                 return;
             }
             room.HasInit = true;

@@ -30,7 +30,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 
     // A real HTTP GET, started at construction. Reading isDone, text or error waits for the answer
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             task = Task.Run(async () =>
             {
                 try
@@ -56,7 +54,6 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
         public bool isDone { get { task.Wait(); return true; } }
         public string text { get { task.Wait(); return _text; } }
         public string error { get { task.Wait(); return _error; } }

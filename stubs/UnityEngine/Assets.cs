@@ -22,7 +22,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         internal Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object { }
@@ -41,7 +40,6 @@ namespace UnityEngine
         internal static void ClearCache() => cache.Clear();
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         // Resources/<path>.prefab|.png|.txt|.tsv|.json; the same object is returned for the same file.
         // A prefab is a template GameObject (never in the scene) whose file lists component type names, one a line.
@@ -171,16 +169,12 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) =>
             int.TryParse(Get(key, 'i'), NumberStyles.Integer, CultureInfo.InvariantCulture, out var r) ? r : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            float.TryParse(Get(key, 'f'), NumberStyles.Float, CultureInfo.InvariantCulture, out var r) ? r : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
 
         public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "s" + value);
 
         public static bool HasKey(string key) { lock (gate) return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (gate) { if (Data.Remove(key)) Write(); } }
-        public static void Save() { lock (gate) { _ = Data; Write(); } }
     }
 }

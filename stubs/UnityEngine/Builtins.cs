@@ -1,6 +1,5 @@
 // Part of the engine stand-in (UnityEngine): built-in components that only hold what is set on them, and attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,10 +25,9 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public void SetInteger(string name, int value) => ints[name] = value;
+        public void SetInteger(string name, int value) { }
     }
 
     public class Collider2D : Behaviour
@@ -46,10 +44,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
         public void PlayOneShot(AudioClip clip) { }
     }
 
@@ -64,16 +58,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     // AddComponent adds the listed components first when they are missing.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type t0) { m_Type0 = t0; }
-        public RequireComponent(Type t0, Type t1) { m_Type0 = t0; m_Type1 = t1; }
-        public RequireComponent(Type t0, Type t1, Type t2) { m_Type0 = t0; m_Type1 = t1; m_Type2 = t2; }
     }
 }

@@ -21,9 +21,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => go.SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -67,7 +64,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get => parentField; set => SetParent(value, true); }
-        public Transform root => parentField == null ? this : parentField.root;
         public int childCount => children.Count;
 
         public void SetParent(Transform p) => SetParent(p, true);

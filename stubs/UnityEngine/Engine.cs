@@ -32,7 +32,6 @@ namespace UnityEngine
         public static float time => (float)Engine.now;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup { get; internal set; }
     }
 
     // Unity's part: one call of Step is one frame. Game time moves only here.
@@ -40,7 +39,7 @@ namespace UnityEngine
     {
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(Object obj, double at)> pendingDestroy = new List<(Object, double)>();
+        static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
         internal static string pendingLevel;
         internal static double now;
@@ -76,7 +75,6 @@ namespace UnityEngine
         {
             if (InFrame) throw new InvalidOperationException("Engine.Step called inside a frame");
             Time.deltaTime = seconds * Time.timeScale;
-            Time.realtimeSinceStartup += seconds;
             now += Time.deltaTime;
             frame++;
             if (pendingLevel != null) LoadLevel();
@@ -92,12 +90,11 @@ namespace UnityEngine
                 Resume(Wait.Frame);
                 foreach (var mb in list) Tick(mb, 5);
                 Resume(Wait.End);
-                for (int guard = 0; guard < 100; guard++)
+                for (int guard = 0; guard < 100 && pendingDestroy.Count > 0; guard++)
                 {
-                    var due = pendingDestroy.FindAll(p => p.at <= now + 1e-5);
-                    if (due.Count == 0) break;
-                    pendingDestroy.RemoveAll(p => p.at <= now + 1e-5);
-                    foreach (var p in due) DestroyNow(p.obj);
+                    var due = pendingDestroy.ToArray();
+                    pendingDestroy.Clear();
+                    foreach (var o in due) DestroyNow(o);
                 }
             }
             finally { InFrame = false; }
@@ -114,7 +111,7 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             now = 0; frame = 0;
-            Time.deltaTime = 0; Time.timeScale = 1f; Time.realtimeSinceStartup = 0;
+            Time.deltaTime = 0; Time.timeScale = 1f;
             Application.loadedLevelName = "";
             Resources.ClearCache();
             Exceptions.Clear();
@@ -229,11 +226,10 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void Destroy(Object obj, float t)
+        // As in Unity, always at the end of the frame (the host runs one after each command).
+        internal static void Destroy(Object obj)
         {
-            if (!obj) return;
-            if (InFrame || t > 0) pendingDestroy.Add((obj, now + t));
-            else DestroyNow(obj);
+            if (obj) pendingDestroy.Add(obj);
         }
 
         static void DestroyNow(Object obj)

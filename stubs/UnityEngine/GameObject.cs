@@ -63,8 +63,7 @@ namespace UnityEngine
             }
             if (type == typeof(Transform)) return transform;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (System.Reflection.TargetInvocationException e) { throw e.InnerException ?? e; }
@@ -108,14 +107,7 @@ namespace UnityEngine
             foreach (var g in objs) foreach (var c in g.components) if (c is T x) r.Add(x);
             return r.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parentField)
-                if (t.go.GetComponent<T>() is T x) return x;
-            return default;
-        }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

@@ -42,6 +42,8 @@ public class MonsterTests
 		Assert.Equal("2", Text("RanchviewController/boxLabel"));
 		Assert.NotNull(Tile("table", "Last"));
 		Assert.Equal(7, Program.Labels().Count(l => l.Key.StartsWith("RanchviewController/table/") && l.Value == "Empty"));
+		// The old page's tiles are gone: eight tiles, no stale ones left from the first box.
+		Assert.Equal(8, GameObject.Find("RanchviewController/table").transform.childCount);
 		Do("click leftBattlePos.OnDrop " + Tile("table", "Last").Split('/')[2]);
 		Assert.Same(mine[11], PlayerMain.REF.monsters[0]);
 		Do("click BoxGoLeft.OnClick", "click BoxGoLeft.OnClick", "wait 0.1");
