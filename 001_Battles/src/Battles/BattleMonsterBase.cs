@@ -50,11 +50,6 @@ namespace Battles
 			return true;
 		}
 
-		public bool isWeaknessRemoved(ElementalType aElement)
-		{
-			return _removedWeaknesses.Contains(aElement);
-		}
-
 		public virtual float speed
 		{
 			get { return _monsterRef.speed; }

@@ -14,9 +14,8 @@ namespace Battles
 		// Scales a multi-hit move's minimum number of hits.
 		public float minMultihitMultiplier = 1f;
 
-		// The move and target chosen for this turn.
+		// The move chosen for this turn.
 		public SelectedMoveData chosenMove;
-		public BattleMonster chosenTarget;
 
 		public bool isAwake
 		{

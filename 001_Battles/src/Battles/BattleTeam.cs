@@ -21,11 +21,6 @@ namespace Battles
 			position = aPosition;
 		}
 
-		public bool isPlayers
-		{
-			get { return initTeam.controlType == ETeamControllerType.SinglePlayerUser; }
-		}
-
 		// Nobody on this side can fight on.
 		public bool defeated
 		{
