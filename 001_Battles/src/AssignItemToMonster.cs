@@ -1,11 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Picks the monster an item is used on: one tile a monster; a tile's click uses the item.
+/// Picks the monster an item is used on: one tile a monster; a tile's click uses the item. It
+/// closes when none of the item is left.
 /// </summary>
 public class AssignItemToMonster : MonoBehaviour
 {
 	public UIGrid grid;
+
+	private Items.InventoryItem _item;
 
 	public void initFromList(BetterList<MonsterDataMain> aMonsters, Items.InventoryItem aItem)
 	{
@@ -24,5 +27,20 @@ public class AssignItemToMonster : MonoBehaviour
 			tile.GetComponent<Ranchview.RanchviewMonsterItem>().init(aMonsters[i], aItem);
 		}
 		grid.Reposition();
+		_item = aItem;
+		PlayerMain.REF.onInventoryChanged -= onInventoryChanged;
+		PlayerMain.REF.onInventoryChanged += onInventoryChanged;
+	}
+
+	private void onInventoryChanged(Items.InventoryItem aItem)
+	{
+		if (aItem == _item && aItem.count <= 0)
+			gameObject.SetActive(false);
+	}
+
+	void OnDestroy()
+	{
+		if (PlayerMain.REF != null)
+			PlayerMain.REF.onInventoryChanged -= onInventoryChanged;
 	}
 }

@@ -97,8 +97,11 @@ public class PlayerMain
 		}
 	}
 
+	// An empty ranch space dropped on a battle slot brings no monster.
 	public void moveMonsterToFront(MonsterDataMain aMonster)
 	{
+		if (aMonster == null)
+			return;
 		_monsters.Remove(aMonster);
 		_monsters.Insert(0, aMonster);
 	}
@@ -293,9 +296,11 @@ public class PlayerMain
 			records[i] = _monsters[i].ToString();
 		}
 		utils.SaveGameUtils.REF.saveSlotPart(utils.SaveGameUtils.MONSTERS, string.Join(",", records));
-		// The inventory goes with them, as the currencies in the player data do.
+		// The rest of the game goes with them: the inventory, the player data with the currencies,
+		// and the story's stats and quests.
 		saveInventory();
 		utils.SaveGameUtils.REF.SavePlayerData();
+		utils.SaveGameUtils.REF.SaveStatsAndQuests();
 	}
 
 	public void saveInventory()
@@ -311,7 +316,6 @@ public class PlayerMain
 	public void saveAll()
 	{
 		saveMonsters();
-		utils.SaveGameUtils.REF.SaveStatsAndQuests();
 	}
 
 	#endregion

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// An area of the map where wild monsters appear; SPAWN_MULTIPLIER scales how often. Each breed
-/// named in monsterNames appears at the level at the same index of levels (1 when missing).
+/// An area of the map where wild monsters appear. Each breed named in monsterNames appears at the
+/// level at the same index of levels (1 when missing). The remote config sets SPAWN_MULTIPLIER;
+/// battles here start on the area's call, so nothing reads it.
 /// </summary>
 public class SpawnArea : MonoBehaviour
 {

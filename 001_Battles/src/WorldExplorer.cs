@@ -24,6 +24,8 @@ public class WorldExplorer : WorldExplorerWithButtons
 		}
 		MAP_NAME = PlayerMain.REF.futureDoorway.targetMap.name;
 		utils.SaveGameUtils.REF.UpdateLastMap(MAP_NAME);
+		// Arriving saves the game, so a new one is in its slot from the start.
+		PlayerMain.REF.saveMonsters();
 		GameTimer.MONSTERS_LISTENING = true;
 		yield return new WaitForSeconds(1f);
 		showInterface(true);

@@ -177,14 +177,13 @@ public class BattleTests : IDisposable
 		Assert.Equal("MapChangeSplashScreen", Application.loadedLevelName);
 
 		// The save holds what the battles gave; a loaded monster has its passive effect.
-		utils.SaveGameUtils.REF.reset();
-		utils.SaveGameUtils.REF.StartCoroutine(utils.SaveGameUtils.REF.LoadGameASync(utils.SaveGameUtils.REF.USING_SAVE_GAME_INDEX));
-		Do("wait 0.3");
+		Do("scene MenuScene", "click MenuMain.onPlayGameClicked", "click Slot0.onSaveGameButtonClick", "wait 1");
 		MonsterDataMain loaded = PlayerMain.REF.monsters[0];
 		Assert.Equal(pup.Xp, loaded.Xp);
 		Assert.Equal("Blazehound", loaded.monsterBreedRef.Name);
 		Assert.NotNull(loaded.passiveEffect);
 		Assert.Equal("Ether", PlayerMain.REF.allItems[0].item.Name());
+		Assert.Equal(1, DialogueLua.GetVariable("RangerBattle1").AsInt);
 	}
 
 	[Fact]

@@ -42,9 +42,11 @@ public class MenuTests
 	{
 		Assert.Equal("MenuScene", Application.loadedLevelName);
 		new PlayerMain();
+		NPCBattlesLibrary.getNPCBattleData("RivalBattle1");
 		DialogueLua.SetVariable("WildBattlesWon", 2);
 		Do("scene MenuScene", "wait 1");
 		Assert.Null(PlayerMain.REF);
+		Assert.Null(Battles.BattleInit.REF);
 		Assert.Equal("nil", DialogueLua.GetVariable("WildBattlesWon").AsString);
 		Assert.False(InternetReachability.instance.hasConnection);
 		ManageAds.REF.tryGetAd();
@@ -110,6 +112,10 @@ public class MenuTests
 		Assert.Equal("Kalomi", PlayerMain.REF.futureDoorway.targetMap.name);
 		Assert.Equal(mainmenu.MenuMain.START_TDS, PlayerMain.REF.hardCurrency);
 		Assert.Equal(0, PlayerMain.REF.softCurrency);
+		// Arriving on the map puts the new game in its slot.
+		Do("wait 3");
+		Assert.Equal("WorldViewer", Application.loadedLevelName);
+		Assert.Equal("Kalomi", utils.SaveGameUtils.REF.getPlayerDataFromIndex(1)[4]);
 	}
 
 	[Fact]

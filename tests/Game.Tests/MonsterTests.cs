@@ -46,6 +46,8 @@ public class MonsterTests
 		Assert.Equal(8, GameObject.Find("RanchviewController/table").transform.childCount);
 		Do("click leftBattlePos.OnDrop " + Tile("table", "Last").Split('/')[2]);
 		Assert.Same(mine[11], PlayerMain.REF.monsters[0]);
+		Do("click middleBattlePos.OnDrop " + Tile("table", "EmptySpace12").Split('/')[2]);
+		Assert.Same(mine[11], PlayerMain.REF.monsters[0]);
 		Do("click BoxGoLeft.OnClick", "click BoxGoLeft.OnClick", "wait 0.1");
 		Assert.Equal("21", Text("RanchviewController/boxLabel"));
 		Do("click RanchviewController.onFullHealUsed");
@@ -66,12 +68,17 @@ public class MonsterTests
 		GameTimer.MONSTERS_LISTENING = true;
 		Do("wait 2");
 		Assert.Equal(0, pup.hp);
-		PlayerMain.REF.battleRestToForcedRest();
-		Assert.Equal(0, PlayerMain.REF.getCreaturesCountForBattle(true));
-		MonsterWithClock.HEAL_RATE = 3f;
-		Do("wait 2");
-		Assert.Equal(6, pup.hp);
+		PlayerMain.REF.saveMonsters();
+		// Loaded, the beaten monster is put to rest and, with none able to fight, the ranch opens.
+		Online();
+		Do("scene MenuScene", "click MenuMain.onPlayGameClicked", "click Slot0.onSaveGameButtonClick", "wait 1");
+		Assert.Equal("RanchOverview", Application.loadedLevelName);
+		pup = PlayerMain.REF.monsters[0];
 		Assert.Equal(ERestingStatus.ForcedRest, pup.restingStatus);
+		MonsterWithClock.HEAL_RATE = 3f;
+		float hp = pup.hp;
+		Do("wait 2");
+		Assert.Equal(hp + 6, pup.hp);
 		Do("wait 60");
 		MonsterWithClock.HEAL_RATE = 1f;
 		Assert.Equal(pup.MaxHP, pup.hp);

@@ -81,6 +81,7 @@ public class WorldTests
 		Assert.Equal("Potion Consumed", Text("AlertWindow/title"));
 		Assert.Equal(31, pup.hp);
 		Assert.Equal("0", Text("InventoryDisplay/FullDisplay/itemCount"));
+		Assert.Null(Text("InventoryDisplay/Assign/grid/Tile1/monsterName"));
 		Do("click AlertWindowMain.close", "click FullDisplay.onUseItem");
 		Assert.Equal("Cannot Use Item", Text("AlertWindow/title"));
 

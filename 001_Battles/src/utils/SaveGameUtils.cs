@@ -53,6 +53,7 @@ namespace utils
 		public void reset()
 		{
 			PlayerMain.REF = null;
+			Battles.BattleInit.REF = null;
 			Password = string.Empty;
 			_cloud = false;
 			_cloudUser = string.Empty;
@@ -242,6 +243,8 @@ namespace utils
 
 			loadingDetails = "Loading " + player.futureDoorway.targetMap.name;
 			yield return null;
+			// The game is in play: resting monsters heal from now on, on the map or in the ranch.
+			GameTimer.MONSTERS_LISTENING = true;
 			Application.LoadLevel("MapChangeSplashScreen");
 		}
 
