@@ -103,10 +103,13 @@ public class BattleTests : IDisposable
 		Assert.Equal("Emberpup: Choose a Target", Text("MainCamera/topLabel"));
 		UIButton[] slots = BattleControllerMain.REF.targetPicker.buttons;
 		Assert.Equal(new[] { true, false, false }, slots.Select(b => b.gameObject.activeSelf));
+		Assert.True(slots[0].enabled);
 		Do("click EasyTarget.onTopClicked", "click EasyTarget.onMiddleClicked");
 		Assert.Equal("Driplet: Choose a Move", Text("MainCamera/topLabel"));
 		Assert.Equal("Struggle", Text("MainCamera/movesBar/Move1/title"));
-		Do("click Move1.OnClick", "click EasyTarget.onMiddleClicked", "wait 3");
+		Do("click Move1.OnClick", "click EasyTarget.onMiddleClicked", "wait 0.5", "click BattleControllerMain.onItems");
+		Assert.Null(GameObject.Find("InventoryDisplay"));
+		Do("wait 3");
 
 		string[] lines = Commentary();
 		string[] used = lines.Where(l => l.Contains(" used ")).ToArray();
@@ -264,6 +267,28 @@ public class BattleTests : IDisposable
 		int doubled = damage(none);
 		MovesLib.REF.powerMultiplier = 1f;
 		Assert.InRange(doubled, 2 * plain - 1, 2 * plain);
+	}
+
+	[Fact]
+	public void AMonsterShortOfEnergyStrugglesOnceAtAnOpponentAndSleepLastsOneMove()
+	{
+		MonsterDataMain pup = Mine("Emberpup", 20, true);
+		Rolls(0.4f);
+		Wild("Scruffle", 12);
+		Do("scene BattleSceneA", "wait 0.1");
+		int boost = Enumerable.Range(0, 4).First(i => pup.selectedMoves[i].moveData != null && pup.selectedMoves[i].moveData.isBoost);
+		Do("click Move" + (boost + 1) + ".OnClick");
+		pup.energy = 0;
+		Do("click EasyTarget.onMiddleClicked", "wait 3");
+		string[] lines = Commentary();
+		int struggle = Array.IndexOf(lines, "Emberpup used Struggle");
+		string[] hits = lines.Skip(struggle + 1).TakeWhile(l => !l.Contains(" used ")).Where(l => l.Contains(" Took ")).ToArray();
+		Assert.Single(hits);
+		Assert.StartsWith("Scruffle Took", hits[0]);
+
+		BattleMonster monster = OnField(Mine("Driplet", 5));
+		monster.monster.lingeringEffects.addEffect(EStatusEffects.Sleep);
+		Assert.Equal(new[] { false, true }, new[] { monster.canAct(), monster.canAct() });
 	}
 
 	[Fact]

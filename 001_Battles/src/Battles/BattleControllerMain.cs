@@ -243,6 +243,9 @@ namespace Battles
 		// The battle inventory: an item for the monster choosing, used on its turn.
 		public void onItems()
 		{
+			// Only while a monster is choosing; the turn under way is not joined.
+			if (_choosing == null)
+				return;
 			openInventory(EInventoryType.Battleview);
 			InventoryDisplay.targetMonster = _choosing.monster;
 		}
@@ -250,6 +253,8 @@ namespace Battles
 		// The bait inventory, aimed at the wild monster in front.
 		public void onBait()
 		{
+			if (_choosing == null)
+				return;
 			// A battle that the conversation turned wild (AutoSelectMove 6) can end in a catch.
 			if (_convertToWild)
 				convertOpponentsToWild();

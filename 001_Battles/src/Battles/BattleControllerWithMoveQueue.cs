@@ -113,7 +113,13 @@ namespace Battles
 					}
 					MoveLibItem paid = me.affordableMove(move);
 					if (paid != move)
+					{
+						// Struggle, for a monster short of energy, strikes an opponent once.
 						item.moveData = paid;
+						item.setTimesToHit();
+						if (move.isBoost)
+							item.targetTeam = me.team.position == ETeamPosition.LeftTeam ? ETeamPosition.RightTeam : ETeamPosition.LeftTeam;
+					}
 					me.monster.energy = me.monster.energy - paid.energy;
 					me.doCommentaryMessage(me.name + " used " + paid.Name, ECommentaryMessageType.StandardMessage);
 					item.firstHit = false;

@@ -121,7 +121,7 @@ namespace Battles
 			}
 		}
 
-		// Asleep, frozen or flinching monsters miss their move; a flinch lasts one move.
+		// Asleep, frozen or flinching monsters miss their move; each of these lasts one move.
 		public bool canAct()
 		{
 			foreach (EStatusEffects effect in new EStatusEffects[] { EStatusEffects.Sleep, EStatusEffects.Freeze, EStatusEffects.Flinch })
@@ -129,8 +129,7 @@ namespace Battles
 				if (monster.lingeringEffects.hasEffect(effect))
 				{
 					doCommentaryMessage(name + " cannot Move: " + effect, ECommentaryMessageType.StandardMessage);
-					if (effect == EStatusEffects.Flinch)
-						monster.lingeringEffects.removeEffect(effect);
+					monster.lingeringEffects.removeEffect(effect);
 					return false;
 				}
 			}

@@ -63,8 +63,7 @@ namespace Battles
 
             myMonsters = aMonster;
             owningTeam = aOwningTeam;
-            // Kept across iterations. A null entry reuses the previous monster's slot, or slot 0
-            // if it comes first.
+            // A null entry is an empty place: its slot stays hidden.
             int offsetLocation = 0;
 
             for (int i = 0; i < aMonster.size; i++)
@@ -127,13 +126,6 @@ namespace Battles
 
 
                     }
-                }
-                else
-                {
-                    buttons[offsetLocation].enabled = false;
-                    TweenAlpha.Begin(textures[offsetLocation].gameObject.transform.parent.gameObject, 0.25f, 0.1f);
-
-
                 }
             }
 
