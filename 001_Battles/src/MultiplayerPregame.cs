@@ -79,14 +79,13 @@ public class MultiplayerPregame : MonoBehaviour {
 				sfController.setMyGameAccept(false);	
 			}
 			
+			// Off first, so a screen made active twice hears each message once.
+			sfController.onRoomVariableUpdate -= onRoomVariableUpdate;
+			sfController.onPublicMessage -= onPublicMessageReceived;
 			if(value)
 			{
 				sfController.onRoomVariableUpdate += onRoomVariableUpdate;
 				sfController.onPublicMessage += onPublicMessageReceived;
-	
-			} else {
-				sfController.onRoomVariableUpdate -= onRoomVariableUpdate;
-				sfController.onPublicMessage -= onPublicMessageReceived;
 			}
 		}
 	}

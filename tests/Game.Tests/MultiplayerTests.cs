@@ -193,6 +193,8 @@ public class MultiplayerTests : IDisposable
 		OtherPump();
 		Assert.Equal(((SFSArray)received[0].GetSFSArray("r")).GetFloat(5), Battles.BattleRandomizer.myRandoms[5]);
 
+		Do("click BattleControllerMain.onItems");
+		Assert.Null(GameObject.Find("InventoryDisplay"));
 		Do("click Move1.OnClick", "click EasyTarget.onMiddleClicked");
 		Assert.Equal("Waiting for Opponent", Text("MainCamera/topLabel"));
 		SFSObject move = new SFSObject();
@@ -211,6 +213,25 @@ public class MultiplayerTests : IDisposable
 		Assert.StartsWith("Emberpup used Ember", Text("MainCamera/commentaryEngine/commentary"));
 		OtherPump();
 		Assert.Equal(2, ((SFSArray)received[1].GetSFSArray("arr")).Size());
+
+		// Played to the end, the win counts as an online one, and the room after the battle hears
+		// each chat line once.
+		Battles.BattleInit.REF.teams.ToArray().SelectMany(t => t.monsters.ToArray()).First(m => m != null && m.name == "Scruffle").hp = 1;
+		for (int turn = 0; turn < 10 && GameObject.Find("PostBattleScreenPrefab") == null; turn++)
+		{
+			Until(() => Text("MainCamera/topLabel") == "Emberpup: Choose a Move" || GameObject.Find("PostBattleScreenPrefab") != null);
+			if (GameObject.Find("PostBattleScreenPrefab") != null)
+				break;
+			Do("click Move1.OnClick", "click EasyTarget.onMiddleClicked");
+			other.Send(new ExtensionRequest("mq", mq, other.JoinedRooms[0]));
+			Until(() => Text("MainCamera/topLabel") != "Waiting for Opponent");
+		}
+		Until(() => GameObject.Find("PostBattleScreenPrefab") != null);
+		Assert.Equal(1, DialogueLua.GetVariable("MultiplayerBattlesWon").AsInt);
+		other.Send(new PublicMessageRequest("gg"));
+		Until(() => GameObject.Find("Pregame").GetComponent<MultiplayerPregame>().textList.lines.Contains(other.MySelf.Name + ": gg"));
+		Do("wait 0.2");
+		Assert.Single(GameObject.Find("Pregame").GetComponent<MultiplayerPregame>().textList.lines.Where(l => l == other.MySelf.Name + ": gg"));
 	}
 
 	[Fact]
@@ -219,8 +240,8 @@ public class MultiplayerTests : IDisposable
 		OpenLobby();
 		Do("click WorldExplorer.onArenaClose");
 		Assert.False(SmartfoxHandler.REF.isConnected);
-		Do("click MultiplayerLobby.onClose");
 		OpenLobby();
+		Assert.Single(GameObject.FindGameObjectsWithTag("MultiplayerLobby"));
 		server.Kill();
 		Until(() => Text("AlertWindow/title") == "Connection Lost");
 		Assert.False(SmartfoxHandler.REF.isConnected);

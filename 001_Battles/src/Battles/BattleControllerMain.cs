@@ -243,8 +243,9 @@ namespace Battles
 		// The battle inventory: an item for the monster choosing, used on its turn.
 		public void onItems()
 		{
-			// Only while a monster is choosing; the turn under way is not joined.
-			if (_choosing == null)
+			// Only while a monster is choosing, as the turn under way is not joined; and not online,
+			// where a turn sent to the other side holds moves only.
+			if (_choosing == null || BattleInit.REF.isOnline)
 				return;
 			openInventory(EInventoryType.Battleview);
 			InventoryDisplay.targetMonster = _choosing.monster;
@@ -320,7 +321,7 @@ namespace Battles
 				endBattle();
 				if (won)
 				{
-					string counter = BattleInit.REF.isWild ? "WildBattlesWon" : "NPCBattlesWon";
+					string counter = BattleInit.REF.isOnline ? "MultiplayerBattlesWon" : BattleInit.REF.isWild ? "WildBattlesWon" : "NPCBattlesWon";
 					DialogueLua.SetVariable(counter, DialogueLua.GetVariable(counter).AsInt + 1);
 					BattleInit.REF.setNPCBattleStatus((int)EBattleStatus.Won);
 				}

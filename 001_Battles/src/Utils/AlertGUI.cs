@@ -130,6 +130,13 @@ namespace Utils
 		/// </summary>
 		public void launchMultiplayerLobby()
 		{
+			// A lobby closed with the arena is replaced, not kept beside the new one.
+			GameObject old = GameObject.FindGameObjectWithTag("MultiplayerLobby");
+			if (old != null)
+			{
+				old.tag = "Untagged";
+				Destroy(old);
+			}
 			GameObject lobby = openWindow("MultiplayerLobby");
 			lobby.tag = "MultiplayerLobby";
 			lobby.GetComponentsInChildren<MultiplayerPregame>(true)[0].tag = "MultiplayerPreGame";
