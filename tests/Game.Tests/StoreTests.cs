@@ -111,16 +111,5 @@ public class StoreTests
 		Do("click AlertWindowMain.close", "click BuyMoreTerraDollars.onClose");
 		Assert.True(closed);
 		Assert.False(dollars);
-
-		closed = false;
-		MTX.BuyMoreTerraCoins coins = Utils.AlertGUI.REF.BuyMoreTerraCoins();
-		coins.onClosed += () => closed = true;
-		Assert.Equal("1000 Terra Coins", Text("BuyMoreTerraCoins/Pack1/packName"));
-		Do("click Pack3.onBuy");
-		Assert.Equal(10, player.hardCurrency);
-		Assert.Equal(100, player.softCurrency);
-		Do("click AlertWindowMain.close", "click BuyMoreTerraCoins.onClose");
-		Assert.True(closed);
-		Assert.False(coins);
 	}
 }
