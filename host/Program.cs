@@ -105,6 +105,7 @@ public static class Program
 				// A word after the method is its one argument, as a button's event can pass: a string, or
 				// the object of that name (what a drag-and-drop hands on).
 				string word = parts.Length > 2 ? parts[2] : null;
+				int called = 0;
 				foreach (Component c in clicked.gameObject.name == target ? clicked.GetComponents<Component>() : new[] { clicked })
 				{
 					MethodInfo method = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -116,11 +117,15 @@ public static class Program
 					object[] args = method.GetParameters().Length == 0 ? null
 						: new object[] { method.GetParameters()[0].ParameterType == typeof(string) ? word : word != null ? Named(word) : c.gameObject };
 					Engine.Run(() => method.Invoke(c, args));
+					called++;
 				}
+				if (called == 0)
+					throw new ArgumentException("no method " + parts[1] + (word != null ? " taking one argument" : ""));
 				break;
 			case "type":
-				string[] field = parts[1].Split('.');
-				object typedInto = Member(Find(field[0], field[1]), field[1]);
+				int fieldDot = parts[1].LastIndexOf('.');
+				string fieldName = parts[1].Substring(fieldDot + 1);
+				object typedInto = Member(Find(parts[1].Substring(0, fieldDot), fieldName), fieldName);
 				string text = parts.Length > 2 ? parts[2] : "";
 				if (typedInto is UIInput)
 					((UIInput)typedInto).value = text;
