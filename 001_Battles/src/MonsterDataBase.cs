@@ -126,9 +126,12 @@ public class MonsterDataBase {
         }
     }
 
+    // Where bugs are reported: a setting, this machine by default.
+    public static string BUG_REPORT_ADDRESS = "http://127.0.0.1:8099/recordBug.php";
+
     void reportBug(string aMessage) {
         // The request starts when the WWW object is created, and its result is never read.
-        WWW report = new WWW ("http://bugs.example/recordBug.php?bug=" + WWW.EscapeURL (aMessage));
+        WWW report = new WWW (BUG_REPORT_ADDRESS + "?bug=" + WWW.EscapeURL (aMessage));
     }
 
     public void convertToWild() {
