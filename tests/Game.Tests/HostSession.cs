@@ -19,6 +19,9 @@ public static class HostSession
 		PersistentDataManager.ApplySaveData(null);
 		Engine.Reset();
 		Program.Start("InitGameScene");
+		// Offline, whatever else answers on this machine, until a test goes Online.
+		InternetReachability.instance.testAddress = "http://127.0.0.1:1/";
+		Do("click InternetReachability.testInternet");
 	}
 
 	public static void Do(params string[] aCommands)

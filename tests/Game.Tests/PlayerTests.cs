@@ -19,6 +19,9 @@ public class PlayerTests
 		new GameObject("InitGame").AddComponent<InitGame>();
 		Engine.Step(0f);
 		Engine.Step(0f);
+		InternetReachability.instance.testAddress = "http://127.0.0.1:1/";
+		InternetReachability.instance.testInternet();
+		Engine.Step(0f);
 		player = new PlayerMain();
 	}
 
