@@ -273,18 +273,24 @@ public class BattleTests : IDisposable
 	public void AMonsterShortOfEnergyStrugglesOnceAtAnOpponentAndSleepLastsOneMove()
 	{
 		MonsterDataMain pup = Mine("Emberpup", 20, true);
+		pup.doOverrideMoves("Quick Strike", "Warm Up", "", "");
 		Rolls(0.4f);
 		Wild("Scruffle", 12);
 		Do("scene BattleSceneA", "wait 0.1");
-		int boost = Enumerable.Range(0, 4).First(i => pup.selectedMoves[i].moveData != null && pup.selectedMoves[i].moveData.isBoost);
-		Do("click Move" + (boost + 1) + ".OnClick");
-		pup.energy = 0;
-		Do("click EasyTarget.onMiddleClicked", "wait 3");
-		string[] lines = Commentary();
-		int struggle = Array.IndexOf(lines, "Emberpup used Struggle");
-		string[] hits = lines.Skip(struggle + 1).TakeWhile(l => !l.Contains(" used ")).Where(l => l.Contains(" Took ")).ToArray();
-		Assert.Single(hits);
-		Assert.StartsWith("Scruffle Took", hits[0]);
+		// A multi-hit move and a boost on its own side, each chosen and then short of energy.
+		foreach (string move in new[] { "Move1", "Move2" })
+		{
+			int before = Commentary().Length;
+			pup.energy = pup.MaxEnergy;
+			Do("click " + move + ".OnClick");
+			pup.energy = 0;
+			Do("click EasyTarget.onMiddleClicked", "wait 3");
+			string[] lines = Commentary().Skip(before).ToArray();
+			int struggle = Array.IndexOf(lines, "Emberpup used Struggle");
+			string[] hits = lines.Skip(struggle + 1).TakeWhile(l => !l.Contains(" used ")).Where(l => l.Contains(" Took ")).ToArray();
+			Assert.Single(hits);
+			Assert.StartsWith("Scruffle Took", hits[0]);
+		}
 
 		BattleMonster monster = OnField(Mine("Driplet", 5));
 		monster.monster.lingeringEffects.addEffect(EStatusEffects.Sleep);

@@ -18,8 +18,9 @@ public static class HostSession
 		Environment.SetEnvironmentVariable("PARSE_DATA_DIR", Path.Combine(dir, "parse"));
 		PersistentDataManager.ApplySaveData(null);
 		Engine.Reset();
-		Program.Start("InitGameScene");
 		// Offline, whatever else answers on this machine, until a test goes Online.
+		mainmenu.MenuMain.CONFIG_ADDRESS = "http://127.0.0.1:1/";
+		Program.Start("InitGameScene");
 		InternetReachability.instance.testAddress = "http://127.0.0.1:1/";
 		Do("click InternetReachability.testInternet");
 	}

@@ -47,6 +47,13 @@ namespace Battles
 			PlayerMain.REF.saveMonsters();
 		}
 
+		// Leaving the screen before the count is over opens saving again too.
+		void OnDestroy()
+		{
+			if (PlayerMain.REF != null)
+				PlayerMain.REF.allowMonsterSave = true;
+		}
+
 		/// <summary>
 		/// True when, with the card's XP, the monster is at its breed's evolution level and the breed
 		/// evolves into another.

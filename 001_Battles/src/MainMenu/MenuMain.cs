@@ -222,7 +222,7 @@ namespace mainmenu {
 		
 		public static int START_TDS = 100;
 		// Where the remote config is asked for: a setting, this machine by default.
-		public string configAddress = "http://127.0.0.1:8099/tm.json";
+		public static string CONFIG_ADDRESS = "http://127.0.0.1:8099/tm.json";
 		
 		public void onFacebook () {
 			Application.OpenURL("https://www.facebook.com/ExampleGame");
@@ -312,7 +312,7 @@ namespace mainmenu {
 			yield return null;
 			
 			// The random query value makes each URL different so a cached copy is not returned.
-			WWW configRequest = new WWW(configAddress + "?r=" + UnityEngine.Random.Range(0, 1000000));
+			WWW configRequest = new WWW(CONFIG_ADDRESS + "?r=" + UnityEngine.Random.Range(0, 1000000));
 			while (!configRequest.isDone) {
 				yield return new WaitForSeconds(0.1f);
 			}
