@@ -8,7 +8,7 @@ namespace GoogleFu
 		public ItemsBaitsRow(string __id,string __itemname,string __itemdescription,string __sprite,string __softcurrency,string __hardcurrency,string __spritetintr,string __spritetintg,string __spritetintb,string __spritetinta,string __strength)
 			: base(__id,__itemname,__itemdescription,__sprite,__softcurrency,__hardcurrency,__spritetintr,__spritetintg,__spritetintb,__spritetinta)
 		{
-			_strength = parseFloat(__strength, "strength");
+			_strength = RowCells.parseFloat(__strength, "strength");
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace GoogleFu
 			: base(__id,__itemname,__itemdescription,__sprite,__softcurrency,__hardcurrency,__spritetintr,__spritetintg,__spritetintb,__spritetinta)
 		{
 			_boosttype = __boosttype.Trim();
-			_boostpercent = parseFloat(__boostpercent, "boostpercent");
+			_boostpercent = RowCells.parseFloat(__boostpercent, "boostpercent");
 		}
 	}
 }

@@ -15,10 +15,10 @@ namespace GoogleFu
 		{
 			_torecovera = __torecovera.Trim();
 			_recoveratype = __recoveratype.Trim();
-			_recoveravalue = parseFloat(__recoveravalue, "recoveravalue");
+			_recoveravalue = RowCells.parseFloat(__recoveravalue, "recoveravalue");
 			_torecoverb = __torecoverb.Trim();
 			_recoverbtype = __recoverbtype.Trim();
-			_recoverbvalue = parseFloat(__recoverbvalue, "recoverbvalue");
+			_recoverbvalue = RowCells.parseFloat(__recoverbvalue, "recoverbvalue");
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace GoogleFu
 {
 	/// <summary>
@@ -19,36 +17,16 @@ namespace GoogleFu
 		public int _spritetinta;
 		protected ItemsRow(string __id,string __itemname,string __itemdescription,string __sprite,string __softcurrency,string __hardcurrency,string __spritetintr,string __spritetintg,string __spritetintb,string __spritetinta)
 		{
-			_id = parseInt(__id, "id");
+			_id = RowCells.parseInt(__id, "id");
 			_itemname = __itemname.Trim();
 			_itemdescription = __itemdescription.Trim();
 			_sprite = __sprite.Trim();
-			_softcurrency = parseInt(__softcurrency, "softcurrency");
-			_hardcurrency = parseInt(__hardcurrency, "hardcurrency");
-			_spritetintr = parseInt(__spritetintr, "spritetintr");
-			_spritetintg = parseInt(__spritetintg, "spritetintg");
-			_spritetintb = parseInt(__spritetintb, "spritetintb");
-			_spritetinta = parseInt(__spritetinta, "spritetinta");
-		}
-
-		protected static int parseInt(string aCell, string aColumn)
-		{
-			int parsed;
-			if(!int.TryParse(aCell,out parsed))
-			{
-				Debug.LogError("Failed To Convert " + aColumn + " string: " + aCell + " to int");
-			}
-			return parsed;
-		}
-
-		protected static float parseFloat(string aCell, string aColumn)
-		{
-			float parsed;
-			if(!float.TryParse(aCell,out parsed))
-			{
-				Debug.LogError("Failed To Convert " + aColumn + " string: " + aCell + " to float");
-			}
-			return parsed;
+			_softcurrency = RowCells.parseInt(__softcurrency, "softcurrency");
+			_hardcurrency = RowCells.parseInt(__hardcurrency, "hardcurrency");
+			_spritetintr = RowCells.parseInt(__spritetintr, "spritetintr");
+			_spritetintg = RowCells.parseInt(__spritetintg, "spritetintg");
+			_spritetintb = RowCells.parseInt(__spritetintb, "spritetintb");
+			_spritetinta = RowCells.parseInt(__spritetinta, "spritetinta");
 		}
 	}
 }

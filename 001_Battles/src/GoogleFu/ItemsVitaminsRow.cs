@@ -10,7 +10,7 @@ namespace GoogleFu
 			: base(__id,__itemname,__itemdescription,__sprite,__softcurrency,__hardcurrency,__spritetintr,__spritetintg,__spritetintb,__spritetinta)
 		{
 			_boostarea = __boostarea.Trim();
-			_boostvalue = parseInt(__boostvalue, "boostvalue");
+			_boostvalue = RowCells.parseInt(__boostvalue, "boostvalue");
 		}
 	}
 }

@@ -15,15 +15,7 @@ namespace GoogleFu
 		public int _requiresevolutionlevel;
 		public MoveTreesRow(string __id,string __movetree,string __movename,string __movebranch,string __leveltounlock,string __preceedingmove,string __requiresevolutionlevel)
 		{
-			int _idParsed;
-			if(int.TryParse(__id,out _idParsed))
-			{
-				_id = _idParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert id string: " + __id + " to int");
-			}
+			_id = RowCells.parseInt(__id, "id");
 			_movetree = __movetree.Trim();
 			_movename = __movename.Trim();
 			_movebranch = __movebranch.Trim();
@@ -36,24 +28,8 @@ namespace GoogleFu
 			{
 				Debug.LogError("Failed To Convert leveltounlock string: " + __leveltounlock + " to byte");
 			}
-			int _preceedingmoveParsed;
-			if(int.TryParse(__preceedingmove,out _preceedingmoveParsed))
-			{
-				_preceedingmove = _preceedingmoveParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert preceedingmove string: " + __preceedingmove + " to int");
-			}
-			int _requiresevolutionlevelParsed;
-			if(int.TryParse(__requiresevolutionlevel,out _requiresevolutionlevelParsed))
-			{
-				_requiresevolutionlevel = _requiresevolutionlevelParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert requiresevolutionlevel string: " + __requiresevolutionlevel + " to int");
-			}
+			_preceedingmove = RowCells.parseInt(__preceedingmove, "preceedingmove");
+			_requiresevolutionlevel = RowCells.parseInt(__requiresevolutionlevel, "requiresevolutionlevel");
 		}
 	}
 }

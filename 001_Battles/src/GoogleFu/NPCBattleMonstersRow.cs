@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace GoogleFu
 {
 	/// <summary>
@@ -20,26 +18,10 @@ namespace GoogleFu
 		public string _overridename;
 		public NPCBattleMonstersRow(string __id,string __battlename,string __monster,string __level,string __overridemove1,string __overridemove2,string __overridemove3,string __overridemove4,string __overridename)
 		{
-			int _idParsed;
-			if(int.TryParse(__id,out _idParsed))
-			{
-				_id = _idParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert id string: " + __id + " to int");
-			}
+			_id = RowCells.parseInt(__id, "id");
 			_battlename = __battlename.Trim();
 			_monster = __monster.Trim();
-			int _levelParsed;
-			if(int.TryParse(__level,out _levelParsed))
-			{
-				_level = _levelParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert level string: " + __level + " to int");
-			}
+			_level = RowCells.parseInt(__level, "level");
 			_overridemove1 = __overridemove1.Trim();
 			_overridemove2 = __overridemove2.Trim();
 			_overridemove3 = __overridemove3.Trim();

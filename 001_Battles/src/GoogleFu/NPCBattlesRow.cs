@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace GoogleFu
 {
 	/// <summary>
@@ -20,30 +18,14 @@ namespace GoogleFu
 		public int _money;
 		public NPCBattlesRow(string __id,string __battlename,string __npcname,string __npcinbattlename,string __forcedconversation,string __battlebackground,string __itemstoaward,string __money)
 		{
-			int _idParsed;
-			if(int.TryParse(__id,out _idParsed))
-			{
-				_id = _idParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert id string: " + __id + " to int");
-			}
+			_id = RowCells.parseInt(__id, "id");
 			_battlename = __battlename.Trim();
 			_npcname = __npcname.Trim();
 			_npcinbattlename = __npcinbattlename.Trim();
 			_forcedconversation = __forcedconversation.Trim();
 			_battlebackground = __battlebackground.Trim();
 			_itemstoaward = __itemstoaward.Trim();
-			int _moneyParsed;
-			if(int.TryParse(__money,out _moneyParsed))
-			{
-				_money = _moneyParsed;
-			}
-			else
-			{
-				Debug.LogError("Failed To Convert money string: " + __money + " to int");
-			}
+			_money = RowCells.parseInt(__money, "money");
 		}
 	}
 }
