@@ -80,6 +80,9 @@ public static class Program
 			case "show":
 				foreach (KeyValuePair<string, string> label in Labels())
 					Console.WriteLine(label.Key + ": " + label.Value);
+				// Where the player and the NPCs stand, as the screen would show them.
+				foreach (GameObject walker in GameObject.FindGameObjectsWithTag("Player").Concat(GameObject.FindGameObjectsWithTag("NPC")))
+					Console.WriteLine(PathOf(walker.transform) + ": " + walker.transform.position.x.ToString("0.##") + ", " + walker.transform.position.y.ToString("0.##"));
 				break;
 			case "wait":
 				int frames = (int)Math.Ceiling(float.Parse(parts[1], CultureInfo.InvariantCulture) / FrameTime - 0.001f);
@@ -245,6 +248,39 @@ public static class Program
 		return child;
 	}
 
+	// An NPC that shows, hides or sets off by its ordered triggers after each conversation.
+	public static AdvancedNPCDisappearer Npc(string aName, params NPCSetVisible[] aOrder)
+	{
+		GameObject npc = new GameObject(aName);
+		npc.AddComponent<BoxCollider2D>();
+		AdvancedNPCDisappearer disappearer = npc.AddComponent<AdvancedNPCDisappearer>();
+		disappearer.order = aOrder;
+		return disappearer;
+	}
+
+	// An NPC with front, side and back views (a shadow under the front one), set to walk its path.
+	public static NPCMover Walker(string aName, Vector3 aStart, params Vector3[] aPath)
+	{
+		GameObject npc = new GameObject(aName);
+		npc.transform.position = aStart;
+		npc.AddComponent<BoxCollider2D>().enabled = false;
+		foreach (string view in new[] { "Front", "Side", "Back" })
+		{
+			GameObject child = new GameObject(view);
+			child.transform.SetParent(npc.transform);
+			child.AddComponent<Animator>();
+			child.AddComponent<SpriteRenderer>();
+		}
+		GameObject shadow = new GameObject("Shadow");
+		shadow.transform.SetParent(npc.transform.Find("Front"));
+		shadow.AddComponent<SpriteRenderer>();
+		NPCMover mover = npc.AddComponent<NPCMover>();
+		mover.forcedWalkPath = aPath;
+		mover.firstUpdate = false;
+		mover.reEnableColliderOnComplete = true;
+		return mover;
+	}
+
 	// What the scene files hold beyond their roots and inspector fields.
 	static void Dress(string scene)
 	{
@@ -305,6 +341,18 @@ public static class Program
 				grass.monsterNames = new[] { "Scruffle", "Zephyrix" };
 				grass.levels = new[] { 3, 4 };
 				GameObject.Find("Player").AddComponent<PixelCrushers.DialogueSystem.ProximitySelector>();
+				// The way back from the ranch: a start point, and another once the arena has been
+				// opened. A walker, and a guard who leaves once the arena is open (talk: OnUse).
+				RanchLocatorFinder startPoints = new GameObject("RanchLocatorFinder").AddComponent<RanchLocatorFinder>();
+				startPoints.locations = new[]
+				{
+					new PlayerStartLocation { whenQuestComplete = "", musicToPlay = "Ranch Theme", locateHere = new Vector2(6, 4) },
+					new PlayerStartLocation { whenQuestComplete = "Register for Multiplayer", musicToPlay = "Arena Theme", locateHere = new Vector2(10, 8) }
+				};
+				Walker("Walker", new Vector3(8, 5, 0), new Vector3(14, 5, 0), new Vector3(14, 8, 0));
+				AdvancedNPCDisappearer guard = Npc("Guard", new NPCSetVisible { triggerType = ENPCTriggerType.Disappear, quest = "Register for Multiplayer", whenQuest = EQuestStatus.success });
+				guard.transform.position = new Vector3(4, 6, 0);
+				guard.gameObject.AddComponent<PixelCrushers.DialogueSystem.ConversationTrigger>();
 				break;
 			case "RanchOverview":
 				// A tile template (tiles are copied from it), the three battle slots as drop places.

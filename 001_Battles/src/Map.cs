@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Map
 {
-	public static readonly Map[] ALL = { new Map("Kalomi", new Vector2(0f, 0f)), new Map("Kyeroh", new Vector2(4f, -2f)) };
+	public static readonly Map[] ALL = { new Map("Kalomi", new Vector2(3f, 2f)), new Map("Kyeroh", new Vector2(4f, -2f)) };
 
 	public string name;
 	public Vector2 defaultStart;

@@ -11,8 +11,8 @@ public class WorldExplorer : WorldExplorerWithButtons
 	public GameObject[] questArrowTargets = new GameObject[0];
 
 	/// <summary>
-	/// Arriving: the doorway's map becomes the map in play (the last map of the save) and the
-	/// monsters follow the clock; the HUD shows once the arrival has settled.
+	/// Arriving: the doorway's map becomes the map in play (the last map of the save), the player
+	/// is placed and the monsters follow the clock; the HUD shows once the arrival has settled.
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -23,6 +23,15 @@ public class WorldExplorer : WorldExplorerWithButtons
 			yield break;
 		}
 		MAP_NAME = PlayerMain.REF.futureDoorway.targetMap.name;
+		// The player stands at the doorway's position or, where the way to the ranch cleared it, at
+		// the scene's start point for the story so far.
+		Vector2 arrival = PlayerMain.REF.futureDoorway.targetXY;
+		RanchLocatorFinder startPoints = FindObjectOfType<RanchLocatorFinder>();
+		if (arrival == new Vector2() && startPoints != null)
+			arrival = startPoints.findLocation();
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		if (player != null)
+			player.transform.position = arrival;
 		utils.SaveGameUtils.REF.UpdateLastMap(MAP_NAME);
 		// Arriving saves the game, so a new one is in its slot from the start.
 		PlayerMain.REF.saveMonsters();

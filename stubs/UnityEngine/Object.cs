@@ -32,6 +32,12 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
+        public static T FindObjectOfType<T>() where T : Component
+        {
+            foreach (var g in Engine.Live()) if (g.activeInHierarchy && g.GetComponent<T>() != null) return g.GetComponent<T>();
+            return null;
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;

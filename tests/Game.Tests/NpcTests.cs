@@ -3,6 +3,7 @@ using System.IO;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // The world's NPCs: triggers by quest, battle and variable, walkers, and the ranch's start point.
 public class NpcTests
@@ -29,38 +30,6 @@ public class NpcTests
 		explorer.mapNameObject = new GameObject("mapNameObject");
 		explorer.interfaceButtons = new GameObject[0];
 		return explorer;
-	}
-
-	static AdvancedNPCDisappearer Npc(string aName, params NPCSetVisible[] aOrder)
-	{
-		GameObject npc = new GameObject(aName);
-		npc.AddComponent<BoxCollider2D>();
-		AdvancedNPCDisappearer disappearer = npc.AddComponent<AdvancedNPCDisappearer>();
-		disappearer.order = aOrder;
-		return disappearer;
-	}
-
-	// An NPC with front, side and back views (a shadow under the front one), set to walk its path.
-	static NPCMover Walker(string aName, Vector3 aStart, params Vector3[] aPath)
-	{
-		GameObject npc = new GameObject(aName);
-		npc.transform.position = aStart;
-		npc.AddComponent<BoxCollider2D>().enabled = false;
-		foreach (string view in new[] { "Front", "Side", "Back" })
-		{
-			GameObject child = new GameObject(view);
-			child.transform.SetParent(npc.transform);
-			child.AddComponent<Animator>();
-			child.AddComponent<SpriteRenderer>();
-		}
-		GameObject shadow = new GameObject("Shadow");
-		shadow.transform.SetParent(npc.transform.Find("Front"));
-		shadow.AddComponent<SpriteRenderer>();
-		NPCMover mover = npc.AddComponent<NPCMover>();
-		mover.forcedWalkPath = aPath;
-		mover.firstUpdate = false;
-		mover.reEnableColliderOnComplete = true;
-		return mover;
 	}
 
 	static void StepUntil(Func<bool> aDone)

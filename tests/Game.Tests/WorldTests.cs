@@ -59,6 +59,16 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void ThePlayerArrivesAtTheDoorwaysPositionOrBackFromTheRanchAtTheScenesStartPoint()
+	{
+		PlayerMain.REF.futureDoorway.targetXY = new Vector2(7, 3);
+		Do("scene WorldViewer");
+		Assert.Equal(new Vector3(7, 3, 0), GameObject.FindGameObjectWithTag("Player").transform.position);
+		Do("wait 1", "click WorldExplorer.onRanchviewClicked", "scene WorldViewer");
+		Assert.Equal(new Vector3(6, 4, 0), GameObject.FindGameObjectWithTag("Player").transform.position);
+	}
+
+	[Fact]
 	public void TheInventoryListsItsItemsShowsOneAndUsesItOnAPickedMonster()
 	{
 		MonsterDataMain pup = AddMonster(1);
