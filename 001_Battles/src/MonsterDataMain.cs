@@ -142,10 +142,49 @@ public class MonsterDataMain : MonsterDataBase
 		}
 	}
 
+	// The save record: MonsterDataBase's record, then each equipped move as "unlockType,moveId",
+	// joined by ';' and encoded again, as the saved list of monsters is comma-separated.
+	public override string ToString()
+	{
+		string record = base.ToString();
+		for (int i = 0; i < _selectedMoves.size; i++)
+		{
+			record += ";" + _selectedMoves[i].ToString();
+		}
+		return utils.Base64Compressor.Base64Encode(record);
+	}
+
+	// A record without equipped moves (an older save) equips the first unlocked ones.
 	public override void FromString(string aString)
 	{
-		base.FromString(aString);
-		selectMoves();
+		string[] parts = utils.Base64Compressor.Base64Decode(aString).Split(';');
+		base.FromString(parts.Length > 1 ? parts[0] : aString);
+		if (parts.Length == 1)
+		{
+			selectMoves();
+		}
+		else
+		{
+			BetterList<MoveTreeCompletionDataRow> unlocked = new BetterList<MoveTreeCompletionDataRow>();
+			BetterList<MoveTreeCompletionData> trees = moveTrees;
+			for (int i = 0; i < trees.size; i++)
+			{
+				trees[i].addUnlockedToList(unlocked);
+			}
+			_selectedMoves.Clear();
+			for (int i = 1; i < parts.Length && i <= MAX_SELECTED_MOVES; i++)
+			{
+				string[] saved = parts[i].Split(',');
+				SelectedMoveData move = new SelectedMoveData();
+				for (int j = 0; j < unlocked.size; j++)
+				{
+					if (unlocked[j].moveData != null && unlocked[j].moveData.id.ToString() == saved[1])
+						move.setMove((EMoveUnlockType)System.Convert.ToInt32(saved[0]), unlocked[j]);
+				}
+				_selectedMoves.Add(move);
+			}
+			fillSelectedMoves();
+		}
 		// The saved record holds no passive effect, so a loaded monster draws one as a new one does.
 		if (_effects.size == 0)
 			addPassiveEffect();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Battles;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -89,6 +90,8 @@ public class GameDataTests
 		SFSObject withEVs = monster.toSFSObject();
 		withEVs.PutFloat("rangeDefenseEV", 25f);
 		monster.initFromSFSObject(withEVs);
+		MoveTreeCompletionDataRow flameBurst = monster.moveTrees[0].contains(MovesLib.REF.getMove("Flame Burst"));
+		monster.selectedMoves[3].setMove(EMoveUnlockType.Manual, flameBurst);
 		string saved = monster.ToString();
 
 		MonsterDataMain loaded = new MonsterDataMain();
@@ -99,6 +102,11 @@ public class GameDataTests
 		Assert.Equal(3f, loaded._support);
 		Assert.Equal(monster.rangeDefense, loaded.rangeDefense);
 		Assert.Equal(1, loaded.moveTrees[0].contains(MovesLib.REF.getMove("Flame Burst")).currentUnlockLevel);
+		Assert.Equal(new[] { null, flameBurst.moveData }, new[] { 2, 3 }.Select(i => loaded.selectedMoves[i].moveData));
+
+		// An older record, without equipped moves, equips the first unlocked ones.
+		loaded.FromString(utils.Base64Compressor.Base64Decode(saved).Split(';')[0]);
+		Assert.Contains(flameBurst.moveData, loaded.selectedMoves.ToArray().Take(3).Select(m => m.moveData));
 	}
 
 	[Fact]
