@@ -32,6 +32,7 @@ public static class Program
 
 	static readonly Assembly GameAssembly = typeof(InitGame).Assembly;
 	static Dictionary<string, string> shownLabels = new Dictionary<string, string>();
+	static Dictionary<UITextList, int> shownLines = new Dictionary<UITextList, int>();
 
 	public static int Main(string[] args)
 	{
@@ -98,6 +99,23 @@ public static class Program
 			case "scene":
 				Application.LoadLevel(parts[1]);
 				break;
+			case "give":
+				// Stands in for the story's conversations, which hand out monsters: a new one of the
+				// breed and level for the game in play, saved as the game saves.
+				MonsterLibraryRecord breed = MonsterLibrary.REF.getMonster(parts[1]);
+				if (PlayerMain.REF == null)
+					Console.WriteLine("No game in play: start or load one first");
+				else if (breed == null)
+					Console.WriteLine("No breed " + parts[1]);
+				else
+				{
+					MonsterDataMain given = new MonsterDataMain();
+					given.initMonster(breed.ID, byte.Parse(parts[2]), false);
+					PlayerMain.REF.addMonster(given);
+					PlayerMain.REF.saveMonsters();
+					Console.WriteLine("Given: " + given.name + ", level " + given.level);
+				}
+				break;
 			case "click":
 				int dot = parts[1].LastIndexOf('.');
 				string methodName = parts[1].Substring(dot + 1);
@@ -134,11 +152,13 @@ public static class Program
 					((UIInput)typedInto).value = text;
 				else if (typedInto is UILabel)
 					((UILabel)typedInto).text = text;
+				else if (typedInto is UIToggle)
+					((UIToggle)typedInto).value = bool.Parse(text);
 				else
-					throw new ArgumentException("no UIInput or UILabel " + parts[1]);
+					throw new ArgumentException("no UIInput, UILabel or UIToggle " + parts[1]);
 				break;
 			default:
-				Console.WriteLine("Commands: click Type.method | type Type.field text | wait seconds | show | scene name | quit");
+				Console.WriteLine("Commands: click Type.method | type Type.field text | wait seconds | show | scene name | give Breed level | quit");
 				return true;
 		}
 		Frame(0f);
@@ -158,6 +178,15 @@ public static class Program
 				Console.WriteLine(label.Key + ": " + label.Value);
 		}
 		shownLabels = Labels();
+		// A text list's new lines (the pre-battle room's chat).
+		foreach (UITextList list in Engine.AllObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UITextList>()).Where(l => l != null))
+		{
+			int shown;
+			shownLines.TryGetValue(list, out shown);
+			for (int i = Math.Min(shown, list.lines.Count); i < list.lines.Count; i++)
+				Console.WriteLine(PathOf(list.transform) + ": " + list.lines[i]);
+			shownLines[list] = list.lines.Count;
+		}
 	}
 
 	public static Dictionary<string, string> Labels()
@@ -167,10 +196,13 @@ public static class Program
 		{
 			UILabel label = go.GetComponent<UILabel>();
 			UIInput input = go.GetComponent<UIInput>();
+			UIToggle toggle = go.GetComponent<UIToggle>();
 			if (label != null && label.enabled)
 				labels[PathOf(go.transform)] = label.text;
 			else if (input != null)
 				labels[PathOf(go.transform)] = input.value;
+			else if (toggle != null)
+				labels[PathOf(go.transform)] = toggle.value.ToString();
 		}
 		return labels;
 	}

@@ -166,13 +166,15 @@ public class MenuTests
 		Do("click MenuMain.openSettings");
 		Settings.SettingsScreen settings = GameObject.Find("SettingsScreen").GetComponent<Settings.SettingsScreen>();
 		Assert.True(settings.musicToggle.value);
+		Assert.True(settings.soundsToggle.value);
 		Assert.False(settings.mainMenuBtn.activeSelf);
-		settings.musicToggle.value = false;
-		Do("click SettingsScreen.onToggleMusic", "click SettingsScreen.onRestorePurchases");
+		Do("type SettingsScreen.musicToggle false", "type SettingsScreen.soundsToggle false",
+			"click SettingsScreen.onToggleMusic", "click SettingsScreen.onToggleSounds", "click SettingsScreen.onRestorePurchases");
 		Assert.Equal("Restoring Transactions", Text("AlertWindow/title"));
 		Assert.False(MTX.MTXManager.REF.ownsOffline());
 		Do("click AlertWindowMain.close", "click SettingsScreen.onExitSettings", "click MenuMain.openSettings");
-		Assert.False(GameObject.Find("SettingsScreen").GetComponent<Settings.SettingsScreen>().musicToggle.value);
+		Assert.Equal("False", Text("SettingsScreen/musicToggle"));
+		Assert.Equal("False", Text("SettingsScreen/soundsToggle"));
 
 		Do("click SettingsScreen.onExitSettings", "click MenuMain.onPlayGameClicked", "click Slot1.onSaveGameButtonClick",
 			"type CreateUserAccount.usernameLabel Ash", "click CreateUserAccount.onCreateUserAccount", "click AlertGUI.ShowSettingsScreen");

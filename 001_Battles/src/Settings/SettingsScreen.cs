@@ -12,10 +12,10 @@ namespace Settings
 
 		public void Awake () 
 		{
-			// Only the music toggle is loaded from the save. The sound toggle keeps its inspector
-			// value.
+			// Both toggles are loaded from the save.
 			if(null != utils.SaveGameUtils.REF)
 			{
+				soundsToggle.value = utils.SaveGameUtils.REF.soundsOn;
 				musicToggle.value = utils.SaveGameUtils.REF.musicOn;
 			}
 			
