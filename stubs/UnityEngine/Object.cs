@@ -1,4 +1,4 @@
-// Part of the engine stand-in (UnityEngine): the base of engine objects, Instantiate, Destroy, DontDestroyOnLoad.
+// Part of the engine stand-in (UnityEngine): the base of engine objects, Instantiate, Destroy, FindObjectOfType, DontDestroyOnLoad.
 using System;
 using System.Collections;
 using System.Collections.Generic;
