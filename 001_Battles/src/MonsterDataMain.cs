@@ -115,16 +115,23 @@ public class MonsterDataMain : MonsterDataBase
 		fillSelectedMoves();
 	}
 
-	// Equips the first unlocked moves of the trees, in tree order.
-	private void selectMoves()
+	// The unlocked rows of the trees, in tree order.
+	private BetterList<MoveTreeCompletionDataRow> unlockedMoves()
 	{
-		_selectedMoves.Clear();
 		BetterList<MoveTreeCompletionDataRow> unlocked = new BetterList<MoveTreeCompletionDataRow>();
 		BetterList<MoveTreeCompletionData> trees = moveTrees;
 		for (int i = 0; i < trees.size; i++)
 		{
 			trees[i].addUnlockedToList(unlocked);
 		}
+		return unlocked;
+	}
+
+	// Equips the first unlocked moves of the trees, in tree order.
+	private void selectMoves()
+	{
+		_selectedMoves.Clear();
+		BetterList<MoveTreeCompletionDataRow> unlocked = unlockedMoves();
 		for (int i = 0; i < unlocked.size && i < MAX_SELECTED_MOVES; i++)
 		{
 			SelectedMoveData move = new SelectedMoveData();
@@ -165,12 +172,7 @@ public class MonsterDataMain : MonsterDataBase
 		}
 		else
 		{
-			BetterList<MoveTreeCompletionDataRow> unlocked = new BetterList<MoveTreeCompletionDataRow>();
-			BetterList<MoveTreeCompletionData> trees = moveTrees;
-			for (int i = 0; i < trees.size; i++)
-			{
-				trees[i].addUnlockedToList(unlocked);
-			}
+			BetterList<MoveTreeCompletionDataRow> unlocked = unlockedMoves();
 			_selectedMoves.Clear();
 			for (int i = 1; i < parts.Length && i <= MAX_SELECTED_MOVES; i++)
 			{

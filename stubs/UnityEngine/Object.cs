@@ -34,7 +34,11 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component
         {
-            foreach (var g in Engine.Live()) if (g.activeInHierarchy && g.GetComponent<T>() != null) return g.GetComponent<T>();
+            foreach (var g in Engine.Live())
+            {
+                T found = g.activeInHierarchy ? g.GetComponent<T>() : null;
+                if (found != null) return found;
+            }
             return null;
         }
 
