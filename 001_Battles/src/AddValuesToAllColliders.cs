@@ -14,11 +14,18 @@ public class AddValuesToAllColliders : MonoBehaviour {
     private void AddPositionToDoorways()
     {
         Collider2D[] colliders = transform.GetComponentsInChildren<Collider2D>();
+        // Every target is taken before anything moves, so an object holding two colliders, or
+        // one nested under another, still moves by the offset once.
+        Vector3[] targets = new Vector3[colliders.Length];
+        for (int i = 0; i < colliders.Length; i++)
+        {
+            targets[i] = colliders[i].transform.position + offsetAmount;
+        }
 
         for (int i = 0; i < colliders.Length; i++)
         {
             // The offset is added in world space, so nested colliders all move by the same amount.
-            colliders[i].transform.position += offsetAmount;
+            colliders[i].transform.position = targets[i];
         }
         transform.localPosition = new Vector3();
         
@@ -31,13 +38,18 @@ public class AddValuesToAllColliders : MonoBehaviour {
     private void CleverCorrector()
     {
         Collider2D[] colliders = transform.GetComponentsInChildren<Collider2D>();
+        // As above, every target is taken from the positions before anything moves.
+        Vector3[] targets = new Vector3[colliders.Length];
+        for (int i = 0; i < colliders.Length; i++)
+        {
+            targets[i] = colliders[i].transform.position / oldDivider * newDivider;
+        }
 
         for (int i = 0; i < colliders.Length; i++)
         {
             // Scales each world position by newDivider/oldDivider. With the defaults, x of 6.28
             // becomes 2, then 6.25. An oldDivider of zero gives infinite positions.
-            colliders[i].transform.position /= oldDivider;
-            colliders[i].transform.position *= newDivider;
+            colliders[i].transform.position = targets[i];
         }
         transform.localPosition = new Vector3();
         

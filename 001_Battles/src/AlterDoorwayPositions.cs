@@ -52,9 +52,9 @@ public class AlterDoorwayPositions : MonoBehaviour {
         {
             // Requires this object to have a parent, because transform.parent is read here.
             Debug.Log("Doorway: " + transform.parent.name + " to " + doorways[i].targetDoorway + " old position was: " + doorways[i].transform.localPosition.x + "," + doorways[i].transform.localPosition.y);
-            // Takes the parent's local offset out of each doorway. With the parent at (5,2), a
-            // doorway at (1,1) ends up at (-4,-1).
-            doorways[i].transform.localPosition -= parentPos;
+            // Adds the parent's local offset to each doorway, so it keeps its place when the parent
+            // is zeroed below. With the parent at (5,2), a doorway at (1,1) ends up at (6,3).
+            doorways[i].transform.localPosition += parentPos;
             Debug.Log("Doorway: " + transform.parent.name + " to " + doorways[i].targetDoorway + " new position is: " + doorways[i].transform.localPosition.x + "," + doorways[i].transform.localPosition.y);
         }
         transform.localPosition = new Vector3();

@@ -90,17 +90,19 @@ public class BattleOverScreen : MonoBehaviour
                 setAnchorsScript.OnEnableOverride();
 
                 BattleCompleteMonster battleMonster = completeMonster.GetComponent<BattleCompleteMonster>();
-                jerichoBits = 0;
-                // Only awake monsters earn XP; resting ones get 0.
+                double monsterBits = 0;
+                // Only awake monsters earn XP; resting ones get 0. The team's total goes to the
+                // score.
                 if(monsters[i].monster.restingStatus == ERestingStatus.Awake)
                 {
-                    jerichoBits += aOpponentTeam.monstersXPForDefeatingTeam(monsters[i].monster) ;
+                    monsterBits = aOpponentTeam.monstersXPForDefeatingTeam(monsters[i].monster) ;
                 }
+                jerichoBits += monsterBits;
 
                 _completeMonsters.Add(battleMonster);
 
                 // The i*0.5 delay staggers the cards at 0, 0.5 and 1.0 seconds.
-                battleMonster.init(monsters[i], (int)jerichoBits, (i*0.5), aOpponentTeam.bestMeleeAtck, aOpponentTeam.bestMeleeDef, aOpponentTeam.bestRangeAtck, aOpponentTeam.bestRangeDef, aOpponentTeam.bestSpeed, aOpponentTeam.bestAccuracy, aOpponentTeam.bestAgility);
+                battleMonster.init(monsters[i], (int)monsterBits, (i*0.5), aOpponentTeam.bestMeleeAtck, aOpponentTeam.bestMeleeDef, aOpponentTeam.bestRangeAtck, aOpponentTeam.bestRangeDef, aOpponentTeam.bestSpeed, aOpponentTeam.bestAccuracy, aOpponentTeam.bestAgility);
                 completeMonster.transform.localScale = new Vector3(1, 1, 1);
                 // The battle monster is moved onto the UI layer under the NGUI camera so it draws
                 // with the panel. Its x follows its card and its y is fixed at -160.
@@ -201,8 +203,7 @@ public class BattleOverScreen : MonoBehaviour
                     Debug.Log("Has won is: " + aHasWon);
                     if (aHasWon)
                     {
-                        // jerichoBits still holds the value from the last pass of the monster
-                        // loop.
+                        // jerichoBits holds the XP of every monster of the team.
                         SaveGameUtils.REF.AddToScore(jerichoBits);
                     }
                 }

@@ -41,11 +41,12 @@ public class MonsterDataMain : MonsterDataBase
 		addPassiveEffect();
 	}
 
-	// A weighted pick from the breed's effect classes and elements.
+	// A weighted pick from the breed's effect classes and elements; none when nothing matches.
 	private void addPassiveEffect()
 	{
-		if (PassiveEffectLibrary.REF != null)
-			_effects.Add(PassiveEffectLibrary.REF.getPassiveEffect(monsterBreedRef.passiveEffectClasses, elementType, secondaryType));
+		PassiveEffect effect = PassiveEffectLibrary.REF != null ? PassiveEffectLibrary.REF.getPassiveEffect(monsterBreedRef.passiveEffectClasses, elementType, secondaryType) : null;
+		if (effect != null)
+			_effects.Add(effect);
 	}
 
 	public void removePassiveEffects()

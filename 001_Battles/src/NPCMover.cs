@@ -400,7 +400,8 @@ public class NPCMover : MonoBehaviour {
 					Debug.Log("<color=#ffa500ff>I'm now at the end of my walk path</color>");
 					if(fadeOutOnLast) { // we disappear after last position is reached, tag in other could still occur
 						if(tagInOtherNPC != null) {
-							doTagInOtherNPC();
+							doTagInOtherNPC(); // the one hand-over: the end-of-path branch below is not reached
+							return;
 						}
 						if(debugOnlyGameObject.Length == 0 || debugOnlyGameObject == this.gameObject.name) {
 							Debug.Log("<color=#ffa500ff>" + gameObject.name + " - Fading out: " + name + " - End of walker and fadeOutOnLast was true</color>");

@@ -57,7 +57,7 @@ public class PassiveEffectLibrary : MonoBehaviour
 	/// <summary>
 	/// Weighted pick: each matching effect is added weighting times, so weightings 3 and 1 give a
 	/// four-entry list and a 3-in-4 chance for the first. A weighting of 0 or less excludes the
-	/// effect.
+	/// effect, and null comes back when nothing is left.
 	/// </summary>
 	public PassiveEffect getPassiveEffect(int aClass, ElementalType aType1, ElementalType aType2)
 	{
@@ -76,6 +76,9 @@ public class PassiveEffectLibrary : MonoBehaviour
 			}
 		}
 
+		// No match, or only weightings of 0, gives null, as the lookups by ID and name do.
+		if (rList.size == 0)
+			return null;
 		int selectionIndex = UnityEngine.Random.Range(0, rList.size);
 		return rList[selectionIndex];
 	}

@@ -198,7 +198,7 @@ public class SplashScreenManager : MonoBehaviour
             return; 
         }
         
-        Debug.Log("Future Doorway is: " + PlayerMain.REF.futureDoorway.targetMap.name);
+        Debug.Log("Future Doorway is: " + (PlayerMain.REF.futureDoorway != null && PlayerMain.REF.futureDoorway.targetMap != null ? PlayerMain.REF.futureDoorway.targetMap.name : "none"));
         // A pending battle wins over the doorway: _mapToLoad stays null, so Update loads the
         // battle scene instead of the world.
         if (PlayerMain.REF.futureDoorway != null  && BattleInit.REF == null)
@@ -361,10 +361,13 @@ public class SplashScreenManager : MonoBehaviour
                     {
                         doingConvo = true; 
                         Debug.Log("They didn't, load ranch");
-                        // The destination and NPC chat are cleared so arriving at the ranch does
-                        // not reuse the doorway's target.
-                        PlayerMain.REF.futureDoorway.targetXY = new Vector2(0f, 0f);
-                        PlayerMain.REF.futureDoorway.futureNPCChat = string.Empty;
+                        // The destination and NPC chat, if a doorway is pending, are cleared so
+                        // arriving at the ranch does not reuse the doorway's target.
+                        if (PlayerMain.REF.futureDoorway != null)
+                        {
+                            PlayerMain.REF.futureDoorway.targetXY = new Vector2(0f, 0f);
+                            PlayerMain.REF.futureDoorway.futureNPCChat = string.Empty;
+                        }
                         PixelCrushers.DialogueSystem.ConversationTrigger trigger = GetComponent<PixelCrushers.DialogueSystem.ConversationTrigger>();
                         trigger.OnUse();
                     }

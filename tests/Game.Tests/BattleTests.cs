@@ -135,6 +135,9 @@ public class BattleTests : IDisposable
 		Do("scene BattleSceneA", "wait 0.1", "click BattleControllerMain.onWorldStore");
 		Assert.NotNull(Text("WorldStore/Row1/itemName"));
 		Do("click WorldStoreMain.onClose", "click BattleControllerMain.onItems");
+		InventoryDisplay closed = GameObject.Find("InventoryDisplay").GetComponent<InventoryDisplay>();
+		Do("click exitBtn.OnClick", "click BattleControllerMain.onItems");
+		Assert.True(closed == null);
 		Assert.Equal("Battle Items", Text("InventoryDisplay/categoryDisplay"));
 		Do("click Slot1.onItemClicked", "click FullDisplay.onUseItem", "wait 2");
 		Assert.Contains("Emberpup used Potion", Commentary());
@@ -312,6 +315,7 @@ public class BattleTests : IDisposable
 		monster.applyStatEffectsFromMove(soak, null);
 		Assert.Equal(0.8f * speed, monster.speed, 3);
 		monster.applyStatEffectsFromMove((BattleBoostItem)ItemLibrary.REF.getItemFromName("Ward Seal"), null);
+		Assert.Equal((EMonsterStat)255, monster.invulnerableToChanges);
 		monster.applyStatEffectsFromMove(soak, null);
 		Assert.Equal(0.8f * speed, monster.speed, 3);
 	}
@@ -329,6 +333,10 @@ public class BattleTests : IDisposable
 		Assert.Equal(monsters.EMonsterCatchResult.Caught, wild.rollCatch(honey));
 		scruffle.hp = 1;
 		Assert.Equal(monsters.EMonsterCatchResult.Caught, wild.rollCatch(berry));
+		// The second stage of the catch plays where the creature stands, whatever holds it.
+		wild.transform.SetParent(new GameObject("Holder").transform);
+		wild.transform.parent.position = new Vector3(3, 1, 0);
+		Assert.Equal(wild.transform.position, wild.createCaughtAnimEffect(2).transform.position);
 	}
 
 	[Fact]

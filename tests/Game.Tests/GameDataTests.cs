@@ -172,6 +172,7 @@ public class GameDataTests
 			picked.Add(effects.getPassiveEffect((int)EItemClasses.CLASS_1, elements.getElement("Fire"), elements.getElement("Arcane")).name);
 		Assert.Equal(new HashSet<string> { "Kindling", "Mystic" }, picked);
 		Assert.Equal("Sturdy", effects.getPassiveEffect((int)EItemClasses.CLASS_2, elements.getElement("Earth"), null).name);
+		Assert.Null(effects.getPassiveEffect((int)EItemClasses.CLASS_2, elements.getElement("Air"), null));
 		Assert.Equal(8, elements.getElementsFromFlags(255).size);
 	}
 

@@ -239,6 +239,12 @@ public class MenuTests
 		PlayerMain.REF.addMonster(monster);
 		Do("scene MapChangeSplashScreen", "wait 0.1");
 		Assert.Equal("RanchOverview", Application.loadedLevelName);
+
+		// With no doorway to go through, the way to the ranch is the same.
+		PlayerMain.REF.futureDoorway = null;
+		Do("scene MapChangeSplashScreen", "wait 0.1");
+		Assert.Equal("RanchOverview", Application.loadedLevelName);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

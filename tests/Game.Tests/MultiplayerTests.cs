@@ -144,6 +144,9 @@ public class MultiplayerTests : IDisposable
 		PlayerMain.REF.monsters[0].hp = 0;
 		Do("click GDuel.onClick", "click FastHealMonsters.onHeal");
 		Assert.Equal(PlayerMain.REF.monsters[0].MaxHP, PlayerMain.REF.monsters[0].hp);
+		// Its player gone back to the lobby, the room and its row are gone.
+		other.Send(new JoinRoomRequest("Lobby", "", other.JoinedRooms[0].Id));
+		Until(() => Text("MultiplayerLobby/Lobby/gridItem/GDuel/gameName") == null);
 
 		Do("click MultiplayerLobby.onNewGame", "type NewMultiplayerBattleController.battleName ab", "click NewMultiplayerBattleController.onClickToCreate");
 		Assert.Equal("Games must have at least 3 characters", Text("MultiplayerLobby/Lobby/NewBattle/errorLabel"));
@@ -155,8 +158,12 @@ public class MultiplayerTests : IDisposable
 	[Fact]
 	public void BothReadyThePlayersTradeTeamsAndMovesAndSeeTheSameTurn()
 	{
+		MonsterDataMain resting = Mine("Driplet", 10);
+		resting.hp = 0;
+		resting.restingStatus = ERestingStatus.BattleRest;
 		OpenLobby();
-		Do("click MultiplayerLobby.onNewGame", "type NewMultiplayerBattleController.battleName Arena", "click NewMultiplayerBattleController.onClickToCreate");
+		Do("click MultiplayerLobby.onNewGame", "type NewMultiplayerBattleController.battleName Arena", "type NewMultiplayerBattleController.rankedMatch true",
+			"click NewMultiplayerBattleController.onClickToCreate");
 		Until(() => SmartfoxHandler.REF.battleRoom != null);
 		OtherJoins();
 		Room arena = other.RoomList.First(r => r.Name == "BArena");
@@ -228,6 +235,8 @@ public class MultiplayerTests : IDisposable
 		}
 		Until(() => GameObject.Find("PostBattleScreenPrefab") != null);
 		Assert.Equal(1, DialogueLua.GetVariable("MultiplayerBattlesWon").AsInt);
+		// A ranked win scores the XP of the whole team, a resting monster's none.
+		Assert.Equal(MonsterLibrary.REF.getMonster("Scruffle").baseExperienceYield * 12 / 7f, (float)utils.SaveGameUtils.REF.mpScore, 3);
 		other.Send(new PublicMessageRequest("gg"));
 		Until(() => GameObject.Find("Pregame").GetComponent<MultiplayerPregame>().textList.lines.Contains(other.MySelf.Name + ": gg"));
 		Do("wait 0.2");

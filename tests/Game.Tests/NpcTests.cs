@@ -136,6 +136,15 @@ public class NpcTests
 		next.awaitingTagIn = true;
 		next.gameObject.SetActive(false);
 		tagger.tagInOtherNPC = next.gameObject;
+		NPCMover fadingTagger = Walker("FadingTagger", new Vector3(14, 12, 0), new Vector3(16, 12, 0));
+		fadingTagger.fadeOutOnLast = true;
+		AdvancedNPCDisappearer second = Npc("Second");
+		second.gameObject.SetActive(false);
+		fadingTagger.tagInOtherNPC = second.gameObject;
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		AdvancedNPCDisappearer.debugOnlyGameObject = "Second";
 
 		Engine.Step(FrameTime);
 		Assert.Equal("MainPlayer", walker.frontView.GetComponent<SpriteRenderer>().sortingLayerName);
@@ -153,6 +162,9 @@ public class NpcTests
 
 		StepUntil(() => walker.currentPathState == 2);
 		Engine.Step(FrameTime);
+		Console.SetOut(console);
+		AdvancedNPCDisappearer.debugOnlyGameObject = "SolidBlockOff";
+		Assert.Single(log.ToString().Split('\n'), l => l.Contains("Tag, I'm IT: Second"));
 		Assert.True(walker.sideView.activeSelf);
 		Assert.Equal(-1f, walker.sideView.transform.localScale.x);
 		Assert.True(fader == null);
@@ -167,7 +179,7 @@ public class NpcTests
 		Assert.True(walkerObject.transform.Find("Back").gameObject.activeSelf);
 		Assert.False(walkerObject.transform.Find("Side").gameObject.activeSelf);
 		Assert.True(walkerObject.GetComponent<BoxCollider2D>().enabled);
-		Assert.Equal(new[] { walkerObject, next.gameObject }, explorer.questArrowTargets);
+		Assert.Equal(new[] { walkerObject, next.gameObject, second.gameObject }, explorer.questArrowTargets);
 		Assert.Empty(Engine.Exceptions);
 	}
 

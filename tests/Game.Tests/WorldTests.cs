@@ -98,6 +98,14 @@ public class WorldTests
 		Do("click exitBtn.OnClick");
 		Assert.True(hidden);
 		Assert.True(AvatarMover.JOYSTICK_ACTIVE);
+
+		// Once the screen is gone with its scene, a change to the item it showed refreshes nothing.
+		Utils.AlertGUI.REF.LaunchInventory(EInventoryType.Worldview);
+		Do("click Slot1.onItemClicked");
+		UILabel count = GameObject.Find("FullDisplay").GetComponent<InventoryItemFullDisplay>().itemCount;
+		Do("scene WorldViewer");
+		PlayerMain.REF.addToInventory("Berry Bait");
+		Assert.Equal("1", count.text);
 	}
 
 	[Fact]

@@ -230,9 +230,9 @@ namespace Battles
 				
 				barController.show = true;
 				
-				_inventory = null;
-				
 				cleanInventoryListeners();
+				
+				_inventory = null;
 			}
 		}
 		

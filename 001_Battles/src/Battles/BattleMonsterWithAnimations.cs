@@ -153,7 +153,7 @@ namespace Battles {
 			GameObject l_Effect = Instantiate(Resources.Load("Battles/CaughtAnims/Stage" + aStage + "Anim")) as GameObject;
 			
 			if (aStage == 2) {
-				l_Effect.transform.position = transform.localPosition;
+				l_Effect.transform.position = transform.position;
 			} else {
 				l_Effect.transform.position = SpawnPosition;
 			}

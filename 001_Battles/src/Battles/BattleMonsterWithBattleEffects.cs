@@ -319,6 +319,26 @@ namespace Battles
 				this.invulnerableToChanges |= EMonsterStat.Support;
 				betterList.Add("Support");
 			}
+			if ((aFlag & EMonsterStat.MeleeAttack) == EMonsterStat.MeleeAttack && (this.invulnerableToChanges & EMonsterStat.MeleeAttack) == (EMonsterStat)0)
+			{
+				this.invulnerableToChanges |= EMonsterStat.MeleeAttack;
+				betterList.Add("Melee Attack");
+			}
+			if ((aFlag & EMonsterStat.MeleeDefense) == EMonsterStat.MeleeDefense && (this.invulnerableToChanges & EMonsterStat.MeleeDefense) == (EMonsterStat)0)
+			{
+				this.invulnerableToChanges |= EMonsterStat.MeleeDefense;
+				betterList.Add("Melee Defense");
+			}
+			if ((aFlag & EMonsterStat.Accuracy) == EMonsterStat.Accuracy && (this.invulnerableToChanges & EMonsterStat.Accuracy) == (EMonsterStat)0)
+			{
+				this.invulnerableToChanges |= EMonsterStat.Accuracy;
+				betterList.Add("Accuracy");
+			}
+			if ((aFlag & EMonsterStat.Agility) == EMonsterStat.Agility && (this.invulnerableToChanges & EMonsterStat.Agility) == (EMonsterStat)0)
+			{
+				this.invulnerableToChanges |= EMonsterStat.Agility;
+				betterList.Add("Agility");
+			}
 			bool result;
 			if (betterList.size > 0)
 			{

@@ -106,6 +106,15 @@ namespace Items
 		}
 		
 		
+		// A destroyed panel stops listening, so a later change refreshes nothing.
+		private void OnDestroy()
+		{
+			if (listening && PlayerMain.REF != null)
+			{
+				PlayerMain.REF.onInventoryChanged -= onInventoryChanged;
+			}
+		}
+		
 		private void onInventoryChanged(InventoryItem aItem)
 		{
 			// Reference comparison: the panel refreshes only when the changed entry is the very

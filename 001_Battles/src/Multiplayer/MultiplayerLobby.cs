@@ -616,7 +616,7 @@ namespace Multiplayer
 				}
 				if (!flag)
 				{
-					UnityEngine.Object.Destroy(obj);
+					UnityEngine.Object.Destroy(obj.gameObject);
 				}
 			}
 			for (int l = 0; l < aArray.Size(); l++)

@@ -87,6 +87,12 @@ namespace Multiplayer {
 			_connection.AddEventListener(SFSEvent.SOCKET_ERROR, onSocketError);
 			_connection.AddEventListener(SFSEvent.LOGIN, onLoggedIn);
 			_connection.AddEventListener(SFSEvent.LOGIN_ERROR, onLoginError);
+
+			config = new ConfigData();
+			config.Port = port;
+			config.Host = ServerIPAddress;
+			config.Zone = Zone;
+			_connection.Connect(config);
 		}
 
 		private void onSocketError(BaseEvent aEvent) {

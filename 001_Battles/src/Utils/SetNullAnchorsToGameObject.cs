@@ -124,7 +124,10 @@ namespace Utils
 		{
 			// Runs once the current frame has finished, after other objects' Start and Update.
 			yield return new WaitForEndOfFrame();
+			// Once per enable: the flag is off while OnEnable runs, so it starts no further pass.
+			reapplyAfterFirstFrame = false;
 			OnEnable();
+			reapplyAfterFirstFrame = true;
 		}
 
 		[ContextMenu("SetAnchors")]
