@@ -662,15 +662,15 @@ public class MonsterDataBase {
                  _rangeDefenseEVInLevel = 0f;
                  _accuracyEVInLevel = 0f;
                 _agilityEVInLevel = 0f;
-                // One step of per-level gains is added per call, whatever the number of levels
-                // crossed.
-                _meleeDefense += _monsterBreed.meleeDefensePerLevel;
-                _meleeAttack += _monsterBreed.meleeAttackPerLevel;
-                _rangeDefense += _monsterBreed.rangeDefensePerLevel;
-                _rangeAttack += _monsterBreed.rangeAttackPerLevel;
-                _agility += _monsterBreed.agilityPerLevel;
-                _accuracy += _monsterBreed.accuracyPerLevel;
-                _speed += _monsterBreed.speedPerLevel;
+                // One step of per-level gains is added for each level crossed.
+                int levelsGained = level - origLvl;
+                _meleeDefense += _monsterBreed.meleeDefensePerLevel * levelsGained;
+                _meleeAttack += _monsterBreed.meleeAttackPerLevel * levelsGained;
+                _rangeDefense += _monsterBreed.rangeDefensePerLevel * levelsGained;
+                _rangeAttack += _monsterBreed.rangeAttackPerLevel * levelsGained;
+                _agility += _monsterBreed.agilityPerLevel * levelsGained;
+                _accuracy += _monsterBreed.accuracyPerLevel * levelsGained;
+                _speed += _monsterBreed.speedPerLevel * levelsGained;
                
                 
             }

@@ -406,7 +406,9 @@ public class NPCMover : MonoBehaviour {
 						if(debugOnlyGameObject.Length == 0 || debugOnlyGameObject == this.gameObject.name) {
 							Debug.Log("<color=#ffa500ff>" + gameObject.name + " - Fading out: " + name + " - End of walker and fadeOutOnLast was true</color>");
 						}
-						Destroy(gameObject);
+						if(destroyMoverOnTagOut) {
+							Destroy(gameObject);
+						}
 						fadeOutOnLast = false;
 					}
 				}

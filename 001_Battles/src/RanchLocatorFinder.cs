@@ -41,7 +41,7 @@ public class RanchLocatorFinder : MonoBehaviour {
 	public Vector2 findLocation() {
 		for(int i = 0;i < locations.Length; i++) {
 			if(i+1 == locations.Length && locations[i].active()) { // this is the last in the array and we are active
-				if(locations[i].musicToPlay.Length > 0) {
+				if(locations[i].musicToPlay.Length > 0 && Jukebox.REF != null) {
 					Jukebox.REF.playTrack(locations[i].musicToPlay,locations[i].audioVolume);
 				}
 				return locations[i].locateHere;

@@ -53,7 +53,11 @@ public class RanchviewController : MonoBehaviour
 	
 	public void OnDestroy()
 	{
-		PlayerMain.REF.saveMonsters();
+		// Awake may have left at once for the init scene, with no game to save.
+		if(PlayerMain.REF != null)
+		{
+			PlayerMain.REF.saveMonsters();
+		}
 	}
 
 	// Use this for initialization

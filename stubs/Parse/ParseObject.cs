@@ -8,7 +8,13 @@ namespace Parse
 {
     public class ParseException : Exception
     {
-        public ParseException(string message) : base(message) { }
+        // The codes the game tells apart; any other failure is OtherCause.
+        public enum ErrorCode { OtherCause = -1, UsernameTaken = 202, EmailTaken = 203 }
+
+        public ParseException(string message) : this(ErrorCode.OtherCause, message) { }
+        public ParseException(ErrorCode code, string message) : base(message) { Code = code; }
+
+        public ErrorCode Code { get; }
     }
 
     // Values are kept as set; after a reload strings, ints/longs, doubles and bools come back as those .NET types.

@@ -45,9 +45,9 @@ namespace Parse
                     foreach (var r in records)
                     {
                         if (Equals(r.fields.TryGetValue("username", out var n) ? n : null, name))
-                            throw new ParseException("Username " + name + " is already taken.");
+                            throw new ParseException(ParseException.ErrorCode.UsernameTaken, "Username " + name + " is already taken.");
                         if (!string.IsNullOrEmpty(email) && SameEmail(r.fields.TryGetValue("email", out var e) ? e : null, email))
-                            throw new ParseException("Email " + email + " is already taken.");
+                            throw new ParseException(ParseException.ErrorCode.EmailTaken, "Email " + email + " is already taken.");
                     }
                     string id = ParseStore.NewId(records);
                     records.Add(new ParseStore.Record { objectId = id, fields = snapshot });

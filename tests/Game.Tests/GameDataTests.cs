@@ -52,6 +52,13 @@ public class GameDataTests
 		monster.addXP(1);
 		Assert.Equal(new byte[] { 16 }, levelChanges);
 		Assert.Equal(meleeAttack + MonsterLibrary.REF.getMonster(1).meleeAttackPerLevel, monster.meleeAttack);
+		// Crossing three levels at once gains three levels' worth.
+		monster.addXP(monster.XpToNext() + 1);
+		monster.addXP(monster.XpToNext() + 1);
+		Assert.Equal(18, monster.level);
+		MonsterDataMain leaper = NewMonster(1, 15);
+		leaper.addXP(monster.Xp - leaper.Xp);
+		Assert.Equal(monster.meleeAttack, leaper.meleeAttack);
 
 		monster.evolve();
 		Assert.Equal("Blazehound", monster.monsterBreedRef.Name);

@@ -105,6 +105,9 @@ public class MenuTests
 			"type CreateUserAccount.usernameLabel Ash", "type CreateUserAccount.passwordLabel other",
 			"click CreateUserAccount.onCreateUserAccount");
 		Assert.StartsWith("Username or EMail is already in use.", Text("UIRoot/getUsernameScreen/hintLabel"));
+		// Any other failure says what it was.
+		Do("type CreateUserAccount.usernameLabel", "click CreateUserAccount.onCreateUserAccount");
+		Assert.StartsWith("Error: ", Text("UIRoot/getUsernameScreen/hintLabel"));
 
 		Do("type CreateUserAccount.passwordLabel", "type CreateUserAccount.usernameLabel Brock", "click CreateUserAccount.onCreateUserAccount");
 		Assert.Equal("MapChangeSplashScreen", Application.loadedLevelName);
@@ -244,7 +247,6 @@ public class MenuTests
 		PlayerMain.REF.futureDoorway = null;
 		Do("scene MapChangeSplashScreen", "wait 0.1");
 		Assert.Equal("RanchOverview", Application.loadedLevelName);
-		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

@@ -207,5 +207,9 @@ public class NpcTests
 		QuestLog.SetQuestState("Cross_the_bridge", QuestState.Success);
 		Assert.Equal(new Vector2(9, 9), finder.findLocation());
 		Assert.Equal("Village Theme", Jukebox.REF.track);
+		// A scene without the music player still finds its start point.
+		finder.locations[2].musicToPlay = "Bridge Theme";
+		Jukebox.REF = null;
+		Assert.Equal(new Vector2(9, 9), finder.findLocation());
 	}
 }

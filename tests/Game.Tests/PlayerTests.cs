@@ -172,6 +172,7 @@ public class PlayerTests
 		Assert.Equal(1.25f, lens.accuracyMultiplier);
 		Assert.Equal(1f, lens.agilityMultiplier);
 		Assert.Equal(1.25f, feather.agilityMultiplier);
+		Assert.Equal(1.25f, ((BattleBoostItem)Item("Iron Tonic")).meleeAtck);
 		Assert.Equal(2f, charm.decisiveBlowsChangeMultiplier);
 		Assert.Equal(1f, lens.decisiveBlowsChangeMultiplier);
 		Assert.Equal((EMonsterStat)255, ((BattleBoostItem)Item("Ward Seal")).invulnerableToStatChange);

@@ -188,6 +188,7 @@ namespace Battles
 
             Debug.Log("Adding monster to use: "+aMonsterMain.name + " Owner is: "+aOwner);
 			
+			PlayerMain.REF.addMonsterToSeen(aMonsterMain.monsterBreedRef.ID);
 			
 			for(int i = 0; i < monstersToUse.size; i++)
 			{
@@ -198,7 +199,6 @@ namespace Battles
 				}
 			}
 			
-			PlayerMain.REF.addMonsterToSeen(aMonsterMain.monsterBreedRef.ID);
 			monstersToUse.Add(aMonsterMain);
 		}
 		

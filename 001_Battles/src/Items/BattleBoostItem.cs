@@ -128,35 +128,35 @@ namespace Items
 		{
 			get
 			{
-				return multiplierVal;
+				return rangeAtckMulti;
 			}
 		}
 		public float rangeDef
 		{
 			get
 			{
-				return multiplierVal;
+				return rangeDefMulti;
 			}
 		}
 		public float meleeAtck
 		{
 			get
 			{
-				return multiplierVal;
+				return meleeAtckMulti;
 			}
 		}
 		public float meleeDef
 		{
 			get
 			{
-				return multiplierVal;
+				return meleeDefMulti;
 			}
 		}
 		public float speed
 		{
 			get
 			{
-				return multiplierVal;
+				return speedMulti;
 			}
 		}
 		/// <summary>

@@ -24,6 +24,7 @@ namespace mainmenu
 		public GameObject loadFromCloud;
 		private bool _continueSignup;
 		private bool _errorAlreadyInUse;
+		private string _signUpError;
 		
 		
 		public void onCreateUserAccount(){
@@ -32,11 +33,13 @@ namespace mainmenu
 			// and the player is created at once.
 			if(passwordLabel.value.Length > 0){
 				if(InternetReachability.instance != null && InternetReachability.instance.hasConnection){
-					registerUser(usernameLabel.text, passwordLabel.text, emailLabel.text);
 					hintLabel.text = "Registering";
+					registerUser(usernameLabel.text, passwordLabel.text, emailLabel.text);
 				}else{
 					hintLabel.text = "Please connect to internet before creating cloud account or connect to the cloud later.";
-					InternetReachability.instance.testInternet();
+					if(InternetReachability.instance != null){
+						InternetReachability.instance.testInternet();
+					}
 				}
 			}else{
 				SaveGameUtils.REF.SetCloudData(usernameLabel.text, string.Empty, string.Empty);
@@ -88,10 +91,13 @@ namespace mainmenu
 				Task signUpTask = cUser.SignUpAsync().ContinueWith(t => {
 					if(t.IsFaulted || t.IsCanceled){
 						Debug.Log("Sign up failed");
-						// A faulted task's Exception is always an AggregateException, so every
-						// fault is shown as "already in use". A cancelled task sets neither flag.
-						if(t.Exception is AggregateException){
+						// Only a taken username or e-mail is shown as "already in use"; any other
+						// fault shows its own message. A cancelled task sets neither.
+						ParseException failure = t.Exception == null ? null : t.Exception.InnerException as ParseException;
+						if(failure != null && (failure.Code == ParseException.ErrorCode.UsernameTaken || failure.Code == ParseException.ErrorCode.EmailTaken)){
 							_errorAlreadyInUse = true;
+						}else if(t.IsFaulted){
+							_signUpError = "Error: " + t.Exception.InnerException.Message;
 						}
 					}else{
 						Debug.Log("Sign Up Success");
@@ -157,6 +163,9 @@ namespace mainmenu
 			if(_errorAlreadyInUse){
 				_errorAlreadyInUse = false;
 				hintLabel.text = "Username or EMail is already in use. Choose new account information or connect to cloud later.";				
+			}if(_signUpError != null){
+				hintLabel.text = _signUpError;
+				_signUpError = null;
 			}if(_continueSignup){
 				// Freezes the inputs so the stored credentials match what was registered.
 				usernameLabel.enabled = false;

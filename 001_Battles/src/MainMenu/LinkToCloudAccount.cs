@@ -16,6 +16,7 @@ namespace MainMenu{
 		public UILabel explanationLabel;
 		private bool _cancelled;
 		private bool _errorAlreadyInUse;
+		private string _signUpError;
 		private bool _continueSignup;
 		
 		/// <summary>
@@ -66,7 +67,11 @@ namespace MainMenu{
 		
 		public void Update(){
 			if(_errorAlreadyInUse){
+				_errorAlreadyInUse = false;
 				explanationLabel.text = "Username / E-Mail already in use.";				
+			}if(_signUpError != null){
+				explanationLabel.text = _signUpError;
+				_signUpError = null;
 			}if(_continueSignup){
 				// Cleared first so the save sequence runs once.
 				_continueSignup = false;
@@ -103,8 +108,13 @@ namespace MainMenu{
 				Task signUpTask = cUser.SignUpAsync().ContinueWith(t => {
 					Debug.Log("Sign up");
 					if(t.IsFaulted || t.IsCanceled){
-						if(t.Exception is AggregateException){
+						// Only a taken username or e-mail is "already in use"; any other fault
+						// shows its own message.
+						ParseException failure = t.Exception == null ? null : t.Exception.InnerException as ParseException;
+						if(failure != null && (failure.Code == ParseException.ErrorCode.UsernameTaken || failure.Code == ParseException.ErrorCode.EmailTaken)){
 							_errorAlreadyInUse = true;
+						}else if(t.IsFaulted){
+							_signUpError = "Error: " + t.Exception.InnerException.Message;
 						}
 					}else{
 						_continueSignup = true;

@@ -128,6 +128,10 @@ public class ManageAds : MonoBehaviour {
 	public void tryGetAd () {
 
 		if (_allowLoad) {
+			// An earlier ad that never closed (one that failed to load) is released first.
+			if (interstitial != null) {
+				HandleInterstitialClosed(interstitial, System.EventArgs.Empty);
+			}
 			interstitial = new GoogleMobileAds.Api.InterstitialAd(adID);
 			interstitial.AdLoaded += HandleInterstitialLoaded;
 			interstitial.AdFailedToLoad += HandleInterstitialFailedToLoad;

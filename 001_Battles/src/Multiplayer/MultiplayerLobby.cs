@@ -251,6 +251,7 @@ namespace Multiplayer
 				SmartfoxHandler.REF.onUserCountChange -= onUserCountChanged;
 				SmartfoxHandler.REF.onConnectionLost -= onConnectionLost;
 				SmartfoxHandler.REF.onLobbyJoined -= onJoinedLobby;
+				SmartfoxHandler.REF.onRoomJoinErrorEvent -= onRoomJoinError;
 				SmartfoxHandler.REF.OutputHandlersStatus();
 				if (pregameScreen != null)
 				{
@@ -394,11 +395,11 @@ namespace Multiplayer
 						flag = true;
 						// Matching items get a "_" prefix and the rest a "z" prefix, so a sort by
 						// name puts matches ahead of non-matches.
-						componentsInChildren[i].gameObject.name = "_" + componentsInChildren[i].gameName;
+						componentsInChildren[i].gameObject.name = "_" + componentsInChildren[i].gameName.text;
 					}
 					else
 					{
-						componentsInChildren[i].gameObject.name = "z" + componentsInChildren[i].gameName;
+						componentsInChildren[i].gameObject.name = "z" + componentsInChildren[i].gameName.text;
 					}
 				}
 			}
@@ -607,7 +608,12 @@ namespace Multiplayer
 						Sfs2X.Entities.Room aRoom = findRoomByID(obj2.GetInt("id"));
 						string levelString = obj2.GetUtfString("l");
 						int numberOfUsers = obj2.GetInt("r");
-						obj.initFromVars(aRoom, aRoom.Name, levelString, numberOfUsers);
+						// A room the handler does not list yet keeps its row as it was until a
+						// later refresh.
+						if (aRoom != null)
+						{
+							obj.initFromVars(aRoom, aRoom.Name, levelString, numberOfUsers);
+						}
 						aArray.RemoveElementAt(j);
 						flag = true;
 						j--;
@@ -711,6 +717,7 @@ namespace Multiplayer
 					passwordText.value = string.Empty;
 					// The error handler is attached only while a password prompt is open. Cancel,
 					// a successful join and the active setter detach it again.
+					SmartfoxHandler.REF.onRoomJoinErrorEvent -= onRoomJoinError;
 					SmartfoxHandler.REF.onRoomJoinErrorEvent += onRoomJoinError;
 					_roomToJoin = aRoom;
 				}

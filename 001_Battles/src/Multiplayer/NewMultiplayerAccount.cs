@@ -24,6 +24,8 @@ namespace Multiplayer {
 		public GameObject panel;
 
 		private bool _continueSignup = false;
+		// A sign-up failure to show; the task's callback leaves it for Update, on the main thread.
+		private string _signUpError;
 		
 		// Use this for initialization
 		public void Awake() {
@@ -60,10 +62,15 @@ namespace Multiplayer {
 				Task signupTask = user.SignUpAsync().ContinueWith(t => {
 					if (t.IsFaulted || t.IsCanceled) {
 						Debug.Log("Sign up failed");
-						if(t.Exception is System.AggregateException)
+						ParseException failure = t.Exception == null ? null : t.Exception.InnerException as ParseException;
+						if(failure != null && (failure.Code == ParseException.ErrorCode.UsernameTaken || failure.Code == ParseException.ErrorCode.EmailTaken))
 						{
 
-							errorMessage.text = "Username or EMail is already in use";
+							_signUpError = "Username or EMail is already in use";
+						}
+						else if(t.IsFaulted)
+						{
+							_signUpError = "Error: " + t.Exception.InnerException.Message;
 						}
 					} else {
 						// Sign-up was successful.
@@ -82,6 +89,11 @@ namespace Multiplayer {
 		// Update is called once per frame
 		public void Update () 
 		{
+			if(_signUpError != null)
+			{
+				error = _signUpError;
+				_signUpError = null;
+			}
 			if(_continueSignup)
 			{
 				_continueSignup = false;

@@ -94,6 +94,10 @@ namespace Multiplayer
                 isRankedMatch = aIsRanked;
 				
 			}
+			else
+			{
+				return ERoomCreateFailureReason.NotConnected;
+			}
             return ERoomCreateFailureReason.None;
 		}
 
@@ -273,7 +277,8 @@ namespace Multiplayer
 			if (onUserCountChange != null)
 				onUserCountChange(aRoom);
 			
-			if (!aRoom.Name.Equals("Lobby"))
+			// Only the player's own battle room, left alone in it, sends its set-up again.
+			if (!aRoom.Name.Equals("Lobby") && battleRoom != null && aRoom.Id == battleRoom.Id)
 			{
 				if ((aRoom.UserCount == 1))
 				{

@@ -146,6 +146,9 @@ namespace Multiplayer
 
             ExtensionRequest request = new ExtensionRequest("find_battle", obj, lobbyRoom);
 
+            // Off first, so a second search hears each event once.
+            this.onBattleJoined -= onBattleHasBeenJoined;
+            this.onUserCountChange -= onBattleRoomUserCountChange;
             this.onBattleJoined += onBattleHasBeenJoined;
             this.onUserCountChange += onBattleRoomUserCountChange;
 

@@ -176,6 +176,7 @@ public class RanchviewMonsterItem : MonoBehaviour {
 			if(null != monster)
 			{
 				
+				monster.LevelChanged -= onMonsterChanged;
 				monster.LevelChanged += onMonsterChanged;
 				
 				initMonster();
