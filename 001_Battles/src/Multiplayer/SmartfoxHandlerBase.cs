@@ -278,7 +278,7 @@ namespace Multiplayer
 				onUserCountChange(aRoom);
 			
 			// Only the player's own battle room, left alone in it, sends its set-up again.
-			if (!aRoom.Name.Equals("Lobby") && battleRoom != null && aRoom.Id == battleRoom.Id)
+			if (battleRoom != null && aRoom.Id == battleRoom.Id)
 			{
 				if ((aRoom.UserCount == 1))
 				{
