@@ -17,7 +17,7 @@ namespace GoogleFu
 		public float _yoffset;
 		public float _yrotationforleftmove;
 		public float _yrotationforrightmove;
-		private static Dictionary<string,int> ff;
+		private static Dictionary<string,int> colIdToIndex;
 		public MoveAnimationNamesRow(string __id,string __moveanimations,string __animtype,string __prefabname,string __moveonseconds,string __movementtype,string __xoffset,string __yoffset,string __yrotationforleftmove,string __yrotationforrightmove)
 		{
 			int _idParsed;

@@ -39,7 +39,7 @@ namespace Items
 
 
 
-                    return utils.Base64Compressor.Base64Encode(itemCount.ToString() + "," + iType.ToString()  + "," + itemIDString);
+                    return utils.Base64Compressor.Base64Encode(itemCount + "," + iType.ToString()  + "," + itemIDString);
                 }
 
                 return string.Empty;
@@ -48,15 +48,15 @@ namespace Items
             {
                 string valueString = utils.Base64Compressor.Base64Decode (value);
 
-                string[] items = valueString.Split(new char[] {','});
+                string[] fields = valueString.Split(new char[] {','});
                 // Expects the three comma-separated fields the getter writes. An empty first field
                 // leaves count and item unchanged.
-                if (items.Length > 0 && items[0] != null && items[0] != string.Empty)
+                if (fields.Length > 0 && fields[0] != null && fields[0] != string.Empty)
                 {
-                    count = System.Convert.ToInt32(items[0]);
-                    int type = System.Convert.ToInt32(items[1]);
+                    count = System.Convert.ToInt32(fields[0]);
+                    int type = System.Convert.ToInt32(fields[1]);
                     EItemType iType = (EItemType)(type);
-                    int idNumber = System.Convert.ToInt32(items[2]);
+                    int idNumber = System.Convert.ToInt32(fields[2]);
 
                     item = ItemLibrary.REF.getItemFromTypeAndID(iType, idNumber);
                 }

@@ -78,9 +78,7 @@ namespace Items
 		{
 			// The texture is loaded from Resources on every call. Resources.Load returns null for
 			// a missing path, and "as Texture" returns null for an asset of another kind.
-			Texture img = Resources.Load("Inventory/Items/ItemImages/" + _spritePrefab) as Texture;
-			
-			return img;
+			return Resources.Load("Inventory/Items/ItemImages/" + _spritePrefab) as Texture;
 		}
 		
 		public string Description()
