@@ -120,10 +120,10 @@ public class BattleOverScreen : MonoBehaviour
                     // A comma-separated list of item names. Names the library doesn't know are
                     // skipped, and names are not trimmed, so a space after a comma is part of the
                     // next name.
-                    string[] rows = BattleInit.REF.itemsToAward.Split(',');
-                    for (int i = 0; i < rows.Length; i++)
+                    string[] itemNames = BattleInit.REF.itemsToAward.Split(',');
+                    for (int i = 0; i < itemNames.Length; i++)
                     {
-                        Items.ITMItem recItemToAward = ItemLibrary.REF.getItemFromName(rows[i]);
+                        Items.ITMItem recItemToAward = ItemLibrary.REF.getItemFromName(itemNames[i]);
                         if (recItemToAward != null)
                         {
                             //then add it to playermain and draw it locally
@@ -242,7 +242,7 @@ public class BattleOverScreen : MonoBehaviour
 
         if (BattleInit.REF != null)
         {
-            BattleInit.REF.setNPCBattleStatus(1);
+            BattleInit.REF.setNPCBattleStatus((int)EBattleStatus.Won);
         }
 
     }

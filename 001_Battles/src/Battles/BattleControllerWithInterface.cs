@@ -38,8 +38,7 @@ namespace Battles
 				// object. The UIRoot transform is passed to OnUse.
 				ConversationTrigger convoTrigger = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ConversationTrigger>();
 				convoTrigger.conversation = _battlesConversation;
-				GameObject vGO = GameObject.FindGameObjectWithTag("UIRoot");
-				convoTrigger.OnUse(vGO.transform);
+				convoTrigger.OnUse(GameObject.FindGameObjectWithTag("UIRoot").transform);
 			}
         }
 		
@@ -264,9 +263,7 @@ namespace Battles
         /// </summary>
 		protected void showMovesForMonster(GameObject aMonster)
 		{
-			BattleMonster vBM = BattleConstants.gameObjectToBattleMonster(aMonster);
-			
-			showMovesForMonster(vBM);
+			showMovesForMonster(BattleConstants.gameObjectToBattleMonster(aMonster));
 		}
 		
 		/// <summary>

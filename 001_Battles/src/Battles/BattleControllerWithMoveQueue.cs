@@ -141,26 +141,26 @@ namespace Battles
 			case EMoveQueueItemStatus.HPHits:
 				for (int i = 0; i < item.targettedMonster.size; i++)
 				{
-					BattleMonster target2 = item.targettedMonster[i];
+					BattleMonster targetted = item.targettedMonster[i];
 					if (move.isBoost)
 					{
-						item.addHitMonster(target2);
+						item.addHitMonster(targetted);
 					}
-					else if (me.rollHit(move, target2))
+					else if (me.rollHit(move, targetted))
 					{
-						item.addHitMonster(target2);
+						item.addHitMonster(targetted);
 						// A move without power only carries its effects.
 						if (move.power > 0)
 						{
 							bool decisive;
-							int damage = me.damageTo(move, target2, out decisive);
-							me.doCommentaryMessage((decisive ? "Decisive Blow! " : string.Empty) + target2.name + " Took " + damage + " Damage", ECommentaryMessageType.StandardMessage);
-							target2.takeDamage(damage);
+							int damage = me.damageTo(move, targetted, out decisive);
+							me.doCommentaryMessage((decisive ? "Decisive Blow! " : string.Empty) + targetted.name + " Took " + damage + " Damage", ECommentaryMessageType.StandardMessage);
+							targetted.takeDamage(damage);
 						}
 					}
 					else
 					{
-						me.doCommentaryMessage(me.name + " Missed " + target2.name, ECommentaryMessageType.StandardMessage);
+						me.doCommentaryMessage(me.name + " Missed " + targetted.name, ECommentaryMessageType.StandardMessage);
 					}
 				}
 				break;

@@ -31,9 +31,7 @@ namespace Battles
 				
 				if(_controlType == ETeamControllerType.SinglePlayerUser)
 				{
-					PlayerMain aPlayerData = PlayerMain.REF;
-					
-					BetterList<MonsterDataMain> aMonsters = aPlayerData.battleMonsters;
+					BetterList<MonsterDataMain> aMonsters = PlayerMain.REF.battleMonsters;
 					for(int i = 0; i < aMonsters.size; i++)
 					{
 						// Empty roster slots may be null and are skipped.

@@ -85,18 +85,12 @@ namespace Battles {
                 return null;
             }
 
-            GameObject l_Effect;
-            
-
-            l_Effect = Instantiate(Resources.Load("Battles/Evolution/" + aEffect)) as GameObject;
-            
-            return l_Effect;
-            
+            return Instantiate(Resources.Load("Battles/Evolution/" + aEffect)) as GameObject;
         }
 
         public void showEvolveAnim()
         {
-            GameObject l_Effect = getEvolutionEffect("CFXM2_PowerAura") as GameObject;
+            GameObject l_Effect = getEvolutionEffect("CFXM2_PowerAura");
             // The aura is a sibling placed at this object's local position and scale, so the fade
             // applied to this object in evolveProcedure does not reach it.
             l_Effect.transform.parent        = transform.parent;
@@ -104,7 +98,7 @@ namespace Battles {
             l_Effect.layer                   = 14;
             l_Effect.transform.localPosition = transform.localPosition;
 
-            ParticleSystem[] l_System = l_Effect.GetComponentsInChildren<ParticleSystem>() as ParticleSystem[];
+            ParticleSystem[] l_System = l_Effect.GetComponentsInChildren<ParticleSystem>();
 
             for (int i = 0; i < l_System.Length; i++) {
                 l_System[i].gameObject.layer = 14;
@@ -188,44 +182,44 @@ namespace Battles {
 				break;
 				
 				case EStatusEffects.Confusion:
-					GameObject l_Effect2 = getEffect("ConfuseEffect");
-					if (l_Effect2 != null) {
-						l_Effect2.transform.position = ConfuseSpawnPosition;
+					GameObject l_ConfuseEffect = getEffect("ConfuseEffect");
+					if (l_ConfuseEffect != null) {
+						l_ConfuseEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 				
 				case EStatusEffects.Poison:
-					GameObject l_Effect3 = getEffect("PoisonedEffect");
-					if (l_Effect3 != null) {
-						l_Effect3.transform.position = ConfuseSpawnPosition;
+					GameObject l_PoisonedEffect = getEffect("PoisonedEffect");
+					if (l_PoisonedEffect != null) {
+						l_PoisonedEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 				
 				case EStatusEffects.Freeze:
-					GameObject l_Effect4 = getEffect("FrozenEffect");
-					if (l_Effect4 != null) {
-						l_Effect4.transform.position = ConfuseSpawnPosition;
+					GameObject l_FrozenEffect = getEffect("FrozenEffect");
+					if (l_FrozenEffect != null) {
+						l_FrozenEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 				
 				case EStatusEffects.Paralyze:
-					GameObject l_Effect5 = getEffect("ParalyzeEffect");
-					if (l_Effect5 != null) {
-						l_Effect5.transform.position = ConfuseSpawnPosition;
+					GameObject l_ParalyzeEffect = getEffect("ParalyzeEffect");
+					if (l_ParalyzeEffect != null) {
+						l_ParalyzeEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 				
 				case EStatusEffects.Burn:
-					GameObject l_Effect6 = getEffect("BurnEffect");
-					if (l_Effect6 != null) {
-						l_Effect6.transform.position = ConfuseSpawnPosition;
+					GameObject l_BurnEffect = getEffect("BurnEffect");
+					if (l_BurnEffect != null) {
+						l_BurnEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 				
 				case EStatusEffects.Sleep:
-					GameObject l_Effect7 = getEffect("SleepEffect");
-					if (l_Effect7 != null) {
-						l_Effect7.transform.position = ConfuseSpawnPosition;
+					GameObject l_SleepEffect = getEffect("SleepEffect");
+					if (l_SleepEffect != null) {
+						l_SleepEffect.transform.position = ConfuseSpawnPosition;
 					}
 				break;
 			}
@@ -354,26 +348,26 @@ namespace Battles {
 
             if (_proceedEvolution == true) {
                 _proceedEvolution = false;
-                GameObject obj = Instantiate(_monsterRef.prefab) as GameObject;
-                obj.name = "Evolved State";
+                GameObject evolved = Instantiate(_monsterRef.prefab) as GameObject;
+                evolved.name = "Evolved State";
                 // The evolved model is a sibling, so destroying the old sprite objects below
                 // leaves it in place.
-                obj.transform.parent = gameObject.transform.parent;
-                obj.transform.position = gameObject.transform.position;
-                obj.transform.localPosition = gameObject.transform.localPosition;
-                obj.transform.localScale = gameObject.transform.localScale;
-                obj.layer = gameObject.layer;
+                evolved.transform.parent = gameObject.transform.parent;
+                evolved.transform.position = gameObject.transform.position;
+                evolved.transform.localPosition = gameObject.transform.localPosition;
+                evolved.transform.localScale = gameObject.transform.localScale;
+                evolved.layer = gameObject.layer;
 
-                ChangeLayerTo(obj.transform, "UI");
+                ChangeLayerTo(evolved.transform, "UI");
 
-                SpriteRenderer[] l_PreviousRenderers = gameObject.GetComponentsInChildren<SpriteRenderer>() as SpriteRenderer[];
+                SpriteRenderer[] l_PreviousRenderers = gameObject.GetComponentsInChildren<SpriteRenderer>();
 
                 for (int i = 0; i < l_PreviousRenderers.Length; i++) {
                     Destroy(l_PreviousRenderers[i].gameObject);
                 }
                 // The evolved model grows in from zero over 0.5 s.
-                iTween.ScaleFrom(obj, new Vector3(0.0f, 0.0f, 0.0f), 0.5f);
-                Renderer[] l_NewRenderers = obj.GetComponentsInChildren<Renderer>() as Renderer[];
+                iTween.ScaleFrom(evolved, new Vector3(0.0f, 0.0f, 0.0f), 0.5f);
+                Renderer[] l_NewRenderers = evolved.GetComponentsInChildren<Renderer>();
 
                 for (int i = 0; i < l_NewRenderers.Length; i++) {
                     l_NewRenderers[i].sortingLayerName = "MonsterLayer3";

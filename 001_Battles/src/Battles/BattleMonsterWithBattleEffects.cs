@@ -60,7 +60,7 @@ namespace Battles
 			{
 				this.criticalHitChanceMultiplier *= aMultiplier;
 				base.doCommentaryMessage(this.name + " Decisive Blows Chance Rose!", ECommentaryMessageType.StandardMessage);
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
@@ -74,17 +74,16 @@ namespace Battles
 			// A rise needs a multiplier above 1 with the effector still under 2, and a fall needs
 			// one below 1 with it above 0.25. The test is on the current value before multiplying,
 			// and a multiplier of exactly 1 changes nothing and returns 0.
-			if (aMultiplier > 1f && this._accuracyEffector < 2f)
+			if (aMultiplier > 1f && this._accuracyEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._accuracyEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Accuracy");
-				// Each change that produces output adds 0.5, the same value as delayPerItem, and
-				// the caller sums these.
-				result = 0.5f;
+				// Each change that produces output adds delayPerItem, and the caller sums these.
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._accuracyEffector > 0.25f)
+				if (aMultiplier < 1f && this._accuracyEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.Accuracy) != EMonsterStat.Accuracy)
 					{
@@ -97,7 +96,7 @@ namespace Battles
 					}
 					// This returns 0.5 even when invulnerability blocked the fall, because the
 					// blocked attempt still shows a commentary message.
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -109,15 +108,15 @@ namespace Battles
 		public float doAgilityChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._agilityEffector < 2f)
+			if (aMultiplier > 1f && this._agilityEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._agilityEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Agility");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._agilityEffector > 0.25f)
+				if (aMultiplier < 1f && this._agilityEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.Agility) != EMonsterStat.Agility)
 					{
@@ -128,7 +127,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Agility Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -140,15 +139,15 @@ namespace Battles
 		public float doMeleeAtckChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._meleeAttackEffector < 2f)
+			if (aMultiplier > 1f && this._meleeAttackEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._meleeAttackEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Melee Attack");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._meleeAttackEffector > 0.25f)
+				if (aMultiplier < 1f && this._meleeAttackEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.MeleeAttack) != EMonsterStat.MeleeAttack)
 					{
@@ -159,7 +158,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Melee Attack Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -171,15 +170,15 @@ namespace Battles
 		public float doSpeedChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._speedEffector < 2f)
+			if (aMultiplier > 1f && this._speedEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._speedEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Speed");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._speedEffector > 0.25f)
+				if (aMultiplier < 1f && this._speedEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.Speed) != EMonsterStat.Speed)
 					{
@@ -190,7 +189,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Speed Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -202,15 +201,15 @@ namespace Battles
 		public float doMeleeDefChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._meleeDefenseEffector < 2f)
+			if (aMultiplier > 1f && this._meleeDefenseEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._meleeDefenseEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Melee Defense");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._meleeDefenseEffector > 0.25f)
+				if (aMultiplier < 1f && this._meleeDefenseEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.MeleeDefense) != EMonsterStat.MeleeDefense)
 					{
@@ -221,7 +220,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Melee Defense Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -233,15 +232,15 @@ namespace Battles
 		public float doRangeAtckChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._rangeAttackEffector < 2f)
+			if (aMultiplier > 1f && this._rangeAttackEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._rangeAttackEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Range Attack");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._rangeAttackEffector > 0.25f)
+				if (aMultiplier < 1f && this._rangeAttackEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.RangeAttack) != EMonsterStat.RangeAttack)
 					{
@@ -252,7 +251,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Range Attack Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -264,15 +263,15 @@ namespace Battles
 		public float doRangeDefChange(float aMultiplier, BetterList<string> aImprovedStatsArr, BetterList<string> aDecreasedStatsArr)
 		{
 			float result;
-			if (aMultiplier > 1f && this._rangeDefenseEffector < 2f)
+			if (aMultiplier > 1f && this._rangeDefenseEffector < MAX_EFFECTOR_VALUE)
 			{
 				this._rangeDefenseEffector *= aMultiplier;
 				aImprovedStatsArr.Add("Range Defense");
-				result = 0.5f;
+				result = delayPerItem;
 			}
 			else
 			{
-				if (aMultiplier < 1f && this._rangeDefenseEffector > 0.25f)
+				if (aMultiplier < 1f && this._rangeDefenseEffector > MIN_EFFECTOR_VALUE)
 				{
 					if ((this.invulnerableToChanges & EMonsterStat.RangeDefense) != EMonsterStat.RangeDefense)
 					{
@@ -283,7 +282,7 @@ namespace Battles
 					{
 						base.doCommentaryMessage(this.name + " is Invulnerable to Range Defense Changes", ECommentaryMessageType.StandardMessage);
 					}
-					result = 0.5f;
+					result = delayPerItem;
 				}
 				else
 				{
@@ -298,58 +297,57 @@ namespace Battles
 		/// </summary>
 		private bool doInvulnerableToChanges(EMonsterStat aFlag)
 		{
-			BetterList<string> betterList = new BetterList<string>();
+			BetterList<string> statNames = new BetterList<string>();
 			if ((aFlag & EMonsterStat.RangeAttack) == EMonsterStat.RangeAttack && (this.invulnerableToChanges & EMonsterStat.RangeAttack) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.RangeAttack;
-				betterList.Add("Range Attack");
+				statNames.Add("Range Attack");
 			}
 			if ((aFlag & EMonsterStat.RangeDefense) == EMonsterStat.RangeDefense && (this.invulnerableToChanges & EMonsterStat.RangeDefense) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.RangeDefense;
-				betterList.Add("Range Defense");
+				statNames.Add("Range Defense");
 			}
 			if ((aFlag & EMonsterStat.Speed) == EMonsterStat.Speed && (this.invulnerableToChanges & EMonsterStat.Speed) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.Speed;
-				betterList.Add("Speed");
+				statNames.Add("Speed");
 			}
 			if ((aFlag & EMonsterStat.Support) == EMonsterStat.Support && (this.invulnerableToChanges & EMonsterStat.Support) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.Support;
-				betterList.Add("Support");
+				statNames.Add("Support");
 			}
 			if ((aFlag & EMonsterStat.MeleeAttack) == EMonsterStat.MeleeAttack && (this.invulnerableToChanges & EMonsterStat.MeleeAttack) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.MeleeAttack;
-				betterList.Add("Melee Attack");
+				statNames.Add("Melee Attack");
 			}
 			if ((aFlag & EMonsterStat.MeleeDefense) == EMonsterStat.MeleeDefense && (this.invulnerableToChanges & EMonsterStat.MeleeDefense) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.MeleeDefense;
-				betterList.Add("Melee Defense");
+				statNames.Add("Melee Defense");
 			}
 			if ((aFlag & EMonsterStat.Accuracy) == EMonsterStat.Accuracy && (this.invulnerableToChanges & EMonsterStat.Accuracy) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.Accuracy;
-				betterList.Add("Accuracy");
+				statNames.Add("Accuracy");
 			}
 			if ((aFlag & EMonsterStat.Agility) == EMonsterStat.Agility && (this.invulnerableToChanges & EMonsterStat.Agility) == (EMonsterStat)0)
 			{
 				this.invulnerableToChanges |= EMonsterStat.Agility;
-				betterList.Add("Agility");
+				statNames.Add("Agility");
 			}
 			bool result;
-			if (betterList.size > 0)
+			if (statNames.size > 0)
 			{
-				if (betterList.size == 8)
+				if (statNames.size == 8)
 				{
 					base.doCommentaryMessage(this.name + " Became Invulnerable to All Stat Damages", ECommentaryMessageType.StandardMessage);
 				}
 				else
 				{
-					string aMessageString = this.createStatChangeString(betterList);
-					base.doCommentaryMessage(this.name + " Became Invulnerable to " + aMessageString + " Changes", ECommentaryMessageType.StandardMessage);
+					base.doCommentaryMessage(this.name + " Became Invulnerable to " + this.createStatChangeString(statNames) + " Changes", ECommentaryMessageType.StandardMessage);
 				}
 				result = true;
 			}
@@ -359,45 +357,44 @@ namespace Battles
 			}
 			return result;
 		}
-		public float applyStatEffectsFromMove(MoveLibItem aItem, MoveQueueItem aMoveQueueA)
+		public float applyStatEffectsFromMove(MoveLibItem aItem, MoveQueueItem aMoveQueue)
 		{
-			float num = 0f;
-			BetterList<string> betterList = new BetterList<string>();
-			BetterList<string> betterList2 = new BetterList<string>();
+			float delay = 0f;
+			BetterList<string> improvedStats = new BetterList<string>();
+			BetterList<string> decreasedStats = new BetterList<string>();
 			this.removeWeaknessTo(aItem.removesWeaknessesTo);
 			// Weakness removal and its messages come first, and the invulnerability grant comes
 			// after the stat changes, so a lowering in the same item still lands before the new
 			// invulnerability can block it.
-			num += this.doDecisiveBlowsChange(aItem.decisiveBlowsChangeMultiplier);
-			num += this.doAccuracyChange(aItem.accuracyMultiplier, betterList, betterList2);
-			num += this.doAgilityChange(aItem.agilityMultiplier, betterList, betterList2);
-			num += this.doSpeedChange(aItem.speedChangeMultiplier, betterList, betterList2);
-			num += this.doMeleeDefChange(aItem.meleeDefenseMultiplier, betterList, betterList2);
-			num += this.doRangeAtckChange(aItem.rangeAttackMultiplier, betterList, betterList2);
-			num += this.doRangeDefChange(aItem.rangeDefenseMultiplier, betterList, betterList2);
-			num += this.doMeleeAtckChange(aItem.meleeAttackMultiplier, betterList, betterList2);
-			if (betterList.size > 0 && betterList2.size == 0)
+			delay += this.doDecisiveBlowsChange(aItem.decisiveBlowsChangeMultiplier);
+			delay += this.doAccuracyChange(aItem.accuracyMultiplier, improvedStats, decreasedStats);
+			delay += this.doAgilityChange(aItem.agilityMultiplier, improvedStats, decreasedStats);
+			delay += this.doSpeedChange(aItem.speedChangeMultiplier, improvedStats, decreasedStats);
+			delay += this.doMeleeDefChange(aItem.meleeDefenseMultiplier, improvedStats, decreasedStats);
+			delay += this.doRangeAtckChange(aItem.rangeAttackMultiplier, improvedStats, decreasedStats);
+			delay += this.doRangeDefChange(aItem.rangeDefenseMultiplier, improvedStats, decreasedStats);
+			delay += this.doMeleeAtckChange(aItem.meleeAttackMultiplier, improvedStats, decreasedStats);
+			if (improvedStats.size > 0 && decreasedStats.size == 0)
 			{
-				base.doCommentaryMessage(this.createStatChangeString(betterList) + " Rose", ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(improvedStats) + " Rose", ECommentaryMessageType.StandardMessage);
 				base.doStatRaisingAnim();
 			}
-			else if (betterList2.size > 0 && betterList.size == 0)
+			else if (decreasedStats.size > 0 && improvedStats.size == 0)
 			{
-				base.doCommentaryMessage(this.createStatChangeString(betterList2) + " Fell", ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(decreasedStats) + " Fell", ECommentaryMessageType.StandardMessage);
 				base.doStatLoweringAnim();
 			}
-			else if (betterList.size > 0 && betterList2.size > 0)
+			else if (improvedStats.size > 0 && decreasedStats.size > 0)
 			{
 				// Each half starts with the monster's name, giving "<name> Accuracy Rose and
 				// <name> Speed Fell". No animation plays when stats both rose and fell.
-				string aMessageString = this.createStatChangeString(betterList) + " Rose and " + this.createStatChangeString(betterList2) + " Fell";
-				base.doCommentaryMessage(aMessageString, ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(improvedStats) + " Rose and " + this.createStatChangeString(decreasedStats) + " Fell", ECommentaryMessageType.StandardMessage);
 			}
 			if (this.doInvulnerableToChanges(aItem.addsInvulnerabilityStatTo))
 			{
-				num += 0.5f;
+				delay += delayPerItem;
 			}
-			return num;
+			return delay;
 		}
 		/// <summary>
 		/// 255 means every elemental flag. In that case the per-element messages are suppressed,
@@ -423,40 +420,39 @@ namespace Battles
 				}
 			}
 		}
-		public float applyStatEffectsFromMove(Items.BattleBoostItem aItem, MoveQueueItem aMoveQueueA)
+		public float applyStatEffectsFromMove(Items.BattleBoostItem aItem, MoveQueueItem aMoveQueue)
 		{
-			float num = 0f;
-			BetterList<string> betterList = new BetterList<string>();
-			BetterList<string> betterList2 = new BetterList<string>();
+			float delay = 0f;
+			BetterList<string> improvedStats = new BetterList<string>();
+			BetterList<string> decreasedStats = new BetterList<string>();
 			this.removeWeaknessTo(aItem.removesWeaknessesTo);
-			num += this.doDecisiveBlowsChange(aItem.decisiveBlowsChangeMultiplier);
-			num += this.doAccuracyChange(aItem.accuracyMultiplier, betterList, betterList2);
-			num += this.doAgilityChange(aItem.agilityMultiplier, betterList, betterList2);
-			num += this.doSpeedChange(aItem.speedMulti, betterList, betterList2);
-			num += this.doMeleeDefChange(aItem.meleeDefMulti, betterList, betterList2);
-			num += this.doRangeAtckChange(aItem.rangeAtckMulti, betterList, betterList2);
-			num += this.doRangeDefChange(aItem.rangeDefMulti, betterList, betterList2);
-			num += this.doMeleeAtckChange(aItem.meleeAtckMulti, betterList, betterList2);
-			if (betterList.size > 0 && betterList2.size == 0)
+			delay += this.doDecisiveBlowsChange(aItem.decisiveBlowsChangeMultiplier);
+			delay += this.doAccuracyChange(aItem.accuracyMultiplier, improvedStats, decreasedStats);
+			delay += this.doAgilityChange(aItem.agilityMultiplier, improvedStats, decreasedStats);
+			delay += this.doSpeedChange(aItem.speedMulti, improvedStats, decreasedStats);
+			delay += this.doMeleeDefChange(aItem.meleeDefMulti, improvedStats, decreasedStats);
+			delay += this.doRangeAtckChange(aItem.rangeAtckMulti, improvedStats, decreasedStats);
+			delay += this.doRangeDefChange(aItem.rangeDefMulti, improvedStats, decreasedStats);
+			delay += this.doMeleeAtckChange(aItem.meleeAtckMulti, improvedStats, decreasedStats);
+			if (improvedStats.size > 0 && decreasedStats.size == 0)
 			{
-				base.doCommentaryMessage(this.createStatChangeString(betterList) + " Rose", ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(improvedStats) + " Rose", ECommentaryMessageType.StandardMessage);
 				base.doStatRaisingAnim();
 			}
-			else if (betterList2.size > 0 && betterList.size == 0)
+			else if (decreasedStats.size > 0 && improvedStats.size == 0)
 			{
-				base.doCommentaryMessage(this.createStatChangeString(betterList2) + " Fell", ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(decreasedStats) + " Fell", ECommentaryMessageType.StandardMessage);
 				base.doStatLoweringAnim();
 			}
-			else if (betterList.size > 0 && betterList2.size > 0)
+			else if (improvedStats.size > 0 && decreasedStats.size > 0)
 			{
-				string aMessageString = this.createStatChangeString(betterList) + " Rose and " + this.createStatChangeString(betterList2) + " Fell";
-				base.doCommentaryMessage(aMessageString, ECommentaryMessageType.StandardMessage);
+				base.doCommentaryMessage(this.createStatChangeString(improvedStats) + " Rose and " + this.createStatChangeString(decreasedStats) + " Fell", ECommentaryMessageType.StandardMessage);
 			}
 			if (this.doInvulnerableToChanges(aItem.invulnerableToStatChange))
 			{
-				num += 0.5f;
+				delay += delayPerItem;
 			}
-			return num;
+			return delay;
 		}
 		public override float speed
 		{

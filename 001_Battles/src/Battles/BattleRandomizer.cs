@@ -32,8 +32,7 @@ namespace Battles {
                     _randomIndex = 0;
                 }
 
-                string asd = _myRandoms[_randomIndex].ToString();
-                BattleBase.DebugText("BattleRandomizer->random (" + _randomIndex + ") - " + asd);
+                BattleBase.DebugText("BattleRandomizer->random (" + _randomIndex + ") - " + _myRandoms[_randomIndex].ToString());
 
                 return _myRandoms[_randomIndex];
             }
@@ -42,12 +41,12 @@ namespace Battles {
         public static void loadFromSFSArray(SFSArray toLoad) {
             // The local table takes its length from the incoming array, so a loaded table need not
             // hold 100 entries.
-            var abc = new float[toLoad.Size()];
+            var loaded = new float[toLoad.Size()];
             for (int i = 0; i < toLoad.Size(); i++) {
-                abc[i] = toLoad.GetFloat(i);
+                loaded[i] = toLoad.GetFloat(i);
             }
 
-            myRandoms = abc;
+            myRandoms = loaded;
         }
 
         public static float[] myRandoms {

@@ -49,7 +49,7 @@ namespace Battles
 
         public BattleTeam owningTeam;
 
-        public void initTargets(BetterList<BattleMonster> aMonster, BattleTeam aOwningTeam)
+        public void initTargets(BetterList<BattleMonster> aMonsters, BattleTeam aOwningTeam)
         {
             for (int i = 0; i < textures.Length; i++)
             {
@@ -61,17 +61,17 @@ namespace Battles
                 buttons[i].gameObject.SetActive(false);
             }
 
-            myMonsters = aMonster;
+            myMonsters = aMonsters;
             owningTeam = aOwningTeam;
             // A null entry is an empty place: its slot stays hidden.
             int offsetLocation = 0;
 
-            for (int i = 0; i < aMonster.size; i++)
+            for (int i = 0; i < aMonsters.size; i++)
             {
 
-                if (aMonster[i] != null)
+                if (aMonsters[i] != null)
                 {
-                    switch (aMonster[i].myPosition)
+                    switch (aMonsters[i].myPosition)
                     {
                         case EMonsterPos.Top:
                             offsetLocation = 2;
@@ -90,7 +90,7 @@ namespace Battles
 
                     // The breed name is lowercased with spaces removed: "Fire Drake" loads
                     // "FlatMonsters/firedrake".
-                    textures[offsetLocation].mainTexture = (Texture)Resources.Load("FlatMonsters/" + aMonster[i].monster.monsterBreedRef.Name.ToLower().Replace(" ", string.Empty)) as Texture;
+                    textures[offsetLocation].mainTexture = (Texture)Resources.Load("FlatMonsters/" + aMonsters[i].monster.monsterBreedRef.Name.ToLower().Replace(" ", string.Empty));
 
 
                     // If no texture is found, the button is still shown but the image stays
@@ -113,7 +113,7 @@ namespace Battles
                     }
 
                     // Monsters that aren't awake can't be targeted and are dimmed to 0.1 alpha.
-                    if (aMonster[i].monster.restingStatus != ERestingStatus.Awake)
+                    if (aMonsters[i].monster.restingStatus != ERestingStatus.Awake)
                     {
                         buttons[offsetLocation].enabled = false;
                         TweenAlpha.Begin(textures[offsetLocation].gameObject.transform.parent.gameObject, 0.25f, 0.1f);

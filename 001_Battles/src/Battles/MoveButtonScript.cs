@@ -33,11 +33,11 @@ namespace Battles
                 return;
             }
 
-            float currentEnergy = aMoveData.moveData.energy;
+            float moveEnergy = aMoveData.moveData.energy;
             float maxEnergy = MovesLib.REF.maxMoveEnergy;
             gameObject.SetActive(true);
             // For example, a move costing 30 with a max of 100 shows 0.3.
-            progressBar.value = (currentEnergy / maxEnergy);
+            progressBar.value = (moveEnergy / maxEnergy);
 
             // Without enough energy the label shows the struggle move's name, but the button stays
             // lit.

@@ -97,10 +97,9 @@ namespace Battles
 		{
 			if (this.moveData != null && moveData.minHitsPerTurn > 1)
 			{
-				float a = moveData.minHitsPerTurn;
 				// Example: minimum 2 hits and a multiplier of 1.5 give ceil(3.0) = 3. The result
 				// is then capped at maxHitsPerTurn.
-				this.timesToHit = (byte)Mathf.Ceil(a * _actionMonster.minMultihitMultiplier);
+				this.timesToHit = (byte)Mathf.Ceil(moveData.minHitsPerTurn * _actionMonster.minMultihitMultiplier);
 				if (this.timesToHit > moveData.maxHitsPerTurn)
 				{
 					this.timesToHit = moveData.maxHitsPerTurn;
