@@ -11,7 +11,7 @@ public class AddValuesToAllColliders : MonoBehaviour {
     
     [ContextMenu("DealWithMisplacedColliders")]
 
-    private void AddPositionToDoorways()
+    private void AddOffsetToColliders()
     {
         Collider2D[] colliders = transform.GetComponentsInChildren<Collider2D>();
         // Every target is taken before anything moves, so an object holding two colliders, or

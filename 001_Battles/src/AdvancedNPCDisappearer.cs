@@ -107,18 +107,18 @@ public class AdvancedNPCDisappearer : MonoBehaviour {
     //================================================
 
     private void activateBoxColliders() {
-        BoxCollider2D[] bulbasaur = GetComponents<BoxCollider2D>();
-        for (int i = 0; i < bulbasaur.Length; i++) {
-            bulbasaur[i].enabled = true;
+        BoxCollider2D[] boxColliders = GetComponents<BoxCollider2D>();
+        for (int i = 0; i < boxColliders.Length; i++) {
+            boxColliders[i].enabled = true;
         }
     }
 
     //================================================
 
     private void disableBoxColliders() {
-        BoxCollider2D[] bulbasaur = GetComponents<BoxCollider2D>();
-        for (int i = 0; i < bulbasaur.Length; i++) {
-            bulbasaur[i].enabled = false;
+        BoxCollider2D[] boxColliders = GetComponents<BoxCollider2D>();
+        for (int i = 0; i < boxColliders.Length; i++) {
+            boxColliders[i].enabled = false;
         }
     }
 
@@ -188,10 +188,6 @@ public class AdvancedNPCDisappearer : MonoBehaviour {
                 gameObject.SetActive(true);
             } else {
                 gameObject.SetActive(true);
-            }
-
-            GameObject player = GameObject.FindGameObjectWithTag("Player");
-            if (player != null) {
             }
         }
     }
@@ -321,9 +317,8 @@ public class AdvancedNPCDisappearer : MonoBehaviour {
             }
         }
 
-        string responseString = response.ToString();
         if (debugOnlyGameObject.Length == 0 || debugOnlyGameObject == gameObject.name)
-            UnityEngine.Debug.Log("<color=" + color + ">Advanced NPC Disappearer - Ending is: " + responseString + "</color>");
+            UnityEngine.Debug.Log("<color=" + color + ">Advanced NPC Disappearer - Ending is: " + response.ToString() + "</color>");
 
         //Execute the identified NPC trigger order item
         switch (response) {

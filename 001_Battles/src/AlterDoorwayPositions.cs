@@ -26,7 +26,6 @@ public class AlterDoorwayPositions : MonoBehaviour {
     [ContextMenu("ListMyDoorways")]
     private void ListMyDoorways()
     {
-        Vector3 parentPos = transform.localPosition;
         MapDoorway[] doorways = transform.GetComponentsInChildren<MapDoorway>();
 
         string theString = string.Empty;

@@ -130,21 +130,21 @@ public class NPCMover : MonoBehaviour {
 				renderers[i].sortingLayerName = aChangeTo;
 			}
 			if(frontView != null) {
-				SpriteRenderer[] renderers2 = frontView.GetComponentsInChildren<SpriteRenderer>();
+				SpriteRenderer[] frontRenderers = frontView.GetComponentsInChildren<SpriteRenderer>();
 				// A front view with no sprite renderers of its own falls back to every child
 				// renderer of the NPC.
-				if(renderers2.Length == 0) {
-					renderers2 = this.GetComponentsInChildren<SpriteRenderer>();
+				if(frontRenderers.Length == 0) {
+					frontRenderers = this.GetComponentsInChildren<SpriteRenderer>();
 				}
-				for(int i = 0; i<renderers2.Length; i++) {
-					renderers2[i].sortingLayerName = aChangeTo;
+				for(int i = 0; i<frontRenderers.Length; i++) {
+					frontRenderers[i].sortingLayerName = aChangeTo;
 					// we want to make shadows appear underneath
-					if(renderers2[i].gameObject.name.Contains("Shadow")) {
-						renderers2[i].sortingLayerName = "PlayerLower";
-						renderers2[i].sortingOrder = -1;
+					if(frontRenderers[i].gameObject.name.Contains("Shadow")) {
+						frontRenderers[i].sortingLayerName = "PlayerLower";
+						frontRenderers[i].sortingOrder = -1;
 					}
 				}
-				renderers = renderers2;
+				renderers = frontRenderers;
 			}
 			for (int i = 0; i < renderers.Length; i++) {
 				renderers[i].sortingLayerName = aChangeTo;
@@ -154,24 +154,24 @@ public class NPCMover : MonoBehaviour {
 				}
 			}
 			if(sideView != null) {
-				SpriteRenderer[] renderers3 = sideView.GetComponentsInChildren<SpriteRenderer>();
-				for(int i = 0; i < renderers3.Length; i++) {
-					renderers3[i].sortingLayerName = aChangeTo;
+				SpriteRenderer[] sideRenderers = sideView.GetComponentsInChildren<SpriteRenderer>();
+				for(int i = 0; i < sideRenderers.Length; i++) {
+					sideRenderers[i].sortingLayerName = aChangeTo;
 					// we want to make shadows appear underneath
-					if(renderers3[i].gameObject.name.Contains("Shadow")) {
-						renderers3[i].sortingLayerName = "PlayerLower";
-						renderers3[i].sortingOrder = -1;
+					if(sideRenderers[i].gameObject.name.Contains("Shadow")) {
+						sideRenderers[i].sortingLayerName = "PlayerLower";
+						sideRenderers[i].sortingOrder = -1;
 					}
 				}
 			}
 			if(backView != null) {
-				SpriteRenderer[] renderers2 = backView.GetComponentsInChildren<SpriteRenderer>();
-				for(int i = 0; i < renderers2.Length; i++) {
-					renderers2[i].sortingLayerName = aChangeTo;
+				SpriteRenderer[] backRenderers = backView.GetComponentsInChildren<SpriteRenderer>();
+				for(int i = 0; i < backRenderers.Length; i++) {
+					backRenderers[i].sortingLayerName = aChangeTo;
 					// we want to make shadows appear underneath
-					if(renderers2[i].gameObject.name.Contains("Shadow")) {
-						renderers2[i].sortingLayerName = "PlayerLower";
-						renderers2[i].sortingOrder = -1;
+					if(backRenderers[i].gameObject.name.Contains("Shadow")) {
+						backRenderers[i].sortingLayerName = "PlayerLower";
+						backRenderers[i].sortingOrder = -1;
 					}
 					
 				}
@@ -371,22 +371,22 @@ public class NPCMover : MonoBehaviour {
 			}
 			// as of version 501, we need to use a different, faster but less precise calculation since
 			// there were precision issues that generated weird long sideways walk choices
-			Vector3 lastMove = forcedWalkPath[currentPathState] - transform.position;
+			Vector3 step = forcedWalkPath[currentPathState] - transform.position;
 			// Caps the step length while keeping its direction; only x and y are scaled. Example:
 			// a target 4 units away with a cap of 1 gives modifier 0.25, so the step is 1 unit
 			// long.
-			if(lastMove.magnitude > maxWalkSpeeds) {
-				float modifier = maxWalkSpeeds / lastMove.magnitude;
-				lastMove.x *= modifier;
-				lastMove.y *= modifier;
+			if(step.magnitude > maxWalkSpeeds) {
+				float modifier = maxWalkSpeeds / step.magnitude;
+				step.x *= modifier;
+				step.y *= modifier;
 			}
 			if(debugOnlyGameObject.Length == 0 || debugOnlyGameObject == this.gameObject.name) {
-				Debug.Log("<color=#ffa500ff>Forced Walk speed is" + lastMove + "</color>");
+				Debug.Log("<color=#ffa500ff>Forced Walk speed is" + step + "</color>");
 			}
 
 			// A waypoint counts as reached within half the cap, e.g. 0.5 units when the cap is 1.
 			// The step below still moves toward that reached point on this tick.
-			if(lastMove.magnitude < maxWalkSpeeds*.5f) { // we should be at the position but not quite		
+			if(step.magnitude < maxWalkSpeeds*.5f) { // we should be at the position but not quite		
 				if(debugOnlyGameObject.Length == 0 || debugOnlyGameObject == this.gameObject.name) {
 					Debug.Log("<color=#ffa500ff>I'm now close enough to destination to move to next walk path</color>");
 				}
@@ -456,7 +456,7 @@ public class NPCMover : MonoBehaviour {
 			}
 			
 			// try to walk towards this destination
-			walkInDirection(lastMove);
+			walkInDirection(step);
 		}
 	}
 	private void reEnableCollidersOnComplete() {
@@ -494,7 +494,6 @@ public class NPCMover : MonoBehaviour {
 		if(aRelativeVec.x != 0 || aRelativeVec.y != 0) {
 			_lastUpdate = Time.time;
 		}
-		Vector2 mDefaultPos = new Vector2(transform.position.x,transform.position.y);
 		// Example: a capped step of 1 unit becomes about 0.18 units per tick.
 		aRelativeVec /= MOVEMENT_DAMPENER; // make the player move nice and slow.
 		int walkFrame = 0;

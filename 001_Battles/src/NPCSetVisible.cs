@@ -50,7 +50,6 @@ public class NPCSetVisible {
 			// form.
 			quest = quest.Replace(" ","_");
 			Lua.Result result = DialogueLua.GetQuestField(quest, "State");
-			string q = whenQuest.ToString();
 			if(questOperandStatus == EOperandType.EqualTo) {
 				// Compares against the enum member's name, so that name must match the quest state
 				// string exactly.

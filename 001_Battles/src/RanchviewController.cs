@@ -101,14 +101,14 @@ public class RanchviewController : MonoBehaviour
 			conversation.conversation = "Resting Tutorial";
 			conversation.OnUse();
 
-			GameObject obj = GameObject.Find("NGUIDialogue 1");
-			PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI ds = obj.GetComponent<PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI>();
-			ds.OnContinue();
-			ds.dialogue.npcSubtitle.panel.gameObject.SetActive(true);
+			GameObject dialogueObject = GameObject.Find("NGUIDialogue 1");
+			PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI dialogueUI = dialogueObject.GetComponent<PixelCrushers.DialogueSystem.NGUI.NGUIDialogueUI>();
+			dialogueUI.OnContinue();
+			dialogueUI.dialogue.npcSubtitle.panel.gameObject.SetActive(true);
 			yield return new WaitForSeconds(.1f);
 
 
-			GameObject npcPan = ds.dialogue.npcSubtitle.panel.gameObject;
+			GameObject npcPan = dialogueUI.dialogue.npcSubtitle.panel.gameObject;
 			
 			yield return new WaitForSeconds(.1f);
 			
@@ -116,8 +116,8 @@ public class RanchviewController : MonoBehaviour
 			// Force the subtitle panel, its children and their children active. Deeper descendants
 			// are not touched.
 			npcPan.gameObject.SetActive(true);
-			int children = npcPan.transform.childCount;
-			for (int i = 0; i < children; ++i)
+			int childCount = npcPan.transform.childCount;
+			for (int i = 0; i < childCount; ++i)
 			{
 				GameObject thisChild = npcPan.transform.GetChild(i).gameObject;
 				thisChild.SetActive(true);
@@ -243,7 +243,7 @@ public class RanchviewController : MonoBehaviour
 		
 		// Indices 0..2 belong to the battle slots, and each box holds 8 entries after them. For
 		// example, box 2 starts at index 19.
-		int startPlace = (8*aBox) + 3;
+		int startPlace = (MONSTERS_PER_PAGE*aBox) + PlayerMain.BATTLE_SLOTS;
 		
 		for(int i = 0; i < allMonsters.size; i++)
 		{
@@ -305,7 +305,6 @@ public class RanchviewController : MonoBehaviour
 				UISprite s = go.GetComponent<UISprite>();
 				s.depth = 1;
 				
-				UIDragDropItem item = go.GetComponent<UIDragDropItem>();
 				UIDragDropContainer container = go.GetComponent<UIDragDropContainer>(); 
 				container.reparentTarget = leftBattlePos.gameObject.transform;
 				
@@ -320,8 +319,6 @@ public class RanchviewController : MonoBehaviour
 				_middleBattlePos = true;
 				
 				GameObject go = NGUITools.AddChild(middleBattlePos.gameObject, monsterItemTemplate.gameObject);
-				
-				UIDragDropItem item = go.GetComponent<UIDragDropItem>();
 				
 				UISprite s = go.GetComponent<UISprite>();
 				
@@ -347,8 +344,6 @@ public class RanchviewController : MonoBehaviour
 				UIDragDropContainer container = go.GetComponent<UIDragDropContainer>(); 
 				container.reparentTarget = rightBattlePos.gameObject.transform;
 				s.depth = 1;
-
-				UIDragDropItem item = go.GetComponent<UIDragDropItem>();
 				
 				go.name = (i + 10094) +"%" + nameFromMonster(battleMonsters[i]);
 				Ranchview.RanchviewMonsterItem m = go.GetComponent<Ranchview.RanchviewMonsterItem>();
@@ -479,9 +474,7 @@ public class RanchviewController : MonoBehaviour
 		
 		string restOfName = aGameObject.name.Substring(idx+1);
 
-		string fullName = _currentFront + "%" + restOfName;
-		
-		aGameObject.name = fullName;
+		aGameObject.name = _currentFront + "%" + restOfName;
 		
 		_currentFront--;
 	}

@@ -32,7 +32,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
         // them is not Awake.
         BetterList<MonsterDataMain> m = PlayerMain.REF.monsters;
         bool anyUnhealed = false;
-        for (int i = 0; i < m.size && i < 3; i++)
+        for (int i = 0; i < m.size && i < PlayerMain.BATTLE_SLOTS; i++)
         { 
             if (m[i] != null && m[i].restingStatus != ERestingStatus.Awake)
             {
@@ -97,9 +97,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
     {
         AvatarMover.setJoystickActive(aShow);
         menuButtons.gameObject.SetActive(aShow);
-        // This local shadows the interfaceButtons field, so the array is reached through
-        // this.interfaceButtons below.
-        Lua.Result interfaceButtons = DialogueLua.GetVariable("InterfaceButtonsEnabled");
+        Lua.Result interfaceButtonsEnabled = DialogueLua.GetVariable("InterfaceButtonsEnabled");
         mapNameObject.gameObject.SetActive(aShow);
 
         // Element j is shown when bit j-1 is set: a value of 5 (binary 101) shows elements 1 and 3
@@ -111,7 +109,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
             switch (j)
             {
                 case 1:
-                    if (((interfaceButtons.AsInt & 1) == 1))
+                    if (((interfaceButtonsEnabled.AsInt & 1) == 1))
                     {
                         this.interfaceButtons[1].gameObject.SetActive(true);
                     }
@@ -121,7 +119,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 2:
-                    if (((interfaceButtons.AsInt & 2) == 2))
+                    if (((interfaceButtonsEnabled.AsInt & 2) == 2))
                     {
                         this.interfaceButtons[2].gameObject.SetActive(true);
                     }
@@ -131,7 +129,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 3:
-                    if (((interfaceButtons.AsInt & 4) == 4))
+                    if (((interfaceButtonsEnabled.AsInt & 4) == 4))
                     {
                         this.interfaceButtons[3].gameObject.SetActive(true);
                     }
@@ -141,7 +139,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 4:
-                    if (((interfaceButtons.AsInt & 8) == 8))
+                    if (((interfaceButtonsEnabled.AsInt & 8) == 8))
                     {
                         this.interfaceButtons[4].gameObject.SetActive(true);
                     }
@@ -151,7 +149,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 5:
-                    if (((interfaceButtons.AsInt & 16) == 16))
+                    if (((interfaceButtonsEnabled.AsInt & 16) == 16))
                     {
                         this.interfaceButtons[5].gameObject.SetActive(true);
                     }
@@ -161,7 +159,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 6:
-                    if (((interfaceButtons.AsInt & 32) == 32))
+                    if (((interfaceButtonsEnabled.AsInt & 32) == 32))
                     {
                         this.interfaceButtons[6].gameObject.SetActive(true);
                     }
@@ -171,7 +169,7 @@ public class WorldExplorerWithButtons : WorldExplorerBase
                     }
                     break;
                 case 7:
-                    if (((interfaceButtons.AsInt & 64) == 64))
+                    if (((interfaceButtonsEnabled.AsInt & 64) == 64))
                     {
                         this.interfaceButtons[7].gameObject.SetActive(true);
                     }
