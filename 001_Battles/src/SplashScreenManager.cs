@@ -46,7 +46,7 @@ public class SplashScreenManager : MonoBehaviour
     private bool _adAllowsContinue;
     private Utils.AlertQuestionWindow _questionWindow;
     AsyncOperation _AO;
-    string nextCoRoutineToLoad = string.Empty; 
+    string nextLevelToLoad = string.Empty; 
 
     #endregion
     /// <summary>
@@ -138,17 +138,17 @@ public class SplashScreenManager : MonoBehaviour
             // The int overload of Random.Range never returns the max, so toUse is always a valid
             // index from 0 to Length - 1.
             int toUse = UnityEngine.Random.Range(0, loadingTextures.Length) ;
-            LoadingTextureToUse tmp = loadingTextures[toUse];
-            loadingText = tmp.GetComponent<UILabel>();
+            LoadingTextureToUse chosen = loadingTextures[toUse];
+            loadingText = chosen.GetComponent<UILabel>();
             loadingText.enabled = true;
             loadingText.gameObject.SetActive(true);
-            bgSprite.sprite = tmp.associatedSprite;
+            bgSprite.sprite = chosen.associatedSprite;
 
             // Every label except the chosen one is destroyed, so only one loading text can show
             // over the chosen backdrop.
             for ( int i = 0 ; i < loadingTextures.Length ; ++i )
             {
-                if (loadingTextures[i] != tmp)
+                if (loadingTextures[i] != chosen)
                 {
                     Destroy(loadingTextures[i].gameObject);
                 }
@@ -258,16 +258,16 @@ public class SplashScreenManager : MonoBehaviour
                     adManager.shouldShowAdText(ADTIME);
                 }
                 // A countdown is only taken when no ad was shown this pass.
-                testRatebox();
+                countDownRateReminder();
             }
         }
         else
         {
             _adAllowsContinue = true;
-            testRatebox();
+            countDownRateReminder();
         }
     }
-    void testRatebox()
+    void countDownRateReminder()
     {        
         // Static, so the count carries across scene loads for the session; it starts at 20 and is
         // never reset here.
@@ -305,7 +305,7 @@ public class SplashScreenManager : MonoBehaviour
         // This ends the other coroutines on this object, so a pending world or battle coroutine
         // cannot overwrite the scene name set below.
         StopAllCoroutines();
-        nextCoRoutineToLoad = "RanchOverview";
+        nextLevelToLoad = "RanchOverview";
     }
     /// <summary>
     /// Starts a coroutine to init loading  Euro World
@@ -315,7 +315,7 @@ public class SplashScreenManager : MonoBehaviour
     {
         loadingText.text = "Loading " + _mapToLoad.name;
         yield return new WaitForEndOfFrame();
-        nextCoRoutineToLoad = "WorldViewer";
+        nextLevelToLoad = "WorldViewer";
     }
     /// <summary>
     /// Starts a coroutine to init battle scene.
@@ -325,7 +325,7 @@ public class SplashScreenManager : MonoBehaviour
     {
         loadingText.text = "Prepare to Fight!";
         yield return new WaitForEndOfFrame();
-        nextCoRoutineToLoad = "BattleSceneA";
+        nextLevelToLoad = "BattleSceneA";
     }
 
     /// <summary>
@@ -336,13 +336,13 @@ public class SplashScreenManager : MonoBehaviour
     {
         // Cleared straight after, so each request is handled once; if a load is already running,
         // the request is dropped.
-        if (nextCoRoutineToLoad != null && nextCoRoutineToLoad.Length > 0)
+        if (nextLevelToLoad != null && nextLevelToLoad.Length > 0)
         {
             if (_AO == null)
             {
-                StartCoroutine(loadLevelWithProgress(nextCoRoutineToLoad));           
+                StartCoroutine(loadLevelWithProgress(nextLevelToLoad));           
             }
-            nextCoRoutineToLoad = string.Empty;            
+            nextLevelToLoad = string.Empty;            
         }
         
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using PixelCrushers.DialogueSystem;
 using utils;
-using System.Threading.Tasks;
 using Parse;
 
 namespace mainmenu
@@ -88,7 +87,7 @@ namespace mainmenu
 			try{
 				// The continuation only sets flags. Update acts on them on the main thread, where
 				// UI and scene calls belong.
-				Task signUpTask = cUser.SignUpAsync().ContinueWith(t => {
+				cUser.SignUpAsync().ContinueWith(t => {
 					if(t.IsFaulted || t.IsCanceled){
 						Debug.Log("Sign up failed");
 						// Only a taken username or e-mail is shown as "already in use"; any other

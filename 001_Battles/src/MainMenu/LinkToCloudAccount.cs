@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using utils;
 using Parse;
-using System.Threading.Tasks;
 using System;
 
 namespace MainMenu{
@@ -105,7 +104,7 @@ namespace MainMenu{
 			try{
 				Debug.Log ("Doing sign up task");
 				// The callback only sets flags. Update handles them on the main thread.
-				Task signUpTask = cUser.SignUpAsync().ContinueWith(t => {
+				cUser.SignUpAsync().ContinueWith(t => {
 					Debug.Log("Sign up");
 					if(t.IsFaulted || t.IsCanceled){
 						// Only a taken username or e-mail is "already in use"; any other fault

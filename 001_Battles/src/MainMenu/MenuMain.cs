@@ -215,7 +215,7 @@ namespace mainmenu {
 		public UIGrid itemsGrid;
 		
 		private int _toDelete;
-		private Utils.AlertQuestionWindow _qw;
+		private Utils.AlertQuestionWindow _questionWindow;
 		private bool _buttonsInited;
 		
 		public GameObject getUsernameScreen;
@@ -252,7 +252,7 @@ namespace mainmenu {
 			utils.SaveGameUtils.REF.reset();
 			GameTimer.MONSTERS_LISTENING = false;
 			
-			StartCoroutine(createButtonsAfter1Frame());
+			StartCoroutine(applyRemoteConfigAfter1Frame());
 			
 			GameObject parseInit = GameObject.Find("ParseInit");
 			ParseInitializeBehaviour initializer = parseInit.GetComponent<ParseInitializeBehaviour>();
@@ -312,7 +312,7 @@ namespace mainmenu {
 			Utils.AlertGUI.REF.ShowSettingsScreen();
 		}
 		
-		private IEnumerator createButtonsAfter1Frame () {
+		private IEnumerator applyRemoteConfigAfter1Frame () {
 			yield return null;
 			
 			// The random query value makes each URL different so a cached copy is not returned.
@@ -457,10 +457,10 @@ namespace mainmenu {
 		/// Detaches from the question window so a later answer does not call back into this menu.
 		/// </summary>
 		private void onCleanDelete () {
-			if (_qw != null) {
-				_qw.onAnswered -= onDoDelete;
-				_qw.onLeftAnswer -= onCleanDelete;
-				_qw = null;
+			if (_questionWindow != null) {
+				_questionWindow.onAnswered -= onDoDelete;
+				_questionWindow.onLeftAnswer -= onCleanDelete;
+				_questionWindow = null;
 			}
 		}
 		
@@ -474,7 +474,7 @@ namespace mainmenu {
 					Utils.AlertQuestionWindow question = Utils.AlertGUI.REF.DoQuestionAlert("Are You Sure?", "This will completely remove the saved game from your device and cannot be undone, are you sure you want to continue?", "Yes", "No");
 					question.onAnswered += onDoDelete;
 					question.onLeftAnswer += onCleanDelete;
-					_qw = question;
+					_questionWindow = question;
 					// onDoDelete reads this index. Only one pending question is tracked at a time.
 					_toDelete = aIndex;
 				} else {
@@ -506,10 +506,10 @@ namespace mainmenu {
 		
 		public void Awake () {
 			_buttonLabel = GetComponentInChildren<UILabel>();
-			createButtonsAfter1Frame();
+			showSlotContents();
 		}
 		
-		private void createButtonsAfter1Frame () {
+		private void showSlotContents () {
 			bool isEmpty = true;
 			
 			if (utils.SaveGameUtils.REF.SavedGameExists(saveGameIndex)) {

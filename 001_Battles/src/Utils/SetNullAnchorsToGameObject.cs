@@ -42,16 +42,16 @@ namespace Utils
 			UIWidget widget = GetComponent<UIWidget>();
 			if (widget != null)
 			{
-				GameObject newGameObject = GameObject.Find(gameObject);
+				GameObject targetObject = GameObject.Find(gameObject);
 				// The literal "Parent" selects the direct parent, and the Find result is
 				// discarded.
 				if (gameObject == "Parent")
 				{
-					newGameObject = transform.parent.gameObject;
+					targetObject = transform.parent.gameObject;
 				}
-				if (newGameObject != null)
+				if (targetObject != null)
 				{
-					Transform target = newGameObject.transform;
+					Transform target = targetObject.transform;
 					widget.leftAnchor.target = target;
 					widget.leftAnchor.relative = relativeLeft;
 					widget.leftAnchor.absolute = absoluteLeft;
@@ -83,15 +83,15 @@ namespace Utils
 				UIPanel panel = GetComponent<UIPanel>();
 				if (panel != null)
 				{
-					GameObject newGameObject = GameObject.Find(gameObject);
+					GameObject targetObject = GameObject.Find(gameObject);
 					if (gameObject == "Parent")
 					{
-						newGameObject = transform.parent.gameObject;
+						targetObject = transform.parent.gameObject;
 					}
-					if (newGameObject != null)
+					if (targetObject != null)
 					{
-						Debug.Log("Game Object is: " + newGameObject);
-						Transform target = newGameObject.transform;
+						Debug.Log("Game Object is: " + targetObject);
+						Transform target = targetObject.transform;
 						panel.leftAnchor.target = target;
 						panel.leftAnchor.relative = relativeLeft;
 						panel.leftAnchor.absolute = absoluteLeft;
@@ -141,10 +141,10 @@ namespace Utils
 			UIWidget widget = GetComponent<UIWidget>();
 			if (widget != null)
 			{
-				GameObject newGameObject = GameObject.Find(gameObject);
-				if (newGameObject != null)
+				GameObject targetObject = GameObject.Find(gameObject);
+				if (targetObject != null)
 				{
-					Transform target = newGameObject.transform;
+					Transform target = targetObject.transform;
 					// Fills in only edges with no target, so anchors set in the inspector survive.
 					if (widget.leftAnchor.target == null)
 					{
@@ -182,10 +182,10 @@ namespace Utils
 				UIPanel panel = GetComponent<UIPanel>();
 				if (panel != null)
 				{
-					GameObject newGameObject = GameObject.Find(gameObject);
-					if (newGameObject != null)
+					GameObject targetObject = GameObject.Find(gameObject);
+					if (targetObject != null)
 					{
-						Transform target = newGameObject.transform;
+						Transform target = targetObject.transform;
 						// The panel path overwrites all non-ignored edges, whether set or not.
 						panel.leftAnchor.target = target;
 						panel.leftAnchor.relative = relativeLeft;
