@@ -124,8 +124,6 @@ public class MultiplayerPregame : MonoBehaviour {
 		bool p1ready = false;
 		bool p2ready = false;
 		bool hasOpponent = false;
-		User opponentUser = null;
-		User ourUser = null;
 		if (aRoomVariableList != null) {
 			for (int i = 0; i < aRoomVariableList.Count; i++) {
 				SFSRoomVariable roomVariable = (SFSRoomVariable)aRoomVariableList[i];
@@ -135,7 +133,6 @@ public class MultiplayerPregame : MonoBehaviour {
 					
 					if(varOwner != null && sfController.isMyAcceptanceVariable(roomVariable))
 					{
-						ourUser = varOwner;
 						bool acceptedInForGameRoom = roomVariable.GetBoolValue();
 						if(acceptedInForGameRoom)
 						{
@@ -146,7 +143,6 @@ public class MultiplayerPregame : MonoBehaviour {
 							p1ready = false;
 						}
 					} else if(varOwner != null) {
-						opponentUser = varOwner;
 						hasOpponent = true;
 						bool acceptedInForGameRoom = roomVariable.GetBoolValue();
 						

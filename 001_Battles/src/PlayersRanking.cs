@@ -16,15 +16,15 @@ public class PlayersRanking : MonoBehaviour
 		
 	}
 
-	public void init (ParseObject aObject, int aRank) {
+	public void init (ParseObject aRankEntry, int aRank) {
 
 		UISprite sprite = GetComponent<UISprite>();
-		if(aObject != null)
+		if(aRankEntry != null)
 		{
-			this.name = aRank + "Rank" + aObject["name"];
-			label.text = aRank + ": " + aObject["name"] + " Score: " + aObject["score"];
+			this.name = aRank + "Rank" + aRankEntry["name"];
+			label.text = aRank + ": " + aRankEntry["name"] + " Score: " + aRankEntry["score"];
 
-			if(object.Equals(aObject["name"], utils.SaveGameUtils.REF.rankingObject["name"]))
+			if(object.Equals(aRankEntry["name"], utils.SaveGameUtils.REF.rankingObject["name"]))
 			{
 				//is us!
 				sprite.color = usersColor;

@@ -1,5 +1,5 @@
 // Part of the Sfs2X client replacement, written from the game's callers: named values set on a room.
-// A room variable is also a user variable (the game casts one to the other to read its Name).
+// A room variable is also a user variable: it inherits Name and Value from SFSUserVariable.
 using System;
 
 namespace Sfs2X.Entities.Variables

@@ -126,14 +126,14 @@ namespace Multiplayer
 		public void Start()
 		{
 			AvatarMover.setJoystickActive(false);
-			GameObject gameObject = GameObject.FindGameObjectWithTag("MultiplayerController");
+			GameObject multiplayerController = GameObject.FindGameObjectWithTag("MultiplayerController");
 			if (alertWindow != null)
 			{
 				alertWindow.gameObject.SetActive(false);
 			}
-			if (gameObject != null)
+			if (multiplayerController != null)
 			{
-				sfHandler = gameObject.GetComponent<SmartfoxHandler>();
+				sfHandler = multiplayerController.GetComponent<SmartfoxHandler>();
 				sfHandler.Connect();
 				sfHandler.onRoomCountChanged += onRoomList;
 				sfHandler.onBattleJoined += onBattleJoined;
@@ -325,19 +325,17 @@ namespace Multiplayer
 			UnityEngine.Object.Destroy(base.gameObject.transform.parent.gameObject);
 		}
 
-		private void createRank(ParseObject aObject, int aRank)
+		private void createRank(ParseObject aRankEntry, int aRank)
 		{
-			GameObject gameObject = NGUITools.AddChild(rankingGrid.gameObject, rankingObjectPrefab);
-			PlayersRanking component = gameObject.GetComponent<PlayersRanking>();
-			component.init(aObject, aRank);
-			UIWidget component2 = gameObject.GetComponent<UIWidget>();
+			GameObject row = NGUITools.AddChild(rankingGrid.gameObject, rankingObjectPrefab);
+			row.GetComponent<PlayersRanking>().init(aRankEntry, aRank);
+			UIWidget widget = row.GetComponent<UIWidget>();
 			// The row spans 2% to 98% of the scroll view parent's width.
-			component2.leftAnchor.Set(rankingScrollview.transform.parent, 0.02f, 0f);
-			component2.rightAnchor.Set(rankingScrollview.transform.parent, 0.98f, 0f);
-			component2.ResetAndUpdateAnchors();
-			UIDragScrollView component3 = gameObject.GetComponent<UIDragScrollView>();
+			widget.leftAnchor.Set(rankingScrollview.transform.parent, 0.02f, 0f);
+			widget.rightAnchor.Set(rankingScrollview.transform.parent, 0.98f, 0f);
+			widget.ResetAndUpdateAnchors();
 			// Lets a drag on the row scroll the ranking list.
-			component3.scrollView = rankingScrollview;
+			row.GetComponent<UIDragScrollView>().scrollView = rankingScrollview;
 		}
 
 		private void updateRank()
@@ -350,62 +348,56 @@ namespace Multiplayer
 					UnityEngine.Object.Destroy(childList[i].gameObject);
 				}
 				Debug.Log("UpdateRank()");
-				int myRank = SaveGameUtils.REF.myRank;
 				// The player's own row is added right away, and the rows above and below are added
 				// in Update as the queries return.
-				createRank(SaveGameUtils.REF.rankingObject, myRank);
-				ParseQuery<ParseObject> query = ParseObject.GetQuery("TMRank");
+				createRank(SaveGameUtils.REF.rankingObject, SaveGameUtils.REF.myRank);
 				// The comparison is strict, so players with exactly the player's score appear in
 				// neither list.
-				ParseQuery<ParseObject> parseQuery = query.WhereGreaterThan("score", SaveGameUtils.REF.mpScore);
+				ParseQuery<ParseObject> higherQuery = ParseObject.GetQuery("TMRank").WhereGreaterThan("score", SaveGameUtils.REF.mpScore);
 				Debug.Log("My Multiplayer score is: " + SaveGameUtils.REF.mpScore);
-				ParseQuery<ParseObject> query2 = parseQuery.OrderBy("score");
 				// ContinueWith without a scheduler runs on a pool thread, so the callback only
 				// stores the results. Update builds the rows on the main thread and then clears
 				// the field.
-				query2.FindAsync().ContinueWith(delegate(Task<IEnumerable<ParseObject>> t)
+				higherQuery.OrderBy("score").FindAsync().ContinueWith(delegate(Task<IEnumerable<ParseObject>> t)
+				{
+					higherResults = (ReadOnlyCollection<ParseObject>)t.Result;
+				});
+				ParseQuery<ParseObject> lowerQuery = ParseObject.GetQuery("TMRank").WhereLessThan("score", SaveGameUtils.REF.mpScore);
+				// Players with a score of 0 or less are left out of the lower list.
+				lowerQuery = lowerQuery.WhereGreaterThan("score", 0);
+				lowerQuery.OrderByDescending("score").FindAsync().ContinueWith(delegate(Task<IEnumerable<ParseObject>> t)
 				{
 					ReadOnlyCollection<ParseObject> results = (ReadOnlyCollection<ParseObject>)t.Result;
-					higherResults = results;
-				});
-				ParseQuery<ParseObject> query3 = ParseObject.GetQuery("TMRank");
-				ParseQuery<ParseObject> parseQuery2 = query3.WhereLessThan("score", SaveGameUtils.REF.mpScore);
-				// Players with a score of 0 or less are left out of the lower list.
-				parseQuery2 = parseQuery2.WhereGreaterThan("score", 0);
-				ParseQuery<ParseObject> query4 = parseQuery2.OrderByDescending("score");
-				query4.FindAsync().ContinueWith(delegate(Task<IEnumerable<ParseObject>> t)
-				{
-					ReadOnlyCollection<ParseObject> results2 = (ReadOnlyCollection<ParseObject>)t.Result;
 					Debug.Log("Got players who are worse than scores");
-					lowerResults = results2;
+					lowerResults = results;
 				});
 			}
 		}
 
 		public void onChangeFilter()
 		{
-			bool flag = false;
-			LobbyGameScrollItem[] componentsInChildren = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
+			bool anyMatch = false;
+			LobbyGameScrollItem[] gameItems = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
 			if (filterText.value.Length > 0)
 			{
-				for (int i = 0; i < componentsInChildren.Length; i++)
+				for (int i = 0; i < gameItems.Length; i++)
 				{
-					if (componentsInChildren[i].gameName.text.ToLower().Contains(filterText.text.ToLower()))
+					if (gameItems[i].gameName.text.ToLower().Contains(filterText.text.ToLower()))
 					{
-						flag = true;
+						anyMatch = true;
 						// Matching items get a "_" prefix and the rest a "z" prefix, so a sort by
 						// name puts matches ahead of non-matches.
-						componentsInChildren[i].gameObject.name = "_" + componentsInChildren[i].gameName.text;
+						gameItems[i].gameObject.name = "_" + gameItems[i].gameName.text;
 					}
 					else
 					{
-						componentsInChildren[i].gameObject.name = "z" + componentsInChildren[i].gameName.text;
+						gameItems[i].gameObject.name = "z" + gameItems[i].gameName.text;
 					}
 				}
 			}
 			// The placeholder text never produces the no-match message. An empty filter leaves
 			// item names as they are and clears the message.
-			if (!flag && filterText.value.Length > 0 && filterText.value != "Search for Game")
+			if (!anyMatch && filterText.value.Length > 0 && filterText.value != "Search for Game")
 			{
 				noMatchFound.text = "No Match Found";
 			}
@@ -422,28 +414,27 @@ namespace Multiplayer
 		/// </summary>
 		public void AutoMatch()
 		{
-			LobbyGameScrollItem[] componentsInChildren = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
-			int num = int.MaxValue;
-			LobbyGameScrollItem lobbyGameScrollItem = null;
+			LobbyGameScrollItem[] gameItems = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
+			int closestDifference = int.MaxValue;
+			LobbyGameScrollItem closestItem = null;
 			int level = PlayerMain.REF.maxLevelBattleMonster.level;
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < gameItems.Length; i++)
 			{
-				if (!componentsInChildren[i].isPrivate)
+				if (!gameItems[i].isPrivate)
 				{
-					int maxLevel = componentsInChildren[i].maxLevel;
-					int num2 = Math.Abs(maxLevel - level);
-					if (num2 < num)
+					int difference = Math.Abs(gameItems[i].maxLevel - level);
+					if (difference < closestDifference)
 					{
-						num = num2;
-						lobbyGameScrollItem = componentsInChildren[i];
+						closestDifference = difference;
+						closestItem = gameItems[i];
 					}
 				}
 			}
 			// The difference must be 0 to 4. For a level 20 monster, a room with maxLevel 23 is
 			// joined, but one with 25 makes a new room.
-			if (num < 5 && lobbyGameScrollItem != null)
+			if (closestDifference < 5 && closestItem != null)
 			{
-				onRequestJoinRoom(lobbyGameScrollItem.sfRoom);
+				onRequestJoinRoom(closestItem.sfRoom);
 			}
 			else
 			{
@@ -464,13 +455,13 @@ namespace Multiplayer
 			// last. With myRank 10 and three results, the ranks are 9, 8 and 7.
 			if (higherResults != null)
 			{
-				int num = SaveGameUtils.REF.myRank;
+				int rank = SaveGameUtils.REF.myRank;
 				for (int i = 0; i < higherResults.Count; i++)
 				{
-					ParseObject parseObject = higherResults[i];
-					num--;
-					createRank(parseObject, num);
-					Debug.Log("Score is " + parseObject["name"] + " - " + parseObject["score"] + " Their rank:" + num);
+					ParseObject rankEntry = higherResults[i];
+					rank--;
+					createRank(rankEntry, rank);
+					Debug.Log("Score is " + rankEntry["name"] + " - " + rankEntry["score"] + " Their rank:" + rank);
 				}
 				// Cleared after use so the rows are built only once per query.
 				higherResults = null;
@@ -480,13 +471,13 @@ namespace Multiplayer
 			// myRank 10 and two results, the ranks are 11 and 12.
 			if (lowerResults != null)
 			{
-				int num2 = SaveGameUtils.REF.myRank;
+				int rank = SaveGameUtils.REF.myRank;
 				for (int j = 0; j < lowerResults.Count; j++)
 				{
-					ParseObject parseObject2 = lowerResults[j];
-					num2++;
-					createRank(parseObject2, num2);
-					Debug.Log("Score is " + parseObject2["name"] + " - " + parseObject2["score"] + " Their rank:" + num2);
+					ParseObject rankEntry = lowerResults[j];
+					rank++;
+					createRank(rankEntry, rank);
+					Debug.Log("Score is " + rankEntry["name"] + " - " + rankEntry["score"] + " Their rank:" + rank);
 				}
 				lowerResults = null;
 				rankingGrid.repositionNow = true;
@@ -545,12 +536,12 @@ namespace Multiplayer
 		/// </summary>
 		public Sfs2X.Entities.Room findRoomByID(int aID)
 		{
-			List<Sfs2X.Entities.Room> list = sfHandler.roomList;
-			for (int i = 0; i < list.Count; i++)
+			List<Sfs2X.Entities.Room> rooms = sfHandler.roomList;
+			for (int i = 0; i < rooms.Count; i++)
 			{
-				if (list[i].Id == aID)
+				if (rooms[i].Id == aID)
 				{
-					return list[i];
+					return rooms[i];
 				}
 			}
 			return null;
@@ -561,8 +552,7 @@ namespace Multiplayer
 			yield return new WaitForSeconds(1f);
 			if (base.GetComponent<ConversationTrigger>() != null)
 			{
-				ConversationTrigger component = GetComponent<ConversationTrigger>();
-				component.OnUse();
+				GetComponent<ConversationTrigger>().OnUse();
 			}
 		}
 
@@ -596,55 +586,55 @@ namespace Multiplayer
 			// Existing items are matched against the server array. A matched entry is updated in
 			// place and removed from the array, so the second loop only creates items for rooms
 			// that are new.
-			LobbyGameScrollItem[] componentsInChildren = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
-			foreach (LobbyGameScrollItem obj in componentsInChildren)
+			LobbyGameScrollItem[] gameItems = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
+			foreach (LobbyGameScrollItem item in gameItems)
 			{
-				bool flag = false;
+				bool stillListed = false;
 				for (int j = 0; j < aArray.Size(); j++)
 				{
-					SFSObject obj2 = (SFSObject)aArray.GetSFSObject(j);
-					if (obj.sfRoom.Id == obj2.GetInt("id"))
+					SFSObject roomData = (SFSObject)aArray.GetSFSObject(j);
+					if (item.sfRoom.Id == roomData.GetInt("id"))
 					{
-						Sfs2X.Entities.Room aRoom = findRoomByID(obj2.GetInt("id"));
-						string levelString = obj2.GetUtfString("l");
-						int numberOfUsers = obj2.GetInt("r");
+						Sfs2X.Entities.Room room = findRoomByID(roomData.GetInt("id"));
+						string levelString = roomData.GetUtfString("l");
+						int numberOfUsers = roomData.GetInt("r");
 						// A room the handler does not list yet keeps its row as it was until a
 						// later refresh.
-						if (aRoom != null)
+						if (room != null)
 						{
-							obj.initFromVars(aRoom, aRoom.Name, levelString, numberOfUsers);
+							item.initFromVars(room, room.Name, levelString, numberOfUsers);
 						}
 						aArray.RemoveElementAt(j);
-						flag = true;
+						stillListed = true;
 						j--;
 						break;
 					}
 				}
-				if (!flag)
+				if (!stillListed)
 				{
-					UnityEngine.Object.Destroy(obj.gameObject);
+					UnityEngine.Object.Destroy(item.gameObject);
 				}
 			}
 			for (int l = 0; l < aArray.Size(); l++)
 			{
-				SFSObject obj3 = (SFSObject)aArray.GetSFSObject(l);
+				SFSObject roomData = (SFSObject)aArray.GetSFSObject(l);
 				// Rooms missing from the handler's current room list are skipped until a later
 				// refresh.
-				Sfs2X.Entities.Room room = findRoomByID(obj3.GetInt("id"));
+				Sfs2X.Entities.Room room = findRoomByID(roomData.GetInt("id"));
 				if (room != null)
 				{
-					string levelString2 = obj3.GetUtfString("l");
-					int numberOfUsers2 = obj3.GetInt("r");
-					GameObject gameObject = NGUITools.AddChild(gridItem.gameObject, lobbyGameItemPrefab);
-					UIWidget component = gameObject.GetComponent<UIWidget>();
-					component.leftAnchor.Set(scrollArea.transform, 0.02f, 0f);
-					component.rightAnchor.Set(scrollArea.transform, 0.98f, 0f);
-					component.ResetAndUpdateAnchors();
-					LobbyGameScrollItem component2 = gameObject.GetComponent<LobbyGameScrollItem>();
-					component2.initFromVars(room, room.Name, levelString2, numberOfUsers2);
-					component2.onClickRoomJoin += onRequestJoinRoom;
+					string levelString = roomData.GetUtfString("l");
+					int numberOfUsers = roomData.GetInt("r");
+					GameObject row = NGUITools.AddChild(gridItem.gameObject, lobbyGameItemPrefab);
+					UIWidget widget = row.GetComponent<UIWidget>();
+					widget.leftAnchor.Set(scrollArea.transform, 0.02f, 0f);
+					widget.rightAnchor.Set(scrollArea.transform, 0.98f, 0f);
+					widget.ResetAndUpdateAnchors();
+					LobbyGameScrollItem newItem = row.GetComponent<LobbyGameScrollItem>();
+					newItem.initFromVars(room, room.Name, levelString, numberOfUsers);
+					newItem.onClickRoomJoin += onRequestJoinRoom;
 					// Substring(1) needs a room name of at least one character.
-					gameObject.name = "G" + room.Name.Substring(1);
+					row.name = "G" + room.Name.Substring(1);
 					gridItem.repositionNow = true;
 					Debug.Log("RoomName is " + room.Name);
 				}
@@ -683,13 +673,13 @@ namespace Multiplayer
 		private void onRoomJoinError()
 		{
 			passwordErrorText.text = "Incorrect Password";
-			LobbyGameScrollItem[] componentsInChildren = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			LobbyGameScrollItem[] gameItems = gridItem.GetComponentsInChildren<LobbyGameScrollItem>();
+			for (int i = 0; i < gameItems.Length; i++)
 			{
-				Sfs2X.Entities.Room room = findRoomByID(componentsInChildren[i].sfRoom.Id);
+				Sfs2X.Entities.Room room = findRoomByID(gameItems[i].sfRoom.Id);
 				if (room == null)
 				{
-					UnityEngine.Object.Destroy(componentsInChildren[i].gameObject);
+					UnityEngine.Object.Destroy(gameItems[i].gameObject);
 				}
 			}
 			gridItem.repositionNow = true;

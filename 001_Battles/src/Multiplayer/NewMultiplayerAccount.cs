@@ -1,7 +1,6 @@
 using UnityEngine;
 using Multiplayer;
 using Parse;
-using System.Threading.Tasks;
 
 namespace Multiplayer {
 	public class NewMultiplayerAccount : MonoBehaviour 
@@ -11,7 +10,7 @@ namespace Multiplayer {
 		public delegate void OnAccountCreate(string aUsername, string aPassword, string aEmail);
 		public event OnAccountCreate onAccountCreate;
 
-		private bool _isActive = false;
+		private bool _isEnabled = false;
 
 		public UILabel username;
 		public UIInput password1;
@@ -34,8 +33,6 @@ namespace Multiplayer {
 		public void Start () 
 		{
 			errorMessage.text = string.Empty;
-		
-			GameObject fox = GameObject.FindGameObjectWithTag("MultiplayerController");
 		}
 
 		public void OnDestroy() {
@@ -59,7 +56,7 @@ namespace Multiplayer {
 			};
 
 			try {
-				Task signupTask = user.SignUpAsync().ContinueWith(t => {
+				user.SignUpAsync().ContinueWith(t => {
 					if (t.IsFaulted || t.IsCanceled) {
 						Debug.Log("Sign up failed");
 						ParseException failure = t.Exception == null ? null : t.Exception.InnerException as ParseException;
@@ -142,12 +139,12 @@ namespace Multiplayer {
 		
 		public bool enabled { 
 			get {
-				return _isActive;
+				return _isEnabled;
 			}
 			set
 			{
-				_isActive = value;
-				this.gameObject.SetActive (_isActive);
+				_isEnabled = value;
+				this.gameObject.SetActive (_isEnabled);
 			}
 		}
 
@@ -194,10 +191,10 @@ namespace Multiplayer {
 			Debug.Log("Error Code: " + errorCode);
 
 			if(errorCode > 0) {
-				string errorMessage = aInfo.GetUtfString("errorMsg");
-				Debug.Log("Error message: " + errorMessage);
+				string message = aInfo.GetUtfString("errorMsg");
+				Debug.Log("Error message: " + message);
 
-				this.error = errorMessage;
+				this.error = message;
 			} else {
 
 

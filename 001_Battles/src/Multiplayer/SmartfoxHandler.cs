@@ -46,8 +46,8 @@ namespace Multiplayer {
 		//Use this for initialization
 		public void Start () {
 			
-			GameObject[] objs = GameObject.FindGameObjectsWithTag("MultiplayerController");
-			if(objs.Length > 1)
+			GameObject[] controllers = GameObject.FindGameObjectsWithTag("MultiplayerController");
+			if(controllers.Length > 1)
 			{
 				Destroy(this);
 				Destroy(this.gameObject);

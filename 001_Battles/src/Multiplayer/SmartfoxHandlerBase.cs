@@ -108,11 +108,10 @@ namespace Multiplayer
 			{
 				if (_loginHandler == null)
 				{
-					GameObject obj = GameObject.FindGameObjectWithTag("LoginHandler");
-                    if (obj != null)
+					GameObject loginObject = GameObject.FindGameObjectWithTag("LoginHandler");
+                    if (loginObject != null)
                     {
-                        MultiplayerLogin account = obj.GetComponent<MultiplayerLogin>();
-                        _loginHandler = account;
+                        _loginHandler = loginObject.GetComponent<MultiplayerLogin>();
                     }
                     else
                         return null;
@@ -128,12 +127,11 @@ namespace Multiplayer
 			{
 				if (_newAccountHandler == null)
 				{
-					GameObject obj = GameObject.FindGameObjectWithTag("MultiplayerNewAccount");
+					GameObject panelObject = GameObject.FindGameObjectWithTag("MultiplayerNewAccount");
 					
-					if (obj != null)
+					if (panelObject != null)
 					{
-						NewMultiplayerAccount account = obj.GetComponent<NewMultiplayerAccount>();
-						_newAccountHandler = account;
+						_newAccountHandler = panelObject.GetComponent<NewMultiplayerAccount>();
 					}
 					else
 						return null;
@@ -218,10 +216,7 @@ namespace Multiplayer
         {
             if (onPublicMessage != null)
             {
-                var aUser = (User)aEvent.Params["sender"];
-                string aMessage = (string)aEvent.Params["message"];
-
-                onPublicMessage(aUser, aMessage);
+                onPublicMessage((User)aEvent.Params["sender"], (string)aEvent.Params["message"]);
             }
         } 
 		
@@ -236,8 +231,7 @@ namespace Multiplayer
 		{
             if (onRoomVariableUpdate != null)
             {
-                var roomvars = battleRoom.GetVariables();
-                onRoomVariableUpdate(roomvars);
+                onRoomVariableUpdate(battleRoom.GetVariables());
             }
 		}
 				
@@ -357,20 +351,20 @@ namespace Multiplayer
 
             MonsterDataMain maxmonster = PlayerMain.REF.maxLevelBattleMonster;
 
-            SFSObject obj = new SFSObject();
+            SFSObject initData = new SFSObject();
 
             int rank = SaveGameUtils.REF.myRank;
 
-            obj.PutUtfString("l", monsterLevels);
+            initData.PutUtfString("l", monsterLevels);
 
             if (!isRankedMatch)
                 rank = 0;
 
-            obj.PutInt("r", rank);
+            initData.PutInt("r", rank);
 
-            obj.PutInt("max", (int)maxmonster.level);
+            initData.PutInt("max", (int)maxmonster.level);
 
-            ExtensionRequest request = new ExtensionRequest("i", obj, battleRoom);
+            ExtensionRequest request = new ExtensionRequest("i", initData, battleRoom);
 
             _connection.Send(request);
 		}
@@ -415,13 +409,13 @@ namespace Multiplayer
                     {
                         onAccountCreatedResponse(returnObject);
                     }
-                    GameObject object2 = GameObject.FindGameObjectWithTag("MultiplayerLobby");
+                    GameObject lobbyObject = GameObject.FindGameObjectWithTag("MultiplayerLobby");
 
-                    if (object2 != null)
+                    if (lobbyObject != null)
                     {
-                        MultiplayerLobby account = object2.GetComponentInChildren<MultiplayerLobby>();
+                        MultiplayerLobby lobby = lobbyObject.GetComponentInChildren<MultiplayerLobby>();
                         Debug.Log("Setting Lobby as active!");
-                        account.active = false;
+                        lobby.active = false;
                     }
 
                     fullDisconnect();
@@ -546,11 +540,11 @@ namespace Multiplayer
 				{//XXX Attempt to register this user
 					Debug.Log("Was guest, trying to register account: " + PlayerMain.REF.multiplayerName);
 					
-					SFSObject reqjoin = new SFSObject();
-					reqjoin.PutUtfString("username", PlayerMain.REF.multiplayerName);
-                    reqjoin.PutUtfString("password", Base64Compressor.GetMd5Hash(PlayerMain.REF.multiplayerPass));
+					SFSObject account = new SFSObject();
+					account.PutUtfString("username", PlayerMain.REF.multiplayerName);
+                    account.PutUtfString("password", Base64Compressor.GetMd5Hash(PlayerMain.REF.multiplayerPass));
 					
-					ExtensionRequest request = new ExtensionRequest("acc_new", reqjoin);
+					ExtensionRequest request = new ExtensionRequest("acc_new", account);
 					Send(request);
 				}
 				else

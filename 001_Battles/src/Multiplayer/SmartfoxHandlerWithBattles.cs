@@ -58,24 +58,24 @@ namespace Multiplayer
             for (int i = 0; i < aMoveQueue.size; i++)
             {
                 SFSObject thisMove = new SFSObject();
-                MoveQueueItem thisMoveQueue = aMoveQueue[i];
+                MoveQueueItem thisMoveItem = aMoveQueue[i];
 
-                BattleBase.MultiplayerDebugText("Sending move: " + thisMoveQueue.moveData.Name + " - From Position: " + thisMoveQueue.actionPosition.ToString());
+                BattleBase.MultiplayerDebugText("Sending move: " + thisMoveItem.moveData.Name + " - From Position: " + thisMoveItem.actionPosition.ToString());
 
-                thisMove.PutInt("thisPosition", (int)thisMoveQueue.actionPosition);
-                thisMove.PutInt("thisMove", thisMoveQueue.moveData.id);
-                thisMove.PutFloat("thisSpeed", thisMoveQueue.moveSpeed);
-                thisMove.PutInt("thisTarget", (int)thisMoveQueue.targetMonster);
-                thisMove.PutInt("targetTeam", (int)thisMoveQueue.targetTeam);
+                thisMove.PutInt("thisPosition", (int)thisMoveItem.actionPosition);
+                thisMove.PutInt("thisMove", thisMoveItem.moveData.id);
+                thisMove.PutFloat("thisSpeed", thisMoveItem.moveSpeed);
+                thisMove.PutInt("thisTarget", (int)thisMoveItem.targetMonster);
+                thisMove.PutInt("targetTeam", (int)thisMoveItem.targetTeam);
 
                 queueArray.AddSFSObject(thisMove);
             }
 
-            SFSObject obj = new SFSObject();
-            obj.PutSFSArray("arr", queueArray);
-            obj.PutInt("id", userID);
+            SFSObject moveQueueData = new SFSObject();
+            moveQueueData.PutSFSArray("arr", queueArray);
+            moveQueueData.PutInt("id", userID);
 
-            ExtensionRequest request = new ExtensionRequest("mq", obj, battleRoom);
+            ExtensionRequest request = new ExtensionRequest("mq", moveQueueData, battleRoom);
             Send(request);
         }
 
@@ -83,10 +83,10 @@ namespace Multiplayer
         {
             BattleBase.MultiplayerDebugText("onMoveQueueData Received was from " + aBattleData.GetInt("id") + " My ID is: " + SmartfoxHandler.REF.userID);
 
-            SFSArray theirObject = (SFSArray)aBattleData.GetSFSArray("arr");
-            for (int i = 0; i < theirObject.Size(); i++)
+            SFSArray teams = (SFSArray)aBattleData.GetSFSArray("arr");
+            for (int i = 0; i < teams.Size(); i++)
             {
-                SFSObject teamObject = (SFSObject)theirObject.GetSFSObject(i);
+                SFSObject teamObject = (SFSObject)teams.GetSFSObject(i);
 
                 if (teamObject.GetInt("id") != userID)
                 {
@@ -140,11 +140,11 @@ namespace Multiplayer
 
         public void findBattle()
         {
-            SFSObject obj = new SFSObject();
+            SFSObject searchData = new SFSObject();
 
-            obj.PutInt("maxLevel", (int)PlayerMain.REF.maxLevelBattleMonster.level);
+            searchData.PutInt("maxLevel", (int)PlayerMain.REF.maxLevelBattleMonster.level);
 
-            ExtensionRequest request = new ExtensionRequest("find_battle", obj, lobbyRoom);
+            ExtensionRequest request = new ExtensionRequest("find_battle", searchData, lobbyRoom);
 
             // Off first, so a second search hears each event once.
             this.onBattleJoined -= onBattleHasBeenJoined;
@@ -170,9 +170,7 @@ namespace Multiplayer
         {
             BattleBase.MultiplayerDebugText("Sending my team to opponent");
 
-            SFSObject obj = PlayerMain.REF.multiplayerBattleTeam;
-
-            ExtensionRequest request = new ExtensionRequest("a_team", obj, battleRoom);
+            ExtensionRequest request = new ExtensionRequest("a_team", PlayerMain.REF.multiplayerBattleTeam, battleRoom);
 
             Send(request);
         }

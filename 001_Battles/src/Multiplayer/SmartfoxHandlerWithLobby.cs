@@ -39,29 +39,27 @@ namespace Multiplayer
 
         public User isAcceptVarOwnerInBattleRoom(SFSRoomVariable aVariable)
         {
-            Debug.Log("Variable name is: " + ((SFSUserVariable)aVariable).Name);
-            if (((SFSUserVariable)aVariable).Name.StartsWith("Accept"))
+            Debug.Log("Variable name is: " + aVariable.Name);
+            if (aVariable.Name.StartsWith("Accept"))
             {
                 //XXX Right now we strip the Accept Prefix from the Variable name, and use that since we are only supposed to be changing our own accept variables
                 //XXX Technically this isn't 100 per cent accurate, since if we were nto supposed to be accepting, we wouldn't be in this server request then
                 //XXX More ideal would be if we could embed the id in the RoomVariable itself
 
                 //XXX Convert the remainder of the string to an int  - A easier method may exist in the newer API
-                int userID = System.Convert.ToInt32(((SFSUserVariable)aVariable).Name.Substring(6));
+                int ownerId = System.Convert.ToInt32(aVariable.Name.Substring(6));
 
                 //XXX Notice we use the battle room not aVariable.OwnerRoom. Technically should be the same thing, but couldn't quite tell if the aVariable.OwnerRoom
                 //XXX  would become "The lobby" instead, if the referecne was no longer good
 
-                SFSRoom aRoom = battleRoom;
-                User aUser = aRoom.GetUserById(userID);
-                return aUser;
+                return battleRoom.GetUserById(ownerId);
             }
             return null;
         }
 
         public bool isMyAcceptanceVariable(SFSRoomVariable aVariable)
         {
-            if (((SFSUserVariable)aVariable).Name == "Accept" + SmartfoxHandlerBase._connection.MySelf.Id)
+            if (aVariable.Name == "Accept" + SmartfoxHandlerBase._connection.MySelf.Id)
                 return true;
 
             else
@@ -71,29 +69,27 @@ namespace Multiplayer
         //XXX Right now all we are really doing here is marking ourselves as accepted, and the user count change even will handle starting the battle
         public void setMyGameAccept(bool aAccept)
         {
-            Room aRoom = battleRoom;
+            SFSRoomVariable acceptVariable = new SFSRoomVariable("Accept" + SmartfoxHandlerBase._connection.MySelf.Id, aAccept);
 
-            SFSRoomVariable sVar = new SFSRoomVariable("Accept" + SmartfoxHandlerBase._connection.MySelf.Id, aAccept);
+            acceptVariable.IsPersistent = false;
+            List<RoomVariable> variables = new List<RoomVariable>();
+            variables.Add(acceptVariable);
+            SetRoomVariablesRequest request = new SetRoomVariablesRequest(variables, battleRoom);
 
-            sVar.IsPersistent = false;
-            List<RoomVariable> rvar = new List<RoomVariable>();
-            rvar.Add(sVar);
-            SetRoomVariablesRequest srVar = new SetRoomVariablesRequest(rvar, battleRoom);
-
-            SmartfoxHandlerBase._connection.Send(srVar);
+            SmartfoxHandlerBase._connection.Send(request);
         }
 
         public void onJoinedLobby()
         {
-            GameObject obj = GameObject.FindGameObjectWithTag("MultiplayerLobby");
+            GameObject lobbyObject = GameObject.FindGameObjectWithTag("MultiplayerLobby");
 
-            if (obj != null)
+            if (lobbyObject != null)
             {
                 Debug.Log("l was not null");
-                MultiplayerLobby account = obj.GetComponentInChildren<MultiplayerLobby>();
+                MultiplayerLobby lobby = lobbyObject.GetComponentInChildren<MultiplayerLobby>();
 
                 Debug.Log("Setting Lobby as active!");
-                account.active = true;
+                lobby.active = true;
 
             }      
         }
