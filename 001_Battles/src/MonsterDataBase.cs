@@ -152,20 +152,20 @@ public class MonsterDataBase {
 
     public void evolve() {
         // The breed name "No Creature" marks a breed that does not evolve.
-        if (_monsterBreed.evolvesTo!=null && _monsterBreed.evolvesTo.Name != "No Creature") {
+        if (_monsterBreed.evolvesTo!=null && _monsterBreed.evolvesTo.Name != MonsterLibrary.NO_CREATURE) {
             _monsterBreed = _monsterBreed.evolvesTo;
         }
     }
 
     public override string ToString()
     {
-        int battleStatus = (int)_resting;
+        int restingIntVal = (int)_resting;
         int ownershipIntVal = (int)_ownershipStatus;
         // A null name is stored as empty so that it can be encoded.
         if (_name == null) {
             _name = string.Empty;
         }
-        string compileStr = _id.ToString() + "|" + utils.Base64Compressor.Base64Encode (_name) + "|" + _monsterBreed.ID.ToString () + "|" + _ownerID + "|" + _xp.ToString () + "|" + _hp.ToString () + "|" + _meleeAttack.ToString () + "|" + _meleeDefense.ToString () + "|" + _rangeAttack.ToString () + "|" + _rangeDefense.ToString () + "|" + _speed.ToString () + "|" + _energy.ToString () + "|" + _accuracy.ToString () + "|" + _agility.ToString () + "|" + _support.ToString () + "|" + _resistance.ToString () + "|" + _meleeAttackEV.ToString () + "|" + _meleeDefenseEV.ToString () + "|" + _rangeAttackEV.ToString () + "|" + _rangeDefenseEV.ToString () + "|" + _agilityEV.ToString () + "|" + _speedEV.ToString () + "|" + _accuracyEV.ToString () + "|" + _supportEV.ToString () + "|" + _meleeAttackEVInLevel.ToString () + "|" + _meleeDefenseEVInLevel.ToString () + "|" + _rangeAttackEVInLevel.ToString () + "|" + _rangeDefenseEVInLevel.ToString () + "|" + _agilityEVInLevel.ToString () + "|" + _accuracyEVInLevel.ToString () + "|" + _supportEVInLevel.ToString () + "|" + battleStatus + "|" + _lastUpdate+"|"+ownershipIntVal;
+        string compileStr = _id.ToString() + "|" + utils.Base64Compressor.Base64Encode (_name) + "|" + _monsterBreed.ID.ToString () + "|" + _ownerID + "|" + _xp.ToString () + "|" + _hp.ToString () + "|" + _meleeAttack.ToString () + "|" + _meleeDefense.ToString () + "|" + _rangeAttack.ToString () + "|" + _rangeDefense.ToString () + "|" + _speed.ToString () + "|" + _energy.ToString () + "|" + _accuracy.ToString () + "|" + _agility.ToString () + "|" + _support.ToString () + "|" + _resistance.ToString () + "|" + _meleeAttackEV.ToString () + "|" + _meleeDefenseEV.ToString () + "|" + _rangeAttackEV.ToString () + "|" + _rangeDefenseEV.ToString () + "|" + _agilityEV.ToString () + "|" + _speedEV.ToString () + "|" + _accuracyEV.ToString () + "|" + _supportEV.ToString () + "|" + _meleeAttackEVInLevel.ToString () + "|" + _meleeDefenseEVInLevel.ToString () + "|" + _rangeAttackEVInLevel.ToString () + "|" + _rangeDefenseEVInLevel.ToString () + "|" + _agilityEVInLevel.ToString () + "|" + _accuracyEVInLevel.ToString () + "|" + _supportEVInLevel.ToString () + "|" + restingIntVal + "|" + _lastUpdate+"|"+ownershipIntVal;
         // Each tree is written only if every earlier tree was, so that FromString can find them by
         // position.
         if (_moveTreeA != null)
@@ -254,15 +254,15 @@ public class MonsterDataBase {
         _speedEV = aInitObject.GetFloat ("speedEV");
         _accuracyEV = aInitObject.GetFloat ("accuracyEV");
 
-        SFSArray list = (SFSArray) aInitObject.GetSFSArray ("passiveEffects");
+        SFSArray effectIds = (SFSArray) aInitObject.GetSFSArray ("passiveEffects");
         // Effects are only loaded into an empty list, so loading the same object again does not
         // add duplicates.
         if (_effects.size == 0) {
             _effects = new BetterList<PassiveEffect>();
-            for (int a=0; a<list.Size(); a++) {
-                int moveNum = list.GetInt (a);
-                BattleBase.DebugText("Passive move for monster is: "+moveNum+" ("+a+")");
-                _effects.Add (PassiveEffectLibrary.REF.getPassiveEffect(moveNum));
+            for (int a=0; a<effectIds.Size(); a++) {
+                int effectId = effectIds.GetInt (a);
+                BattleBase.DebugText("Passive move for monster is: "+effectId+" ("+a+")");
+                _effects.Add (PassiveEffectLibrary.REF.getPassiveEffect(effectId));
             }
         }
     }
@@ -298,16 +298,16 @@ public class MonsterDataBase {
         aAddToThis.PutFloat("agilityEV",_agilityEV);
         aAddToThis.PutFloat("speedEV",_speedEV);
 
-        SFSArray arr = new SFSArray();
+        SFSArray effectIds = new SFSArray();
 
         // Passive effects are sent as their ids only; the receiver looks them up in
         // PassiveEffectLibrary.
         for (int a=0; a<_effects.size; a++) {
-            int moveNum = _effects[a].id;
-            Battles.BattleBase.DebugText("Sending passive effect: "+moveNum);
-            arr.AddInt(moveNum);
+            int effectId = _effects[a].id;
+            Battles.BattleBase.DebugText("Sending passive effect: "+effectId);
+            effectIds.AddInt(effectId);
         }
-        aAddToThis.PutSFSArray("passiveEffects",arr);
+        aAddToThis.PutSFSArray("passiveEffects",effectIds);
 
         return aAddToThis;
     }
@@ -323,7 +323,7 @@ public class MonsterDataBase {
         _rangeDefense = monsterBreedRef.RangeDefenseAtLevel(level);
         _speed = monsterBreedRef.SpeedAtLevel(level);
         _accuracy = monsterBreedRef.AccuracyAtLevel(level);
-        _agility = (float)System.Convert.ToDouble(monsterBreedRef.AgilityAtLevel(level));
+        _agility = monsterBreedRef.AgilityAtLevel(level);
     }
 
     public string name {
@@ -506,13 +506,11 @@ public class MonsterDataBase {
     /// </summary>
     uint[] xpLevels {
         get { 
-            MonsterLibraryRecord mnstr = monsterBreedRef;
-            if (mnstr == null) {
+            MonsterLibraryRecord breed = monsterBreedRef;
+            if (breed == null) {
                 Debug.LogWarning("xpLevels->get could not get monsterBreedRef");
             }
-            XPDevModel mXpDevModel = mnstr.xpDevModel;
-            uint[] levels = mXpDevModel.Levels;
-            return levels;
+            return breed.xpDevModel.Levels;
         }
     }
 

@@ -34,7 +34,7 @@ public class MonsterDataMain : MonsterDataBase
 		}
 		for (int i = 0; aSpendMovePoints && i < trees.size && movePointsAvailable > 0; )
 		{
-			if (!trees[i].assignMoveAtRandom(evolutionLevel, level, monsterBreedRef.maxEvolutionLevel))
+			if (!trees[i].assignHighestLevelMove(evolutionLevel, level, monsterBreedRef.maxEvolutionLevel))
 				i++;
 		}
 		selectMoves();

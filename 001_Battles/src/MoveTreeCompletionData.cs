@@ -15,10 +15,10 @@ public class MoveTreeCompletionData
     public MoveTreeCompletionData(MoveTree aInitData)
     {
         this.tree = aInitData;
-        BetterList<MoveTreeItem> l = aInitData.Moves;
-        for (int iLoop = 0; iLoop < l.size; iLoop++)
+        BetterList<MoveTreeItem> moves = aInitData.Moves;
+        for (int iLoop = 0; iLoop < moves.size; iLoop++)
         {
-            _items.Add(new MoveTreeCompletionDataRow(l[iLoop]));
+            _items.Add(new MoveTreeCompletionDataRow(moves[iLoop]));
         }
         // Runs as a second pass because a row's prerequisite can be a row later in the list, so
         // every row must exist before the links are made.
@@ -181,28 +181,28 @@ public class MoveTreeCompletionData
     }
 
     /// <summary>
-    /// The choice is not random. It takes the eligible row with the highest pointsToUnlock. Rows
+    /// The choice is not random. It takes the eligible row with the highest levelToUnlock. Rows
     /// that are already unlocked but below the cap stay eligible, so a call can raise an existing
     /// level instead of opening a new move.
     /// </summary>
-    public bool assignMoveAtRandom(int aEvolutionLevel, int aLevel, int aMaxEvolution)
+    public bool assignHighestLevelMove(int aEvolutionLevel, int aLevel, int aMaxEvolution)
     {
         BetterList<MoveTreeCompletionDataRow> availableUngrouped = new BetterList<MoveTreeCompletionDataRow>();
         
         for (int iLoop = 0; iLoop < _items.size; iLoop++)
         {
             
-            EMoveTreeUnlockFailureReason value = _items[iLoop].canUnlock(aEvolutionLevel,aLevel,aMaxEvolution);
-            if (value == EMoveTreeUnlockFailureReason.Success)
+            EMoveTreeUnlockFailureReason reason = _items[iLoop].canUnlock(aEvolutionLevel,aLevel,aMaxEvolution);
+            if (reason == EMoveTreeUnlockFailureReason.Success)
             {
                 availableUngrouped.Add(_items[iLoop]);
             }
         }
         if (availableUngrouped.size > 0)
         {
-            // The comparer never returns 0, so the order of rows with equal pointsToUnlock depends
+            // The comparer never returns 0, so the order of rows with equal levelToUnlock depends
             // on the sort.
-            availableUngrouped.Sort(SortByMovePoints);
+            availableUngrouped.Sort(SortByLevelToUnlock);
             // Matches again by ID and rechecks canUnlock, so the first row with this ID is the one
             // raised.
             if (unlockTreeItem(availableUngrouped[0].itemRef.ID, aEvolutionLevel, aLevel,aMaxEvolution))
@@ -222,9 +222,9 @@ public class MoveTreeCompletionData
         }
     }
 
-    private static int SortByMovePoints(MoveTreeCompletionDataRow a1, MoveTreeCompletionDataRow a2)
+    private static int SortByLevelToUnlock(MoveTreeCompletionDataRow aFirst, MoveTreeCompletionDataRow aSecond)
     {
-        if (a1.pointsToUnlock < a2.pointsToUnlock)
+        if (aFirst.levelToUnlock < aSecond.levelToUnlock)
         {
             return 1;
         }

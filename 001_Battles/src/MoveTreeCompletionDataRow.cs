@@ -31,7 +31,7 @@ public class MoveTreeCompletionDataRow
     /// <summary>
     /// Returns the level threshold, not a point cost. The tree item shows it as "Requires Level".
     /// </summary>
-    public byte pointsToUnlock
+    public byte levelToUnlock
     {
         get { return _moveTreeItemRef.LevelToUnlock; }
     }

@@ -8,11 +8,10 @@ public class MovesAnimationLib
 	private BetterList<MoveAnimationLibItem> animations = new BetterList<MoveAnimationLibItem>();
 	public MovesAnimationLib() 
 	{
-		List<MoveAnimationNamesRow> t = MoveAnimationNames.Instance.Rows;
-		for (int i =0; i < t.Count; i++)
+		List<MoveAnimationNamesRow> rows = MoveAnimationNames.Instance.Rows;
+		for (int i =0; i < rows.Count; i++)
 		{
-			MoveAnimationLibItem item = new MoveAnimationLibItem(t[i]);
-			animations.Add(item);
+			animations.Add(new MoveAnimationLibItem(rows[i]));
 		}
 	}
 

@@ -13,15 +13,15 @@ public class NPCBattlesLibrary
 	public static void initNPCBattleVariables(DialogueDatabase aDatabase)
 	{
 		DialogueManager.PreloadMasterDatabase();
-		List<NPCBattlesRow> t = NPCBattles.Instance.Rows;
-		for (int i =0; i < t.Count; i++)
+		List<NPCBattlesRow> rows = NPCBattles.Instance.Rows;
+		for (int i =0; i < rows.Count; i++)
 		{
 			// An unset Lua variable reads back as an empty string or "nil"; only those get the
 			// starting value 500, so saved values are kept.
-			string var = DialogueLua.GetVariable(t[i]._battlename).AsString;
-			if (var.Length == 0 || var == "nil")
+			string value = DialogueLua.GetVariable(rows[i]._battlename).AsString;
+			if (value.Length == 0 || value == "nil")
 			{
-				DialogueLua.SetVariable(t[i]._battlename, 500);
+				DialogueLua.SetVariable(rows[i]._battlename, 500);
 			}
 
 		}
@@ -30,18 +30,18 @@ public class NPCBattlesLibrary
 
 	public static BetterList<NPCBattleMonstersRow> getMonstersForBattle(string aBattleName)
 	{
-		BetterList<NPCBattleMonstersRow> t = new BetterList<NPCBattleMonstersRow>();
-		List<NPCBattleMonstersRow> m = NPCBattleMonsters.Instance.Rows;
+		BetterList<NPCBattleMonstersRow> monsters = new BetterList<NPCBattleMonstersRow>();
+		List<NPCBattleMonstersRow> rows = NPCBattleMonsters.Instance.Rows;
 		// Keeps at most the first three matching rows, in table order.
-		for (int i =0; i < m.Count && t.size < 3; i++)
+		for (int i =0; i < rows.Count && monsters.size < 3; i++)
 		{
-			if (m[i]._battlename == aBattleName)
-				t.Add(m[i]);
+			if (rows[i]._battlename == aBattleName)
+				monsters.Add(rows[i]);
 		}
 		// An empty list is logged but still returned, not null.
-		if (t.size == 0)
+		if (monsters.size == 0)
 			Debug.LogError("Battle: " + aBattleName + " Had no monsters!");
-		return t;
+		return monsters;
 	}
 
 	/// <summary>
@@ -49,11 +49,11 @@ public class NPCBattlesLibrary
 	/// </summary>
 	public static Battles.BattleInit getNPCBattleData(string aBattleName)
 	{
-		List<NPCBattlesRow> t = NPCBattles.Instance.Rows;
-		for (int i =0; i < t.Count; i++)
+		List<NPCBattlesRow> rows = NPCBattles.Instance.Rows;
+		for (int i =0; i < rows.Count; i++)
 		{
-			if (t[i]._battlename == aBattleName)
-				return new Battles.BattleInit(t[i], getMonstersForBattle(aBattleName));
+			if (rows[i]._battlename == aBattleName)
+				return new Battles.BattleInit(rows[i], getMonstersForBattle(aBattleName));
 		}
 		return null;
 	}

@@ -19,13 +19,12 @@ public class PassiveEffectLibrary : MonoBehaviour
 	/// </summary>
 	public void init()
 	{
-		List<PassiveEffectsRow> t = PassiveEffects.Instance.Rows;
+		List<PassiveEffectsRow> rows = PassiveEffects.Instance.Rows;
 		if (effects.size == 0)
 		{
-			for (int i =0; i < t.Count; i++)
+			for (int i =0; i < rows.Count; i++)
 			{
-				PassiveEffect nPassiveEffect = new PassiveEffect(t[i]);
-				effects.Add(nPassiveEffect);
+				effects.Add(new PassiveEffect(rows[i]));
 			}
 		}
 	}

@@ -61,12 +61,12 @@ public class SelectedMoveData
     /// </summary>
     public override String ToString()
     {
-        int tmp = (int)this._unlockType;
+        int unlockType = (int)this._unlockType;
         if (_moveSelected != null && _moveSelected.moveData != null)
         {
-            return tmp + "," + _moveSelected.moveData.id.ToString();
+            return unlockType + "," + _moveSelected.moveData.id.ToString();
         }
-        return tmp + ",";
+        return unlockType + ",";
     }
     /// <summary>
     /// The getter writes only the row's move and leaves the object empty when there is no row. The
@@ -77,13 +77,13 @@ public class SelectedMoveData
     {
         get
         {
-            SFSObject tmp = new SFSObject();
+            SFSObject data = new SFSObject();
             if (this._moveSelected != null)
             {
-                tmp.PutInt("moveID", _moveSelected.moveData.id);
-                tmp.PutInt("unlockLevel", _moveSelected.currentUnlockLevel);
+                data.PutInt("moveID", _moveSelected.moveData.id);
+                data.PutInt("unlockLevel", _moveSelected.currentUnlockLevel);
             }
-            return tmp;
+            return data;
         }
         set
         {

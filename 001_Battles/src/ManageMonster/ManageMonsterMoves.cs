@@ -70,9 +70,7 @@ namespace ManageMonster {
 				
 				SelectedMoveData shown = monster.moves[aIndex];
 				
-				MoveLibItem getShownMove = shown.moveData;
-				
-				StartCoroutine(doAttackAnimation(getShownMove));
+				StartCoroutine(doAttackAnimation(shown.moveData));
 			}
 		}
 		

@@ -70,8 +70,8 @@ namespace MonsterTrees
                 Destroy(this.gameObject);
                 if (GameObject.Find("PostBattleScreenPrefab") != null)
                 {
-                    BattleOverScreen usc = GameObject.Find("PostBattleScreenPrefab").GetComponent<BattleOverScreen>();
-                    usc.onContinueEvolutions();
+                    BattleOverScreen battleOverScreen = GameObject.Find("PostBattleScreenPrefab").GetComponent<BattleOverScreen>();
+                    battleOverScreen.onContinueEvolutions();
                 }
             }
         }
@@ -102,11 +102,11 @@ namespace MonsterTrees
         {
             if (GameObject.FindGameObjectWithTag("DialogueManager") != null)
             {
-                ConversationTrigger velocityTrigger = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<ConversationTrigger>();
-                if (velocityTrigger != null)
+                ConversationTrigger tutorialTrigger = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<ConversationTrigger>();
+                if (tutorialTrigger != null)
                 {
-                    velocityTrigger.conversation = "Assign Moves Tutorial";
-                    velocityTrigger.OnUse();
+                    tutorialTrigger.conversation = "Assign Moves Tutorial";
+                    tutorialTrigger.OnUse();
 
                 }
             }
@@ -174,7 +174,7 @@ namespace MonsterTrees
                 background.transform.position = new Vector3(0f, 2f, 0f);
             }
 
-            GameObject monsterPrefab = (GameObject)GameObject.Instantiate( aMonster.prefab) as GameObject;
+            GameObject monsterPrefab = (GameObject)GameObject.Instantiate(aMonster.prefab);
             initBattleMonsterGameObject(monsterPrefab, aMonster, 1, EMonsterPos.Front);
             StartCoroutine(doInitScrollbar());
             
@@ -270,8 +270,7 @@ namespace MonsterTrees
                 {
                     previewMonster.doAttackAnimation();
                     SelectedMoveData selectedMove = previewMonster.moves[aIndex];
-                    MoveLibItem moveData = selectedMove.moveData;
-                    StartCoroutine(doAttackAnimation(moveData));
+                    StartCoroutine(doAttackAnimation(selectedMove.moveData));
                 }
         }
         /// <summary>
@@ -374,29 +373,29 @@ namespace MonsterTrees
         {
             MoveTreeCompletionData tree = _monsterRef.moveTrees[_moveTree];
 
-            BetterList<MoveTreeCompletionDataRow> allAControlMoves = tree.getBranch(EMoveBranch.AttackingBranch1);
+            BetterList<MoveTreeCompletionDataRow> branchMoves = tree.getBranch(EMoveBranch.AttackingBranch1);
             int currentLine = 0;
-            if (allAControlMoves.size > 0)
+            if (branchMoves.size > 0)
             {
-                MoveTreeLine assaultLine = new MoveTreeLine(currentLine, allAControlMoves, treeViewPanel, _monsterRef, treeItemPrefab);
-                assaultLine.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
-                _lines.Add(assaultLine);
+                MoveTreeLine line = new MoveTreeLine(currentLine, branchMoves, treeViewPanel, _monsterRef, treeItemPrefab);
+                line.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
+                _lines.Add(line);
                 currentLine++;
             }
-            allAControlMoves = tree.getBranch(EMoveBranch.AttackingBranch2);
-            if (allAControlMoves.size > 0)
+            branchMoves = tree.getBranch(EMoveBranch.AttackingBranch2);
+            if (branchMoves.size > 0)
             {
-                MoveTreeLine assaultLine = new MoveTreeLine(currentLine, allAControlMoves, treeViewPanel, _monsterRef, treeItemPrefab);
-                assaultLine.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
-                _lines.Add(assaultLine);
+                MoveTreeLine line = new MoveTreeLine(currentLine, branchMoves, treeViewPanel, _monsterRef, treeItemPrefab);
+                line.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
+                _lines.Add(line);
                 currentLine++;
             }
-            allAControlMoves = tree.getBranch(EMoveBranch.StatusEffectBranch);
-            if (allAControlMoves.size > 0)
+            branchMoves = tree.getBranch(EMoveBranch.StatusEffectBranch);
+            if (branchMoves.size > 0)
             {
-                MoveTreeLine assaultLine = new MoveTreeLine(currentLine, allAControlMoves, treeViewPanel, _monsterRef, treeItemPrefab);
-                assaultLine.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
-                _lines.Add(assaultLine);
+                MoveTreeLine line = new MoveTreeLine(currentLine, branchMoves, treeViewPanel, _monsterRef, treeItemPrefab);
+                line.onMoveSelected += new MoveTreeLine.OnMoveSelected(onMoveSelected);
+                _lines.Add(line);
                 currentLine++;
             }
         }

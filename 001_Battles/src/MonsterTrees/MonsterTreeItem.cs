@@ -49,9 +49,8 @@ namespace MonsterTrees
             this.transform.localPosition = new Vector3(X_START + (aPosition * X_SIZE), Y_START + (Y_SIZE * aRow), 0);
             moveTitle.text = aItem.moveData.Name;
             connector.gameObject.SetActive(aAllowConnector);
-            // pointsToUnlock is a level threshold, so the level-failure label shows a level.
-            EMoveTreeUnlockFailureReason value = aItem.canUnlock(aMonster.evolutionLevel, aMonster.level, aMonster.monsterBreedRef.maxEvolutionLevel);
-            switch (value)
+            EMoveTreeUnlockFailureReason reason = aItem.canUnlock(aMonster.evolutionLevel, aMonster.level, aMonster.monsterBreedRef.maxEvolutionLevel);
+            switch (reason)
             {
                 case EMoveTreeUnlockFailureReason.EvolutionFailure:
                     failureReason.text = "Needs Evolution";
@@ -59,7 +58,7 @@ namespace MonsterTrees
                     removeStars();
                     break;
                 case EMoveTreeUnlockFailureReason.LevelFailure:
-                    failureReason.text  ="Requires Level: " + aItem.pointsToUnlock;
+                    failureReason.text  ="Requires Level: " + aItem.levelToUnlock;
                     disable();
                     removeStars();
                     break;
@@ -80,7 +79,7 @@ namespace MonsterTrees
                     setStarLevel(aItem.currentUnlockLevel);
                     break;
                 // Any other reason shows its enum name.
-                default: failureReason.text = value.ToString();
+                default: failureReason.text = reason.ToString();
                     break;
             }
         }

@@ -56,13 +56,13 @@ namespace terrapedia
                 Application.LoadLevel("InitGameScene");
                 return; 
             }
-            PixelCrushers.DialogueSystem.Lua.Result lua = PixelCrushers.DialogueSystem.DialogueLua.GetVariable("LookupTerrapedia");
-            Debug.Log("Terrapedia: " + lua.AsInt);
+            PixelCrushers.DialogueSystem.Lua.Result lookup = PixelCrushers.DialogueSystem.DialogueLua.GetVariable("LookupTerrapedia");
+            Debug.Log("Terrapedia: " + lookup.AsInt);
             // A positive LookupTerrapedia opens that monster directly. With autoClose, the back
             // button closes the whole Terrapedia instead of returning to the list.
-            if ( lua.AsInt > 0 )
+            if ( lookup.AsInt > 0 )
             {
-                MonsterLibraryRecord record = MonsterLibrary.REF.getMonster(lua.AsInt);
+                MonsterLibraryRecord record = MonsterLibrary.REF.getMonster(lookup.AsInt);
                 if (record != null)
                 {
                     onMonsterClicked(record);
@@ -71,7 +71,7 @@ namespace terrapedia
                 }
                 else
                 {
-                    Debug.LogError("Error! Trying to Auto Initialise monster when: " + lua.AsString + " Returned null");
+                    Debug.LogError("Error! Trying to Auto Initialise monster when: " + lookup.AsString + " Returned null");
                     showAll();
                 }
                 // Reset so the next opening browses normally instead of jumping to the same
@@ -174,15 +174,15 @@ namespace terrapedia
                 // A new list is built rather than removing from allMonsters, so the library's own
                 // list is left untouched.
                 monstersToShow = MonsterLibrary.REF.allMonsters;
-                MonsterLibraryRecord[] arr = monstersToShow.ToArray();
+                MonsterLibraryRecord[] allMonsters = monstersToShow.ToArray();
                 monstersToShow = new BetterList<MonsterLibraryRecord>();
-                for (int i = 0; i < arr.Length; ++i)
+                for (int i = 0; i < allMonsters.Length; ++i)
                 {
                     // "No Creature" is a placeholder record that is left out of the full listing;
                     // per-element lists are not filtered.
-                    if (arr[i].Name != "No Creature")
+                    if (allMonsters[i].Name != MonsterLibrary.NO_CREATURE)
                     {
-                        monstersToShow.Add(arr[i]);
+                        monstersToShow.Add(allMonsters[i]);
                     }
                 }
 

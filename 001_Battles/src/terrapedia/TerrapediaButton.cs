@@ -68,7 +68,7 @@ namespace terrapedia
             ESeenMonsterStatuss status = PlayerMain.REF.seenMonster(aID);
             UISprite btnSprite = GetComponent<UISprite>();
 
-            UITexture sprite = monsterTexture;
+            UITexture texture = monsterTexture;
 
             if (elementIcon != null)
             {
@@ -79,25 +79,25 @@ namespace terrapedia
             // last resort - maybe someone forgot and it isn't on the class instance
             if (monsterTexture == null)
             {
-                sprite = GetComponentInChildren<UITexture>();
-                monsterTexture = sprite;
+                texture = GetComponentInChildren<UITexture>();
+                monsterTexture = texture;
             }
 
 
-            if (sprite != null)
+            if (texture != null)
             {
 
 
-                sprite.enabled = true;
+                texture.enabled = true;
 
                 // The resource name is the lowercased monster name with its spaces removed, for
                 // example "Fire Pup" becomes "FlatMonsters/firepup". A missing texture is only
                 // logged.
-                string name = "FlatMonsters/" + aRecord.Name.ToLower().Replace(" ", string.Empty);
-                sprite.mainTexture = (Texture)Resources.Load(name);
-                if (sprite.mainTexture == null)
+                string path = "FlatMonsters/" + aRecord.Name.ToLower().Replace(" ", string.Empty);
+                texture.mainTexture = (Texture)Resources.Load(path);
+                if (texture.mainTexture == null)
                 {
-                    Debug.Log("No flat monster for : " + name);
+                    Debug.Log("No flat monster for : " + path);
                 }
             }
 
@@ -109,7 +109,7 @@ namespace terrapedia
                 // Seen monsters use uncaughtColour; Owned ones are changed to caughtColour below.
                 button.defaultColor = uncaughtColour;
                 button.enabled = true;
-                sprite.color = new Color(1f, 1f, 1f);
+                texture.color = new Color(1f, 1f, 1f);
 				if (status == ESeenMonsterStatuss.Owned) 
 				{
 					btnSprite.color = caughtColour;
@@ -125,7 +125,7 @@ namespace terrapedia
                 btnSprite.color = unseenColour;
                 button.defaultColor = unseenColour;
                 button.enabled = false; // disable the button from triggering: we've never seen this mon, so don't want it expanded
-                sprite.color = new Color(0, 0, 0);
+                texture.color = new Color(0, 0, 0);
 			}
 
 

@@ -31,7 +31,7 @@ namespace terrapedia
 			description.text = aRecord.description;
             // A null evolution or the "No Creature" placeholder both mean the monster does not
             // evolve.
-            if (aRecord.evolvesTo != null && aRecord.evolvesTo.Name != "No Creature" )
+            if (aRecord.evolvesTo != null && aRecord.evolvesTo.Name != MonsterLibrary.NO_CREATURE )
             {
                 evolvesTo.text = aRecord.evolvesTo.Name.ToUpper();
                 evolvesAt.text = "LVL: " + aRecord.evolvesAt.ToString();
