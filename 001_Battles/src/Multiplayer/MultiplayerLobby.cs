@@ -110,7 +110,7 @@ namespace Multiplayer
 				{
 					// Hiding clears the ranking rows, and showing again rebuilds them through
 					// updateRank.
-					if (!(rankingGrid != null))
+					if (rankingGrid == null)
 					{
 						return;
 					}
