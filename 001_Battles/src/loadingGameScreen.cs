@@ -16,17 +16,17 @@ public class LoadingGameScreen : MonoBehaviour {
 		if (loadingTextures.Length > 1)
 		{
 			int selection = UnityEngine.Random.Range(0, loadingTextures.Length);
-			LoadingTextureToUse ltu = loadingTextures[selection];
-			loadingText = ltu.GetComponent<UILabel>();
+			LoadingTextureToUse chosen = loadingTextures[selection];
+			loadingText = chosen.GetComponent<UILabel>();
 			loadingText.enabled = true;
 			loadingText.gameObject.SetActive(true);
 			
 			//set the sprite bg
-			bgSprite.sprite = ltu.associatedSprite;
+			bgSprite.sprite = chosen.associatedSprite;
 
 			for (int i =0; i < loadingTextures.Length; i++)
 			{
-				if (loadingTextures[i] != ltu)
+				if (loadingTextures[i] != chosen)
 				{
 					// Only the chosen theme's object is left in the scene.
 					GameObject.Destroy(loadingTextures[i].gameObject);
